@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Empty MonoBehaviour base type for view components.
+/// </summary>
+public class BaseView : MonoBehaviour {
+}

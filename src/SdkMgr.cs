@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class SdkMgr : MonoBehaviour {
+	static SdkMgr m_instance;
+	public SdkType sdkType;
+	public Sdk sdk;
+	
+	public static SdkMgr instance
+	{
+		get
+		{
+			return SdkMgr.m_instance;
+		}
+    }
+
+    void sdkBack(SdkEvent sdkevent, object data)
+    {
+        switch (sdkevent)
+        {
+            case SdkEvent.ExitSure:
+                break;
+        }
+    }
+
+	// Use this for initialization
+    void Start()
+    {
+		// Any sdkType other than the two cases leaves sdk null.
+		SdkMgr.m_instance = this;
+		GameObject temp = new GameObject();
+		temp.name = "sdk";
+		// The SDK object is a child of this manager.
+		temp.transform.parent = transform;
+
+		switch(sdkType)
+		{
+			case SdkType.YiJie:
+			{
+				temp.name="YiJie";
+				sdk = temp.AddComponent<YJSdk>();
+				break;
+			}
+			case SdkType.UC:
+			{
+				temp.name="Main Camera";
+				sdk = temp.AddComponent<UCSdk>();
+                // initSdk is called here only in this branch.
+                sdk.initSdk();
+				break;
+			}
+		}
+	}
+}
