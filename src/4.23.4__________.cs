@@ -4,8 +4,6 @@ using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Init;
 using mmvc.manager;
-using GameDataEditor;
-using Com.Belveza.Sgyy.Logic;
 using Nortadex.Monotype.Scripts;
 
 public class VipConfirmBuy : ManagerFinder

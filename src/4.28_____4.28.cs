@@ -57,7 +57,7 @@ public class NewTopicPage : ManagerFinder
 		dataManager.taskOrderDic = LitJson.JsonMapper.ToObject<Dictionary<string, int>>(data.data.player.tasks);
 		new UpdatePlayer().UpdateData(data.data);
 		dataManager.loadLevelStory();
-		BaseLevelStory cls = dataManager.checkLevelStory();
+		string cls = dataManager.checkLevelStory();
 		// A pending level story sends the player into the story scene; otherwise to the main
 		// scene.
 		if (cls != null) {

@@ -17,7 +17,7 @@ using UnityEngine;
         /// num of 0 or less leaves the count label as SetNumPostion left it; SetNumLb is not
         /// called.
         /// </summary>
-        public void ShowHead(string code, ItemPictureWidget.HeadPictureShowType headType, ItemPictureWidget.HeadNumType numType, int num = 0)
+        public void ShowHead(string code, ItemPictureWidget.HeadPictureShowType headType, ItemPictureWidget.HeadNumType numType = ItemPictureWidget.HeadNumType.None, int num = 0)
         {
             GameObject obj = Instantiate(Resources.Load("Prefabs/page/common/itemPicture")) as GameObject;
             MyUtil.initOneObject(obj, this.gameObject);

@@ -3,8 +3,6 @@ using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.Fight;
-using Com.Belveza.Sgyy.Fight.JsonEntity;
-using Com.Belveza.Sgyy.Hint;
 
 /// <summary>
 /// Root page of the arena screen. It fills the player's team, rank and challenge count, keeps up to

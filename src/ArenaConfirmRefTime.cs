@@ -1,6 +1,5 @@
 using UnityEngine;
 using Com.Belveza.Sgyy.JsonEntity;
-using Com.Belveza.Sgyy.Utility;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Init;
 

@@ -1,5 +1,4 @@
 using System;
-using Com.Belveza.Sgyy.Bl;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.JsonEntity;
 using UnityEngine;

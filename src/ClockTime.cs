@@ -1,5 +1,5 @@
 using UnityEngine;
-using Com.Belveza.Sgyy.Fight.Util;
+using static Com.Belveza.Sgyy.Fight.Util;
 /// <summary>
 /// UILable初始值为00:00
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Nortadex.Player;
 using Com.Belveza.Sgyy.Http;
 public class ConfirmShow : HintBase
 {

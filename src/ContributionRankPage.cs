@@ -2,7 +2,6 @@ using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.JsonEntity;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Lists guild members ordered by the server with total and weekly contribution.

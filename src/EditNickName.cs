@@ -2,7 +2,6 @@ using System;
 using Com.Belveza.Sgyy;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Init;
-using Nortadex.Gson;
 using Nortadex.Page;
 
 public class EditNickName : ManagerFinder {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Belveza.Sgyy.Fight.JsonEntity;
 using Nortadex.Www.System;
 using LitJson;
 using UnityEngine;

@@ -2,7 +2,6 @@ using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.JsonEntity;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Lists pending join requests, with a placeholder when there are none.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Nortadex.Hero;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.Fight;
+using FateData = Nortadex.Hero.FateData;
 using UnityEngine;
 
 public class FateInfo : ManagerFinder {

@@ -5,7 +5,7 @@ using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Fight;
-using Com.Belveza.Sgyy.Fight.Util;
+using static Com.Belveza.Sgyy.Fight.Util;
 
 /// <summary>
 /// Boss-raid page. Polls the raid state from the server, drives the Ready/Open/Result phases from

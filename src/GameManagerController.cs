@@ -10,6 +10,7 @@ using Nortadex.Util;
 using Nortadex.Hero;
 using Nortadex.Map;
 using Nortadex.Page;
+using TaskInfo = Nortadex.Task.TaskInfo;
 /// <summary>
 /// 游戏管理
 /// </summary>
@@ -18,6 +19,9 @@ public class GameManagerController : ManagerFinder
     public UIState uiState = UIState.NONE;
 
     public static String jsessionid;
+
+    // Last arena update the ranking hint shows.
+    public Com.Belveza.Sgyy.JsonEntity.BaseData upLoadJson;
 
     public GameObject operatorRoot;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Nortadex.Hero;
-using Nortadex.Player;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Init;

@@ -4,7 +4,6 @@ using LitJson;
 using Nortadex.Hero;
 using Nortadex.Map;
 using Nortadex.Util;
-using Nortadex.Utils;
 using UnityEngine;
 using Nortadex.Page;
 

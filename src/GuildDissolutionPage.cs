@@ -3,7 +3,6 @@ using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Http;
 using UnityEngine;
 using LitJson;
-using Nortadex.Collection;
 /// <summary>
 /// 公会解散页面
 /// </summary>

@@ -38,7 +38,7 @@ public class HeroController : EpigoneController
 
 	public void setBirthPlace(Point heroBirthPoint, RoleDir direction, bool checkevent = true)
 	{
-		var heroObj = gameManager.hero;
+		EpigoneController heroObj = gameManager.hero;
 		if (heroObj != null)
 		{
 			setOneSprite(heroBirthPoint, heroObj, direction);
@@ -481,7 +481,7 @@ public class HeroController : EpigoneController
 		postData.y = point.y + string.Empty;
 		// The hint is destroyed before the request is sent, so it only shows until the next frame.
 		Destroy(battleHint);
-		yield return gameManager.StartCoroutine(HttpHelper.mineFight<ReturnHeroListData>(this, postData, delegate(ReturnHeroListData o)
+		yield return gameManager.StartCoroutine(HttpHelper.mineFight(this, postData, delegate(ReturnHeroListData o)
 		{
 			string fightId = string.Empty;
 			if (o.data.enemyPlayer != null) {

@@ -3,10 +3,11 @@ using System;
 using System.Collections.Generic;
 using Nortadex.Hero;
 using Com.Belveza.Sgyy.Fight;
-using Com.Belveza.Sgyy.Fight.Util;
+using static Com.Belveza.Sgyy.Fight.Util;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Init;
+using FateData = Com.Belveza.Sgyy.Fight.FateData;
 
 public class HeroTeamInfo : HintBase
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Nortadex.Map;
 using Nortadex.Util;
 using Com.Belveza.Sgyy.Fight;
-using Assets.XLua.Scripts;
 
 /// <summary>
 /// Points new players at a main-panel button, a secondary-panel button or a map tile, and routes a

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
-using com.belveza.yiailed;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Init;
 using Nortadex.Www.System;

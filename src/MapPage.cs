@@ -3,7 +3,6 @@ using UnityEngine;
 using Nortadex.Map;
 using Nortadex.Util;
 using Nortadex.Task;
-using Nortadex.Task.condition;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.JsonEntity;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Nortadex.Map;
 using Nortadex.Util;
-using Nortadex.Drama;
 using Nortadex.Task;
-using Nortadex.Task.condition;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.JsonEntity;

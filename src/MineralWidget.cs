@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Com.Belveza.Sgyy.Fight.Util;
+using static Com.Belveza.Sgyy.Fight.Util;
 using Nortadex.Www.System;
 using Com.Belveza.Sgyy.Init;
 using Com.Belveza.Sgyy.JsonEntity;

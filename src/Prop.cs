@@ -4,12 +4,15 @@ using UnityEngine;
 using Nortadex.Page;
 using Nortadex.Util;
 
-public class Prop : ManagerFinder {
+namespace ScenePages
+{
+    public class Prop : ManagerFinder {
 
-	// Use this for initialization
-	void Start () {
-        String propText = ResourceLoader.textLoad("TextData/props");
-        // Keyed by prop code; replaces any earlier dictionary on each Start.
-        gameManager.propDic = JsonMapper.ToObject<System.Collections.Generic.Dictionary<String, Nortadex.Page.Prop>>(propText);
+		// Use this for initialization
+		void Start () {
+            String propText = ResourceLoader.textLoad("TextData/props");
+            // Keyed by prop code; replaces any earlier dictionary on each Start.
+            gameManager.propDic = JsonMapper.ToObject<System.Collections.Generic.Dictionary<String, Nortadex.Page.Prop>>(propText);
+        }
     }
 }

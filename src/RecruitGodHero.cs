@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Belveza.Sgyy.Http;
+using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Init;
 
 /// <summary>

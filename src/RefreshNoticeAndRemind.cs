@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Init;

@@ -4,6 +4,8 @@ public class SdkMgr : MonoBehaviour {
 	static SdkMgr m_instance;
 	public SdkType sdkType;
 	public Sdk sdk;
+	// Channel id (Sdk.sdkName) of the 360 channel, which gets the in-game exit dialog.
+	public static string T_360_QIHOO_SDK = "360";
 	
 	public static SdkMgr instance
 	{

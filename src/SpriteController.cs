@@ -2,7 +2,6 @@ using UnityEngine;
 using Nortadex.Map;
 using Nortadex.Util;
 using Nortadex.Hero;
-using Assets.XLua.Scripts;
 
 /// <summary>
 /// Base for characters that walk a Path one tile at a time through WalkAction, updating currPos and

@@ -8,7 +8,6 @@ using Com.Belveza.Sgyy.Http;
 using Nortadex;
 using Com.Belveza.Sgyy.Fight;
 using Com.Belveza.Sgyy.JsonEntity;
-using Com.Belveza.Sgyy.Instance;
 using Com.Belveza.Sgyy.Init;
 using Nortadex.Map;
 using Nortadex.Util;

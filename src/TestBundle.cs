@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TestBundle : MonoBehaviour {
 
-    public NUISprite sprite;
+    public UISprite sprite;
     public Object asset;
     private int index;
     private GameObject hero;

@@ -23,7 +23,7 @@ public class CommonDialog : MonoBehaviour
     {
         return CommonDialog.showDialog(tip, new Button[] { btn });
     }
-    public static CommonDialog showDialog(string tip, Button[] btns)
+    public static CommonDialog showDialog(string tip, params Button[] btns)
     {
         CommonDialog dialog = CommonDialog.showDialog(tip);
         dialog.setBtns(btns);
@@ -85,7 +85,7 @@ public class CommonDialog : MonoBehaviour
         /// When true, a click runs the callback and then destroys the owning dialog.
         /// </summary>
         public bool destoryParent = true;
-        public Button(string name, ButtonBack back, object data = null)
+        public Button(string name, ButtonBack back = null, object data = null)
         {
             this.name = name;
             this.data = data;

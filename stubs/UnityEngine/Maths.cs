@@ -8,6 +8,8 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
@@ -59,7 +61,9 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Math.Max(0, Math.Min(1, t)); }
+		public static float Clamp01(float value) { return Math.Max(0, Math.Min(1, value)); }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
 	public static class Random

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text.Json;
-using System.Threading.Tasks;
 using EngineHost;
 
 namespace UnityEngine
@@ -116,7 +115,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			lock (Engine.Sync) Engine.PendingRequests++;
-			Task.Run(async () =>
+			System.Threading.Tasks.Task.Run(async () =>
 			{
 				try
 				{

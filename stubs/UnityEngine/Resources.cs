@@ -153,8 +153,11 @@ namespace EngineHost
 		{
 			if (name == "enabled" && c is Behaviour) { ((Behaviour)c).enabledRaw = bool.Parse(text); return; }
 			FieldInfo f = Engine.SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == name);
-			if (f == null) throw new FormatException(c.GetType().Name + " has no field " + name);
-			f.SetValue(c, Value(f.FieldType, text, root, f.GetValue(c)));
+			if (f != null) { f.SetValue(c, Value(f.FieldType, text, root, f.GetValue(c))); return; }
+			// A property such as UILabel.text stands for the serialized field behind it.
+			PropertyInfo p = c.GetType().GetProperty(name);
+			if (p == null || !p.CanWrite) throw new FormatException(c.GetType().Name + " has no field " + name);
+			p.SetValue(c, Value(p.PropertyType, text, root, p.GetValue(c)));
 		}
 
 		static object Value(Type type, string text, GameObject root, object current)

@@ -4,6 +4,8 @@ using LitJson;
 using System.Collections.Generic;
 using Com.Belveza.Sgyy.Fight;
 using Nortadex.Hero;
+using FateData = Com.Belveza.Sgyy.Fight.FateData;
+using Data = Com.Belveza.Sgyy.Fight.Data;
 
 namespace mmvc.manager
 {

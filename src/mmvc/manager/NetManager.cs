@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
 using LitJson;
-using Message;
-using Model;
+using static Message;
 using UnityEngine;
 using Nortadex.Www.System;
 
@@ -73,7 +72,7 @@ namespace mmvc.manager
             
             StartCoroutine(excuteUrl(url));
         }
-	    public void sendMessage(Message.Message msg)
+	    public void sendMessage(Message msg)
 	    {
 	        sendMessage(msg.command,msg.message2String());
 	    }

@@ -84,7 +84,7 @@ namespace Com.Belveza.Sgyy.Fight
 
             // A left-facing hero gets the whole layout mirrored, with both the banner and the hero
             // flipped on x.
-            if (hero.heroDir==HeroDirection.Left)
+            if (hero.heroDir==Hero.HeroDir.Left)
             {
                 bgObject.transform.localScale = new Vector3(-1, 1, 1);
                 heroParent.transform.localPosition = new Vector3(200, -133, 0);

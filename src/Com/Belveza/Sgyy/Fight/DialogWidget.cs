@@ -14,7 +14,7 @@ namespace Com.Belveza.Sgyy.Fight
             tw.value = 0;
             tw.SetOnFinished(() =>
             {
-                Com.Belveza.Sgyy.Util.ActionDelayTime.creat(gameObject, 2, () =>
+                ActionDelayTime.creat(gameObject, 2, () =>
                 {
                     gameObject.SetActive(false);
                 });

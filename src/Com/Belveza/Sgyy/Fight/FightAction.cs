@@ -7,6 +7,11 @@ namespace Com.Belveza.Sgyy.Fight
 	/// </summary>
 	public class FightAction
 	{
+		// type values: hero setup, one hero's action, round end (RecordEditor builds them).
+		public const int ACTION_OP_HEROADD = 1;
+		public const int ACTION_OP_ATTACK = 2;
+		public const int ACTION_OP_ROUND = 4;
+
 		public int type;//类型
 		public Dictionary<string,HeroData> heros;//英雄信息
 		public BuffAction[] heroBuffs;//buff操作

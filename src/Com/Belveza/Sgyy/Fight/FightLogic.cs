@@ -6,7 +6,6 @@ using Nortadex.Hero;
 using Com.Belveza.Sgyy.Http;
 using Com.Belveza.Sgyy.JsonEntity;
 using LitJson;
-using Nortadex.Hero.Manager;
 using Com.Belveza.Sgyy.Tools;
 using System.IO;
 namespace Com.Belveza.Sgyy.Fight

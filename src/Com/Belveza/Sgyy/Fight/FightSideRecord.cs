@@ -1,5 +1,4 @@
 using System;
-using Nortadex.Www.Xml;
 using System.Collections.Generic;
 
 namespace Com.Belveza.Sgyy.Fight

@@ -1,4 +1,3 @@
-using mmvc.api;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using mmvc.api;
 using mmvc.manager;
 namespace Com.Belveza.Sgyy.Fight
 {

@@ -1,4 +1,3 @@
-using mmvc.api;
 using mmvc.manager;
 using System;
 using System.Collections.Generic;

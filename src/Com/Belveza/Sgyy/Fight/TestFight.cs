@@ -2,8 +2,6 @@ using UnityEngine;
 using mmvc.manager;
 using Com.Belveza.Sgyy.Fight;
 using System.Collections.Generic;
-using Nortadex.Www.Model;
-using Nortadex.Www.Xml;
 using Nortadex.Www.System;
 using Com.Belveza.Sgyy.JsonEntity;
 

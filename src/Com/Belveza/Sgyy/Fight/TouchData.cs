@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Nortadex.prefab;
 using UnityEngine;
 
 namespace Com.Belveza.Sgyy.Fight

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Util.Http;
 using Nortadex.Www.System;
 using Com.Belveza.Sgyy.JsonEntity;
 

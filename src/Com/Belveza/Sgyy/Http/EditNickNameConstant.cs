@@ -1,7 +1,5 @@
 using System;
-using Nortadex.Gson;
 using Nortadex.Www.System;
-using Nortadex.Runtime.Http;
 
 namespace Com.Belveza.Sgyy.Http
 {

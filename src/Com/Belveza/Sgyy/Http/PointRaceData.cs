@@ -1,5 +1,6 @@
 using Com.Belveza.Sgyy.JsonEntity;
 using Com.Belveza.Sgyy.Fight;
+using FightEnd = Com.Belveza.Sgyy.Fight.FightEnd;
 using Nortadex.Www.System;
 namespace Com.Belveza.Sgyy.Http
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Nortadex.Network;
 using Nortadex.Www.System;
 using Com.Belveza.Sgyy.JsonEntity;
 

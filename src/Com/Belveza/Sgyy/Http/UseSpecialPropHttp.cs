@@ -1,5 +1,4 @@
 using LitJson;
-using Nortadex.Network;
 using Nortadex.Www.System;
 
 using Com.Belveza.Sgyy.Init;

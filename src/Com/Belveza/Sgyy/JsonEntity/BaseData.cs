@@ -67,5 +67,7 @@ namespace Com.Belveza.Sgyy.JsonEntity
         public InstanceData instance { get; set; }
         
         public List<GuildData> guildList { get; set; }
+        // Arena rank after this update.
+        public int? rank { get; set; }
     }
 }

@@ -31,6 +31,10 @@ namespace Com.Belveza.Sgyy.JsonEntity
         public int? taskPoint { get; set; }
         public int? diff { get; set; }
         public int? vipLevel { get; set; }
+        // Best and current arena rank (0 = none), and the count of records received.
+        public int topRank { get; set; }
+        public int nowRank { get; set; }
+        public int receivedRecord { get; set; }
         /// <summary>
         /// A single string as the server sends it; any splitting into hero codes happens elsewhere.
         /// </summary>

@@ -1,0 +1,8 @@
+namespace Nortadex.Util
+{
+    public enum RoleState
+    {
+        Idle,
+        Walk
+    }
+}

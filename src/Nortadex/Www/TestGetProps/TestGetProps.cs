@@ -1,0 +1,12 @@
+using Nortadex.Www.System;
+
+namespace Nortadex.Www.TestGetProps
+{
+    public class PostData : PostBaseData
+    {
+    }
+
+    public class ReturnData : ReturnBaseData
+    {
+    }
+}

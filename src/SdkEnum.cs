@@ -1,0 +1,7 @@
+public static class SdkEnum
+{
+    /// <summary>
+    /// Channel whose purchases go straight to the game server.
+    /// </summary>
+    public const SdkType JIEJING = SdkType.JIEJING;
+}

@@ -1,0 +1,1 @@
+public delegate void SdkEventBack(SdkEvent sdkEvent, object data);

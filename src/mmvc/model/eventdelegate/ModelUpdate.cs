@@ -1,0 +1,4 @@
+namespace mmvc.model.eventdelegate
+{
+    public delegate void ModelUpdate(object data);
+}
