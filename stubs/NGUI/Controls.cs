@@ -29,7 +29,7 @@ public class UIButtonColor : MonoBehaviour
 public class UIButton : UIButtonColor
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    internal bool mEnabled = true;
+    [SerializeField] internal bool mEnabled = true;
     string mNormalSprite;
 
     public bool isEnabled { get { return enabled && mEnabled; } set { mEnabled = value; } }
@@ -52,16 +52,19 @@ public class UIToggle : MonoBehaviour
     // Toggles of one non-zero group are radio buttons: setting one clears the others.
     public int group;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    bool mValue;
+    [SerializeField] bool mValue;
+    // Enabled toggles, as in NGUI.
     static readonly List<UIToggle> all = new List<UIToggle>();
+
+    void OnEnable() { all.Add(this); }
+
+    void OnDisable() { all.Remove(this); }
 
     public bool value { get { return mValue; } set { Set(value); } }
 
     public void Set(bool state)
     {
         if (mValue == state) return;
-        all.RemoveAll(t => t == null);
-        if (!all.Contains(this)) all.Add(this);
         if (state && group != 0)
             foreach (UIToggle t in all.ToArray())
                 if (t != this && t.group == group) t.Set(false);
@@ -77,14 +80,23 @@ public class UIToggle : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    string mValue = "";
+    [SerializeField] string mValue = "";
     public bool isSelected;
+    // Run when the text changes (scenes wire input checks to it).
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     // Also shown on the input's label (on this object or under it).
     public string value
     {
         get { return mValue; }
-        set { mValue = value ?? ""; UILabel l = GetComponentInChildren<UILabel>(); if (l != null) l.text = mValue; }
+        set
+        {
+            if (mValue == (value ?? "")) return;
+            mValue = value ?? "";
+            UILabel l = GetComponentInChildren<UILabel>();
+            if (l != null) l.text = mValue;
+            EventDelegate.Execute(onChange, this);
+        }
     }
 
     public string text { get { return value; } set { this.value = value; } }

@@ -1,19 +1,22 @@
 // Stand-in for NGUI's EventDelegate: a callback, or a MonoBehaviour's method called by name (how prefabs wire buttons).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
+// Serializable as in NGUI, so a prefab's wiring is copied (and retargeted) by Instantiate.
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
-    MonoBehaviour mTarget;
-    string mMethodName;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
     // The widget whose list runs: a method called by name that takes one argument gets it (or its GameObject).
     static Component mSender;
+
+    EventDelegate() { }
 
     public EventDelegate(Callback call) { mCallback = call; }
 
@@ -30,10 +33,7 @@ public class EventDelegate
             return;
         }
         if (mTarget == null) return;
-        MethodInfo m = null;
-        for (Type t = mTarget.GetType(); m == null && t != null; t = t.BaseType)
-            m = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
-                .FirstOrDefault(x => x.Name == mMethodName && x.GetParameters().Length <= 1);
+        MethodInfo m = EngineHost.Engine.FindMethod(mTarget.GetType(), mMethodName);
         if (m == null)
         {
             Debug.LogError("EventDelegate: no method " + mMethodName + " on " + mTarget.GetType().Name);

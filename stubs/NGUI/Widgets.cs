@@ -43,6 +43,7 @@ public class UISprite : UIWidget
     public string spriteName;
 }
 
+[System.Serializable]
 public class UISpriteData
 {
     public string name;
@@ -62,7 +63,7 @@ public class UIAtlas : MonoBehaviour
 
 public class UIPanel : UIRect
 {
-    float mAlpha = 1f;
+    [SerializeField] float mAlpha = 1f;
     public int depth;
     public Vector4 baseClipRegion;
 

@@ -66,10 +66,10 @@ namespace EngineHost
 				FrameCount++;
 				GameTime += DeltaTime;
 				RunStarts();
-				foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "Update");
+				foreach (MonoBehaviour mb in Live()) if (Running(mb)) Call(mb, "Update");
 				StepCoroutines();
 				RunInvokes();
-				foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "LateUpdate");
+				foreach (MonoBehaviour mb in Live()) if (Running(mb)) Call(mb, "LateUpdate");
 				KeysDown.Clear();
 				EndOfFrame();
 			}
@@ -98,6 +98,9 @@ namespace EngineHost
 				DestroyNow(d.Value);
 			}
 		}
+
+		// A script switched off earlier in the frame gets no Update.
+		static bool Running(MonoBehaviour mb) { return mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy; }
 
 		static void RunStarts()
 		{
