@@ -65,17 +65,19 @@ namespace EngineHost
 			}
 		}
 
-		// Runs at least `frames` frames, then on while a request, a tween or a scene load is in flight, up to ten
-		// seconds of game time (thirty of real time while a request waits for its reply).
+		// Runs at least `frames` frames, then on until five frames in a row had no request, tween or scene load in
+		// flight, up to ten seconds of game time (thirty of real time while a request waits for its reply).
 		static void Run(int frames)
 		{
 			float end = Engine.GameTime + 10;
 			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-			for (int i = 0; !Engine.QuitRequested && (i < frames || (Engine.Busy && (Engine.GameTime < end || (Engine.PendingRequests > 0 && clock.ElapsedMilliseconds < 30000)))); i++)
+			for (int i = 0, quiet = 0; !Engine.QuitRequested && (i < frames || quiet < 5); i++)
 			{
 				Engine.Frame();
 				// Frames take some real time too, so that the game's own threads (unzipping, file checks) keep pace.
 				System.Threading.Thread.Sleep(3);
+				quiet = Engine.Busy ? 0 : quiet + 1;
+				if (Engine.GameTime > end && (Engine.PendingRequests == 0 || clock.ElapsedMilliseconds > 30000)) break;
 			}
 		}
 

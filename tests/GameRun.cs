@@ -70,13 +70,53 @@ public sealed class GameRun : IDisposable
         }
     }
 
+    // The game kept running, for tests that change the server between commands.
+    public Screen Open() { return new Screen(Start("Game.dll", "--server " + Url + " --data " + Data + " --log off", true)); }
+
+    public sealed class Screen : IDisposable
+    {
+        readonly Process game;
+        readonly StringBuilder output = new StringBuilder();
+
+        public Screen(Process game)
+        {
+            this.game = game;
+            game.OutputDataReceived += (sender, e) => { lock (output) output.Append(e.Data).Append('\n'); };
+            game.BeginOutputReadLine();
+        }
+
+        public void Do(params string[] commands)
+        {
+            foreach (string command in commands) game.StandardInput.WriteLine(command);
+            game.StandardInput.Flush();
+        }
+
+        // What the next `show` prints, once the commands before it are done.
+        public string Show()
+        {
+            int before = Text.Length;
+            Do("show");
+            for (int i = 0; i < 600 && Text.IndexOf("== ", before) < 0; i++) System.Threading.Thread.Sleep(100);
+            System.Threading.Thread.Sleep(300);
+            return Text.Substring(before);
+        }
+
+        string Text { get { lock (output) return output.ToString(); } }
+
+        public void Dispose()
+        {
+            if (!game.HasExited) game.Kill();
+            game.Dispose();
+        }
+    }
+
     static Process Start(string dll, string args, bool screen)
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin, dll) + "\" " + args)
         {
             RedirectStandardInput = screen,
             RedirectStandardOutput = screen,
-            StandardOutputEncoding = Encoding.UTF8,
+            StandardOutputEncoding = screen ? Encoding.UTF8 : null,
             UseShellExecute = false,
             WorkingDirectory = Bin,
         };
