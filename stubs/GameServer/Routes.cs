@@ -66,6 +66,27 @@ static partial class Program
                 data[key] = account[key]?.DeepClone();
             return Ok(data);
         },
+
+        // NoticeAndRemindRData.notice: the broadcasts this account has not been sent yet (each one once).
+        ["PlayerRemindController/playerNotice"] = r =>
+        {
+            JsonArray all = state["notices"].AsArray();
+            int read = (int?)r.Account["noticeRead"] ?? 0;
+            r.Account["noticeRead"] = all.Count;
+            return Ok(new JsonObject { ["notice"] = new JsonArray(all.Skip(read).Select(n => n.DeepClone()).ToArray()) });
+        },
+
+        // NoticeAndRemindRData: the badge counts (Remind; every count present), no world boss, no red packet.
+        ["PlayerRemindController/playerRemind"] = r =>
+        {
+            JsonObject remind = new JsonObject { ["playerId"] = r.Account["player"]["playerId"].DeepClone() };
+            foreach (string key in new[] { "daily", "achieve", "pvp", "active", "mail", "signin", "mine", "pmsg", "gmsg" })
+                remind[key] = r.Account["remind"]?[key]?.DeepClone() ?? 0;
+            return Ok(new JsonObject { ["remind"] = remind, ["bossIsFight"] = 0, ["redPacket"] = 0 });
+        },
+
+        // GetActivityRData.activeList: the codes of the running activities.
+        ["PlayerActiveController/loadActive"] = r => Ok(new JsonObject { ["activeList"] = state["activeList"].DeepClone() }),
     };
 
     // The character from the seed's template: new ids, the nickname, formations pointing at the new heroes' ids.

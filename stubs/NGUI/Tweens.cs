@@ -1,5 +1,5 @@
 // Stand-in for NGUI's tweens: UITweener and TweenAlpha/Position/Scale/Rotation/Color/Transform.
-// They run over game time in Update; a Once tween disables itself at its end and then runs onFinished.
+// They run over game time in Update; a Once tween runs onFinished at its end, then disables itself unless a callback restarted it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,8 +44,8 @@ public abstract class UITweener : MonoBehaviour
         {
             mFactor = Mathf.Clamp01(mFactor);
             OnUpdate(mFactor);
-            enabled = false;
             EventDelegate.Execute(onFinished, this);
+            if (mDir > 0f ? mFactor == 1f : mFactor == 0f) enabled = false;
         }
         else OnUpdate(mFactor);
     }
