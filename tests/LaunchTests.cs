@@ -100,4 +100,74 @@ public class LaunchTests
             }
         }
     }
+
+    [Fact]
+    public void J8_CreatesACharacterWithTheRandomNameAfterAnEmptyOneIsRefused()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string[] toCreate = { "wait 3", "type inputNameObject/etUserName u2", "click btnLogin", "click btnCloseNotice", "click btnOpenGame" };
+            string screen = run.Play(Then(toCreate, "type createNameInput", "click btnCreate", "click Dice", "show", "click btnCreate", "wait 3", "wait 3", "click screen", "wait 2", "show"));
+            string name = screen.Split("createNameInput: input=\"")[1].Split('"')[0];
+            Assert.NotEqual("", name);
+            Assert.Equal("main", LastScene(screen));
+            Assert.Contains("lbNickname: \"" + name + "\"", screen);
+            Assert.Equal(name, (string)run.State["accounts"][1]["player"]["nickname"]);
+        }
+    }
+
+    [Fact]
+    public void J9_PlaysTheChapterIntroThenTheMainScreen()
+    {
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["player"]["tasks"] = "{\"0101\":1}"))
+        {
+            string screen = run.Play(Then(ToServerList, "click btnOpenGame", "show", "wait 3", "show", "click screen", "wait 2", "show"));
+            Assert.Contains("title: \"黄巾之乱\"", screen);
+            Assert.Contains("== level_1_1", screen);
+            Assert.Contains("textTrans/content: \"东汉末年", screen);
+            Assert.Equal("main", LastScene(screen));
+        }
+    }
+
+    [Fact]
+    public void J10_LogsOutFromTheSettingsPageToTheLoginScene()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string screen = run.Play(Then(ToServerList, "click btnOpenGame", "wait 3", "click btnCheck", "show", "click btnBackLogin", "show"));
+            Assert.Contains("playerName: \"桃园游侠\"", screen);
+            Assert.Equal("login", LastScene(screen));
+            Assert.Contains("etUserName: input=\"u1\"", screen.Split("== login").Last());
+        }
+    }
+
+    [Fact]
+    public void J12_AnExpiredSessionRestartsAtTheLoadingScene()
+    {
+        using (GameRun run = new GameRun())
+        using (GameRun.Screen screen = run.Open())
+        {
+            screen.Do(Then(ToServerList, "click btnOpenGame", "wait 3", "click activityList/btnClose"));
+            Assert.Contains("== main", screen.Show());
+            run.StopServer();
+            run.StartServer();
+            screen.Do("wait 6");
+            Assert.Contains("登录已失效", screen.Show());
+            screen.Do("click btnRetry", "wait 3");
+            Assert.Contains("== login", screen.Show());
+        }
+    }
+
+    [Fact]
+    public void J13_OlderLoginRegisterFindPasswordServerAndEnterScenes()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string screen = run.Play("wait 3", "click btnRegist", "show", "click btnBack", "click btnFindPassword", "show", "click btnBack",
+                "click loginPanel/btnServer", "show", "click btnServer", "show", "click btnEnter", "show");
+            Assert.Equal(new[] { "regist", "findPassword", "server", "enter", "level_1" }, screen.Split("== ").Skip(1).Select(s => s.Split('\n')[0]));
+            screen = run.Play("wait 3", "type loginPanel/etUserName u1", "click btnEnter", "show");
+            Assert.Contains("heroParent/liu_bei", screen);
+        }
+    }
 }
