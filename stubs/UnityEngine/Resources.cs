@@ -90,7 +90,7 @@ namespace EngineHost
 			{
 				GameObject root = null;
 				List<KeyValuePair<Component, string>> pending = new List<KeyValuePair<Component, string>>();
-				HashSet<string> explicitFields = new HashSet<string>();
+				HashSet<KeyValuePair<Component, string>> explicitFields = new HashSet<KeyValuePair<Component, string>>();
 				foreach (string raw in lines)
 				{
 					string line = raw.Trim();
@@ -128,7 +128,7 @@ namespace EngineHost
 						int eq = assignment.IndexOf('=');
 						string field = assignment.Substring(0, eq).Trim();
 						SetField(p.Key, field, assignment.Substring(eq + 1).Trim(), root);
-						explicitFields.Add(p.Key.GetHashCode() + ":" + field);
+						explicitFields.Add(new KeyValuePair<Component, string>(p.Key, field));
 					}
 				foreach (Component c in root.GetComponentsInChildren<Component>(true))
 					if (!(c is Transform)) Bind(c, root, explicitFields);
@@ -202,11 +202,11 @@ namespace EngineHost
 			return Activator.CreateInstance(type, target, method);
 		}
 
-		static void Bind(Component c, GameObject root, HashSet<string> explicitFields)
+		static void Bind(Component c, GameObject root, HashSet<KeyValuePair<Component, string>> explicitFields)
 		{
 			foreach (FieldInfo f in Engine.SerializedFields(c.GetType()))
 			{
-				if (explicitFields.Contains(c.GetHashCode() + ":" + f.Name)) continue;
+				if (explicitFields.Contains(new KeyValuePair<Component, string>(c, f.Name))) continue;
 				Type type = f.FieldType;
 				Type element = type.IsArray ? type.GetElementType() : null;
 				if (!typeof(Object).IsAssignableFrom(element ?? type)) continue;
