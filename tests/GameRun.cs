@@ -12,17 +12,23 @@ using System.Text.Json.Nodes;
 public sealed class GameRun : IDisposable
 {
     static readonly string Bin = AppContext.BaseDirectory;
-    public readonly int Port;
+    public int Port { get; private set; }
     public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"), "data");
     Process server;
 
     // seedEdit changes a copy of the server's seed before the server starts.
     public GameRun(Action<JsonObject> seedEdit = null)
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        // A free port below the ephemeral range, where the game's own outgoing connections take theirs.
+        for (Random random = new Random(); Port == 0; )
+            try
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, random.Next(20000, 32000));
+                probe.Start();
+                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            catch (SocketException) { }
         Directory.CreateDirectory(Data);
         string seed = Path.Combine(Bin, "seed.json");
         if (seedEdit != null)
@@ -38,10 +44,9 @@ public sealed class GameRun : IDisposable
     public void StartServer(string seed = null)
     {
         server = Start("GameServer.dll", Port + " " + (seed ?? Path.Combine(Bin, "seed.json")), false);
-        using (HttpClient client = new HttpClient())
-            for (int i = 0; ; i++)
-                try { client.GetStringAsync(Url + "state").Wait(); return; }
-                catch (Exception) { if (i > 100) throw; System.Threading.Thread.Sleep(100); }
+        // Its first line says it listens; a connection made while HttpListener starts can crash it.
+        if (server.StandardOutput.ReadLine() == null) throw new IOException("the server stand-in did not start");
+        server.StandardOutput.ReadToEndAsync();
     }
 
     public void StopServer()
@@ -115,8 +120,8 @@ public sealed class GameRun : IDisposable
         ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin, dll) + "\" " + args)
         {
             RedirectStandardInput = screen,
-            RedirectStandardOutput = screen,
-            StandardOutputEncoding = screen ? Encoding.UTF8 : null,
+            RedirectStandardOutput = true,
+            StandardOutputEncoding = Encoding.UTF8,
             UseShellExecute = false,
             WorkingDirectory = Bin,
         };
