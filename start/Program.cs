@@ -65,18 +65,20 @@ namespace EngineHost
 			}
 		}
 
-		// Runs at least `frames` frames, then on until five frames in a row had no request, tween or scene load in
-		// flight, up to ten seconds of game time (thirty of real time while a request waits for its reply).
+		// Runs at least `frames` frames, then on until nothing has been in flight (a request, a tween, a scene load) for
+		// five frames and a tenth of a second, up to ten seconds of game time (thirty of real time while a request waits
+		// for its reply). Frames take some real time too, so that the game's own threads (unzipping, file checks) keep pace.
 		static void Run(int frames)
 		{
 			float end = Engine.GameTime + 10;
 			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-			for (int i = 0, quiet = 0; !Engine.QuitRequested && (i < frames || quiet < 5); i++)
+			long quietSince = 0;
+			for (int i = 0, quiet = 0; !Engine.QuitRequested && (i < frames || quiet < 5 || clock.ElapsedMilliseconds - quietSince < 100); i++)
 			{
 				Engine.Frame();
-				// Frames take some real time too, so that the game's own threads (unzipping, file checks) keep pace.
 				System.Threading.Thread.Sleep(3);
-				quiet = Engine.Busy ? 0 : quiet + 1;
+				if (Engine.Busy) { quiet = 0; quietSince = clock.ElapsedMilliseconds; }
+				else quiet++;
 				if (Engine.GameTime > end && (Engine.PendingRequests == 0 || clock.ElapsedMilliseconds > 30000)) break;
 			}
 		}
