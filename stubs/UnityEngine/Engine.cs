@@ -16,7 +16,6 @@ namespace EngineHost
 		// Frames run under this lock; engine calls from the game's own threads take it too.
 		public static readonly object Sync = new object();
 		public static readonly List<Func<bool>> BusyChecks = new List<Func<bool>>();
-		public static int FrameCount;
 		public static float DeltaTime = 1f / 30f;
 		public static float GameTime;
 		public static int PendingRequests;
@@ -63,7 +62,6 @@ namespace EngineHost
 		{
 			lock (Sync)
 			{
-				FrameCount++;
 				GameTime += DeltaTime;
 				RunStarts();
 				foreach (MonoBehaviour mb in Live()) if (Running(mb)) Call(mb, "Update");
@@ -476,7 +474,7 @@ namespace EngineHost
 		}
 
 		// Awake/OnEnable for the scripts of a freshly built hierarchy, as Unity does after loading it.
-		public static void Wake(GameObject root)
+		static void Wake(GameObject root)
 		{
 			lock (Sync)
 				if (root.activeInHierarchy)
