@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -12,6 +13,15 @@ using System.Text.Json.Nodes;
 public sealed class GameRun : IDisposable
 {
     static readonly string Bin = AppContext.BaseDirectory;
+    // Logs in the seeded account u1 and enters the main scene, with the day's activity page closed.
+    public static readonly string[] ToMain = { "wait 3", "type inputNameObject/etUserName u1", "click btnLogin", "click btnCloseNotice",
+        "click btnOpenGame", "wait 3", "click activityList/btnClose" };
+
+    public static string[] Then(string[] first, params string[] more) { return first.Concat(more).ToArray(); }
+
+    // The part of the screen after the last `show`.
+    public static string Last(string screen) { return screen.Substring(screen.LastIndexOf("== ")); }
+
     public int Port { get; private set; }
     public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"), "data");
     Process server;

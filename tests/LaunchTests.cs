@@ -147,7 +147,7 @@ public class LaunchTests
         using (GameRun run = new GameRun())
         using (GameRun.Screen screen = run.Open())
         {
-            screen.Do(Then(ToServerList, "click btnOpenGame", "wait 3", "click activityList/btnClose"));
+            screen.Do(GameRun.ToMain);
             Assert.Contains("== main", screen.Show());
             run.StopServer();
             run.StartServer();

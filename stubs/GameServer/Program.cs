@@ -6,6 +6,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Encodings.Web;
@@ -35,6 +36,11 @@ static partial class Program
         state = JsonNode.Parse(File.ReadAllText(args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "seed.json"))).AsObject();
         foreach (JsonNode name in state["packages"].AsArray())
             BuildPackage((string)name);
+        // Each area's routes stand in a file of their own, in a dictionary named <area>Routes.
+        foreach (FieldInfo field in typeof(Program).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+            if (field.Name.EndsWith("Routes") && field.GetValue(null) is Dictionary<string, Func<Req, object>> more)
+                foreach (KeyValuePair<string, Func<Req, object>> route in more)
+                    routes.Add(route.Key, route.Value);
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
@@ -106,6 +112,31 @@ static partial class Program
         foreach (string f in fields)
             player[f] = account["player"][f]?.DeepClone();
         return Ok(new JsonObject { ["player"] = player });
+    }
+
+    // Takes n of a player field (silver, gold, honor, vitality, taskPoint, ...) if the player has that much.
+    static bool Spend(JsonObject account, string field, int n)
+    {
+        int have = (int?)account["player"][field] ?? 0;
+        if (have < n)
+            return false;
+        account["player"][field] = have - n;
+        return true;
+    }
+
+    // Adds n (takes, if n < 0) of a prop or an equipment by its code: list is "props" or "equips". Returns the entry,
+    // as the client's PlayerProp / PlayerEquip.
+    static JsonObject AddItem(JsonObject account, string list, string code, int n)
+    {
+        string key = list == "props" ? "prop" : "equip";
+        JsonObject item = account[list].AsArray().Select(i => i.AsObject()).FirstOrDefault(i => (string)i[key + "Code"] == code);
+        if (item == null)
+        {
+            item = new JsonObject { ["player" + char.ToUpper(key[0]) + key.Substring(1) + "Id"] = NewId(), [key + "Code"] = code, ["num"] = 0 };
+            account[list].AsArray().Add(item);
+        }
+        item["num"] = (int)item["num"] + n;
+        return item;
     }
 
     static int NewId()
