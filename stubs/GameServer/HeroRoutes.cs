@@ -265,7 +265,7 @@ static partial class Program
     static JsonObject RecruitState(JsonObject account)
     {
         long wait = ((long?)account["goldRecruitAt"] ?? 0) - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        return new JsonObject { ["freeRecurit"] = (int?)account["freeRecruit"] ?? (int)state["freeRecruits"], ["goldRecurit"] = Math.Max(0, wait) };
+        return new JsonObject { ["freeRecurit"] = (int?)account["freeRecruit"] ?? (int)state["freeRecruits"], ["goldRecurit"] = (int)Math.Max(0, wait) };
     }
 
     // times draws from the seed's recruit pool, given to the account; data.changeInfo.rewards lists them.
