@@ -76,13 +76,13 @@ static partial class Program
             return Ok(new JsonObject { ["notice"] = new JsonArray(all.Skip(read).Select(n => n.DeepClone()).ToArray()) });
         },
 
-        // NoticeAndRemindRData: the badge counts (Remind; every count present), no world boss, no red packet.
+        // NoticeAndRemindRData: the badge counts (Remind; every count present), no world boss, 1 while a red packet waits.
         ["PlayerRemindController/playerRemind"] = r =>
         {
             JsonObject remind = new JsonObject { ["playerId"] = r.Account["player"]["playerId"].DeepClone() };
             foreach (string key in new[] { "daily", "achieve", "pvp", "active", "mail", "signin", "mine", "pmsg", "gmsg" })
                 remind[key] = r.Account["remind"]?[key]?.DeepClone() ?? 0;
-            return Ok(new JsonObject { ["remind"] = remind, ["bossIsFight"] = 0, ["redPacket"] = 0 });
+            return Ok(new JsonObject { ["remind"] = remind, ["bossIsFight"] = 0, ["redPacket"] = RedPacket(r.Account) == null ? 0 : 1 });
         },
 
         // GetActivityRData.activeList: the codes of the running activities.
