@@ -231,13 +231,13 @@ static partial class Program
     static JsonObject Give(JsonObject account, JsonArray rewards)
     {
         List<string> fields = new List<string>();
-        JsonObject lists = new JsonObject();
+        JsonArray props = new JsonArray(), equips = new JsonArray();
         foreach (JsonNode reward in rewards)
         {
             string type = (string)reward["type"];
             int num = (int)reward["num"];
             if (type == "prop" || type == "equip")
-                ((JsonArray)(lists[type + "s"] ??= new JsonArray())).Add(AddItem(account, type + "s", (string)reward["code"], num).DeepClone());
+                (type == "prop" ? props : equips).Add(AddItem(account, type + "s", (string)reward["code"], num).DeepClone());
             else
             {
                 account["player"][type] = ((int?)account["player"][type] ?? 0) + num;
@@ -245,11 +245,10 @@ static partial class Program
             }
         }
         JsonObject reply = PlayerUpdate(account, fields.ToArray());
-        foreach (KeyValuePair<string, JsonNode> list in lists.ToList())
-        {
-            lists.Remove(list.Key);
-            reply["data"][list.Key] = list.Value;
-        }
+        if (props.Count > 0)
+            reply["data"]["props"] = props;
+        if (equips.Count > 0)
+            reply["data"]["equips"] = equips;
         reply["data"]["changeInfo"] = new JsonObject { ["rewards"] = rewards.DeepClone() };
         return reply;
     }
