@@ -136,10 +136,13 @@ namespace EngineHost
 		{
 			lock (Engine.Sync)
 			{
+				// PATH#N: the Nth of the objects PATH names, in the order `show` prints them (rows of a list share a name).
+				int hash = path.LastIndexOf('#'), n = 0;
+				if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
 				List<KeyValuePair<string, GameObject>> all = Objects();
 				List<KeyValuePair<string, GameObject>> found = all.Where(o => o.Key == path).ToList();
 				if (found.Count == 0) found = all.Where(o => o.Key.EndsWith("/" + path)).ToList();
-				if (found.Count == 1) return found[0].Value;
+				if (n > 0 ? n <= found.Count : found.Count == 1) return found[Math.Max(n, 1) - 1].Value;
 				if (found.Count == 0) throw new ArgumentException("no active object " + path);
 				throw new ArgumentException(path + " is not unique: " + string.Join(", ", found.Select(o => o.Key)));
 			}

@@ -82,6 +82,7 @@ static partial class Program
             JsonObject remind = new JsonObject { ["playerId"] = r.Account["player"]["playerId"].DeepClone() };
             foreach (string key in new[] { "daily", "achieve", "pvp", "active", "mail", "signin", "mine", "pmsg", "gmsg" })
                 remind[key] = r.Account["remind"]?[key]?.DeepClone() ?? 0;
+            SocialRemind(r.Account, remind);
             return Ok(new JsonObject { ["remind"] = remind, ["bossIsFight"] = 0, ["redPacket"] = 0 });
         },
 
