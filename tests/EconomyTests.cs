@@ -236,7 +236,7 @@ public class EconomyTests
     [Fact]
     public void J133_TheWaitingRedPacketShowsItsButtonAndOpensForGold()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(seed => seed["redPacket"]["to"] = new JsonArray("u1")))
         {
             string screen = run.Play(Then(ToMain, "show", "click redMoneyBtn", "show", "click btnOpen", "show"));
             string[] shows = screen.Split("== ");

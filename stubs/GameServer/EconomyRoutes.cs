@@ -138,7 +138,7 @@ static partial class Program
             return Give(r.Account, new JsonArray(next.Value.DeepClone()));
         },
 
-        // GetRedPacketRData: the seeded red packet until this account has opened it.
+        // GetRedPacketRData: the red packet waiting for this account, if any.
         ["RedPacketController/redPacketComming"] = r => Ok(new JsonObject { ["redPacket"] = RedPacket(r.Account)?.DeepClone() }),
 
         ["RedPacketController/getRedPacket"] = r =>
@@ -221,9 +221,11 @@ static partial class Program
         return cases;
     }
 
+    // The seed's red packet waits for the accounts it is sent to (by channelUId) until opened.
     static JsonNode RedPacket(JsonObject account)
     {
-        return account["redPacketTaken"] == null ? state["redPacket"] : null;
+        JsonNode packet = state["redPacket"];
+        return account["redPacketTaken"] == null && packet?["to"].AsArray().Any(u => (string)u == (string)account["channelUId"]) == true ? packet : null;
     }
 
     // Gives rewards (Reward: type, code, num): a prop or an equipment by its code, else the player field of that name
