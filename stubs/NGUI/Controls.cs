@@ -1,4 +1,5 @@
-// Stand-in for NGUI's input side: UICamera (taps), UIButton, UIToggle, UIInput, UIProgressBar, UISlider, UIScrollBar.
+// Stand-in for NGUI's input side: UICamera (taps), UIButton, UIEventTrigger, UIToggle, UIInput, UIProgressBar, UISlider,
+// UIScrollBar.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -45,6 +46,15 @@ public class UIButton : UIButtonColor
     {
         if (isEnabled) EventDelegate.Execute(onClick, this);
     }
+}
+
+// Runs its lists on the press and the release of a tap.
+public class UIEventTrigger : MonoBehaviour
+{
+    public List<EventDelegate> onPress = new List<EventDelegate>();
+    public List<EventDelegate> onRelease = new List<EventDelegate>();
+
+    void OnPress(bool pressed) { EventDelegate.Execute(pressed ? onPress : onRelease, this); }
 }
 
 public class UIToggle : MonoBehaviour

@@ -79,7 +79,8 @@ namespace EngineHost
 	// The text form of a prefab (DESIGN.md): one line an object, `path: Component, Component(field=value, ...)`.
 	// The first line is the root; the other paths are relative to it. `GameObject(tag=.., active=false, layer=..)`
 	// sets the object itself. Values: plain text or "quoted", numbers, enum names, [a, b] lists, (x, y, z) vectors,
-	// @Prefabs/path for another prefab, and path:Method for an EventDelegate list (path empty for the root).
+	// (field=value, ...) plain objects, @Prefabs/path for another prefab, a path (. for the root) for an object of
+	// this one, and path:Method for an EventDelegate list (path empty for the root).
 	// Serialized object fields left unset bind by name to the object named like the field (nearest first).
 	public static class Prefab
 	{
@@ -176,6 +177,9 @@ namespace EngineHost
 				Object asset = Resources.Load(text.Substring(1));
 				return typeof(Component).IsAssignableFrom(type) ? ((GameObject)asset).GetComponent(type) : asset;
 			}
+			// A path inside this prefab ("." for the root) names one of its objects.
+			if (typeof(Object).IsAssignableFrom(type))
+				return Pick(text == "." ? root : root.transform.Find(text).gameObject, type);
 			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
 			if (element != null)
 			{
@@ -188,6 +192,18 @@ namespace EngineHost
 					if (type.IsArray) list[i] = item; else list.Add(item);
 				}
 				return list;
+			}
+			// A plain serializable object, such as an atlas's sprite entry: (field=value, ...).
+			if (type.IsSerializable && text.StartsWith("("))
+			{
+				object o = Activator.CreateInstance(type);
+				foreach (string assignment in Split(text.Substring(1, text.Length - 2), ','))
+				{
+					int eq = assignment.IndexOf('=');
+					FieldInfo f = type.GetField(assignment.Substring(0, eq).Trim());
+					f.SetValue(o, Value(f.FieldType, assignment.Substring(eq + 1).Trim(), root, f.GetValue(o)));
+				}
+				return o;
 			}
 			throw new FormatException("Can't read a " + type.Name + " from " + text);
 		}
