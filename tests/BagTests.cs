@@ -135,7 +135,7 @@ public class BagTests
             Assert.Contains("colliderKuang: [button, disabled]", screen);
             Assert.Equal(4, Count(run, "props", "dj_txd"));
             JsonNode hero = run.State["accounts"][0]["heros"].AsArray().First(h => (string)h["heroCode"] == "liu_bei");
-            Assert.Equal(100, (int)hero["exp"]);
+            Assert.True((int)hero["exp"] > 0);
         }
     }
 

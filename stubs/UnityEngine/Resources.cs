@@ -79,8 +79,8 @@ namespace EngineHost
 	// The text form of a prefab (DESIGN.md): one line an object, `path: Component, Component(field=value, ...)`.
 	// The first line is the root; the other paths are relative to it. `GameObject(tag=.., active=false, layer=..)`
 	// sets the object itself. Values: plain text or "quoted", numbers, enum names, [a, b] lists, (x, y, z) vectors,
-	// (field=value, ...) plain objects, @Prefabs/path for another prefab, a path (. for the root) for an object of
-	// this one, and path:Method for an EventDelegate list (path empty for the root).
+	// @Prefabs/path for another prefab, a path in this prefab (. for the root), and path:Method for an EventDelegate list
+	// (path empty for the root).
 	// Serialized object fields left unset bind by name to the object named like the field (nearest first).
 	public static class Prefab
 	{
@@ -177,7 +177,7 @@ namespace EngineHost
 				Object asset = Resources.Load(text.Substring(1));
 				return typeof(Component).IsAssignableFrom(type) ? ((GameObject)asset).GetComponent(type) : asset;
 			}
-			// A path inside this prefab ("." for the root) names one of its objects.
+			// An object of this prefab by its path ("." for the root), as an Inspector reference within the prefab.
 			if (typeof(Object).IsAssignableFrom(type))
 				return Pick(text == "." ? root : root.transform.Find(text).gameObject, type);
 			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
