@@ -54,8 +54,6 @@ static partial class Program
             string code = (string)item["equipCode"];
             JsonObject equip = TextData("equip")[code].AsObject();
             int star = (int)equip["starLevel"], quality = (int)equip["equipQuality"];
-            if (star < 2 || quality < 2)
-                return Err(1, "该装备不能分解");
             int cost = new[] { 1000, 4000, 50, 100 }[quality - 2];
             int stones = new[,] { { 10, 40, 0, 0, 0 }, { 15, 60, 180, 0, 0 }, { 20, 80, 240, 640, 0 }, { 30, 120, 360, 960, 0 } }[quality - 2, star - 2];
             string money = cost > 100 ? "silver" : "gold";
@@ -90,8 +88,6 @@ static partial class Program
             int quality = int.Parse((string)r.Json["quality"]);
             bool perfect = (string)r.Json["perfactMelt"] == "2";
             List<string> ids = r.Json["playerEquipIds"].AsArray().Select(i => (string)i).ToList();
-            if (ids.Count != 5 || quality < 2 || quality > 4)
-                return Err(1, "需要放入5件同品质装备");
             List<JsonObject> items = ids.Select(id => FindItem(r.Account, "equips", id)).ToList();
             if (items.Any(i => i == null || (int)i["num"] < ids.Count(id => id == i["playerEquipId"].ToString())))
                 return Err(1, "装备数量不足");
