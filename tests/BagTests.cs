@@ -198,4 +198,19 @@ public class BagTests
             Assert.Equal(9000, (int)Player(run)["silver"]);
         }
     }
+
+    [Fact]
+    public void J45_ShowsThePropAndTheEquipmentOfAMailsRewards()
+    {
+        using (GameRun run = new GameRun(seed => seed["mails"][0]["rewards"].AsArray().Add(new JsonObject { ["type"] = "equip", ["code"] = "zb_tj_1", ["num"] = 1 })))
+        {
+            string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnEmail", "click mailGameObject(Clone)#3", "click isd/1", "show",
+                "click itemDetails(Clone)/btnClose", "click isd/2", "show")).Split("== ");
+            Assert.Contains("itemDetails(Clone)/nameLB: \"回城符\"", screens[1]);
+            Assert.Contains("itemDetails(Clone)/infoLB: \"使用后立即返回出生的城镇。\"", screens[1]);
+            Assert.Contains("itemDetails(Clone)/nameLB: \"铁剑\"", screens[2]);
+            Assert.Contains("equipInfoLBs/0: \"物攻 +20\"", screens[2]);
+            Assert.DoesNotContain("infoLB", screens[2]);
+        }
+    }
 }
