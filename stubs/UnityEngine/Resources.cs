@@ -193,6 +193,18 @@ namespace EngineHost
 				}
 				return list;
 			}
+			// A plain serializable object, such as an atlas's sprite entry: (field=value, ...).
+			if (type.IsSerializable && text.StartsWith("("))
+			{
+				object o = Activator.CreateInstance(type);
+				foreach (string assignment in Split(text.Substring(1, text.Length - 2), ','))
+				{
+					int eq = assignment.IndexOf('=');
+					FieldInfo f = type.GetField(assignment.Substring(0, eq).Trim());
+					f.SetValue(o, Value(f.FieldType, assignment.Substring(eq + 1).Trim(), root, f.GetValue(o)));
+				}
+				return o;
+			}
 			throw new FormatException("Can't read a " + type.Name + " from " + text);
 		}
 
