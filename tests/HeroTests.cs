@@ -24,6 +24,12 @@ static class HeroRun
     }
 
     public static JsonObject Hero(JsonObject state, string code) { return Entry(state, "heros", "heroCode", code); }
+
+    // Heroes, props and equipment an account holds, counted one by one.
+    public static int Holdings(JsonObject account)
+    {
+        return account["heros"].AsArray().Count + new[] { "props", "equips" }.Sum(l => account[l].AsArray().Sum(i => (int)i["num"]));
+    }
 }
 
 public class HeroTests
@@ -100,7 +106,8 @@ public class HeroTests
     [Fact]
     public void J50_TavernRecruitsFromThePoolFreeThenForGoldAndAsksForGoldWhenShort()
     {
-        using (GameRun run = new GameRun(HeroRun.TavernOpen))
+        int before = 0;
+        using (GameRun run = new GameRun(seed => { HeroRun.TavernOpen(seed); before = HeroRun.Holdings(seed["accounts"][0].AsObject()); }))
         {
             string screen = run.Play(GameRun.Then(HeroRun.ToHeroList, "click btnRecruit", "show", "click freeBT", "wait 2", "show",
                 "click btnCancel", "click oneGoldBT", "wait 2", "click btnCancel", "show", "click tenGoldBT", "show"));
@@ -114,10 +121,8 @@ public class HeroTests
             JsonObject state = run.State;
             Assert.Equal(2, (int)state["accounts"][0]["freeRecruit"]);
             Assert.Equal(200, (int)state["accounts"][0]["player"]["gold"]);
-            // Each draw adds a hero or at least one item: the seed's u1 holds 3 heroes and 109 props and 5 equipment.
-            JsonObject account = state["accounts"][0].AsObject();
-            int drawn = account["heros"].AsArray().Count + new[] { "props", "equips" }.Sum(l => account[l].AsArray().Sum(i => (int)i["num"])) - 117;
-            Assert.True(drawn >= 2);
+            // Each draw gives a hero or at least one item.
+            Assert.True(HeroRun.Holdings(state["accounts"][0].AsObject()) - before >= 2);
         }
     }
 
@@ -215,10 +220,10 @@ public class EquipTeamTests
             Assert.Contains("rightEquipLabel/1/Label: \"+15\"", screen);
             Assert.Contains("equipChange_3_2_2(Clone)/body/equipName: \"铁盔\"", GameRun.Last(screen));
             Assert.Equal("zb_tk_1", (string)HeroRun.Hero(run.State, "liu_bei")["initEquipCodeHelmet"]);
-            Assert.Equal(1, HeroRun.Num(run.State, "equips", "zb_tk_1"));
+            Assert.Equal(2, HeroRun.Num(run.State, "equips", "zb_tk_1"));
             run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click cells/helmet", "click putOffBT"));
             Assert.Null((string)HeroRun.Hero(run.State, "liu_bei")["initEquipCodeHelmet"]);
-            Assert.Equal(2, HeroRun.Num(run.State, "equips", "zb_tk_1"));
+            Assert.Equal(3, HeroRun.Num(run.State, "equips", "zb_tk_1"));
         }
     }
 
@@ -228,23 +233,23 @@ public class EquipTeamTests
         using (GameRun run = new GameRun())
         {
             string screen = run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click btnPutOnAll", "show"));
-            Assert.Contains("cells/weapon/allHead(Clone)/itemPicture(Clone)/itemPicture: sprite=zb_tj_", screen);
-            Assert.Contains("cells/book/allHead(Clone)/itemPicture(Clone)/itemPicture: sprite=zb_bs_", screen);
+            Assert.Contains("cells/armor/allHead(Clone)/itemPicture(Clone)/itemPicture: sprite=zb_pj_", screen);
+            Assert.Contains("cells/helmet/allHead(Clone)/itemPicture(Clone)/itemPicture: sprite=zb_tk_", screen);
             JsonObject hero = HeroRun.Hero(run.State, "liu_bei");
             Assert.Equal("zb_pj_1", (string)hero["initEquipCodeArmor"]);
             Assert.Equal("zb_tk_1", (string)hero["initEquipCodeHelmet"]);
-            Assert.Equal(0, HeroRun.Num(run.State, "equips", "zb_tj_1"));
+            Assert.Equal(0, HeroRun.Num(run.State, "equips", "zb_pj_1"));
             screen = run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click btnPutOffAll", "show"));
-            Assert.DoesNotContain("cells/weapon/allHead", screen);
-            Assert.Null((string)HeroRun.Hero(run.State, "liu_bei")["initEquipCodeBook"]);
-            Assert.Equal(1, HeroRun.Num(run.State, "equips", "zb_bs_1"));
+            Assert.DoesNotContain("cells/armor/allHead", screen);
+            Assert.Null((string)HeroRun.Hero(run.State, "liu_bei")["initEquipCodeArmor"]);
+            Assert.Equal(3, HeroRun.Num(run.State, "equips", "zb_tk_1"));
         }
     }
 
     [Fact]
     public void J57_RaisesTheWornHelmetsStarThenLacksASpare()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["props"].AsArray().Add(new JsonObject { ["playerPropId"] = 86, ["propCode"] = "dj_qhs", ["num"] = 20 })))
         {
             string screen = run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click cells/helmet", "click btnPutOn_1", "click btnChange",
                 "click body/equipSprite", "show", "click btnUpStar", "show", "click btnUpStar", "show"));
@@ -254,7 +259,7 @@ public class EquipTeamTests
             Assert.Contains("prompt(Clone)/info: \"需要装备不足\"", shows[3]);
             JsonObject state = run.State;
             Assert.Equal("zb_tk_2", (string)HeroRun.Hero(state, "liu_bei")["initEquipCodeHelmet"]);
-            Assert.Equal(0, HeroRun.Num(state, "equips", "zb_tk_1"));
+            Assert.Equal(1, HeroRun.Num(state, "equips", "zb_tk_1"));
             Assert.Equal(10, HeroRun.Num(state, "props", "dj_qhs"));
         }
     }

@@ -3,7 +3,6 @@
 // the TextData files it ships (linked beside this program).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -21,7 +20,6 @@ static partial class Program
     // PlayerHero's equipment fields, by equipType - 1.
     static readonly string[] equipSlots = { "Weapon", "Armor", "Helmet", "Amulet", "Book", "Horse" };
     static readonly Random recruitRandom = new Random(1);
-    static readonly Dictionary<string, JsonObject> textData = new Dictionary<string, JsonObject>();
 
     static readonly Dictionary<string, Func<Req, object>> heroRoutes = new Dictionary<string, Func<Req, object>>
     {
@@ -225,17 +223,6 @@ static partial class Program
             return Ok(new JsonObject { ["formations"] = changed });
         },
     };
-
-    // A file of the client's TextData, as its loaders read it.
-    static JsonObject TextData(string name)
-    {
-        lock (textData)
-        {
-            if (!textData.ContainsKey(name))
-                textData[name] = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "TextData", name + ".txt"))).AsObject();
-            return textData[name];
-        }
-    }
 
     // The entry of an account's list (heros, props, equips, formations) whose field holds this value (a request's ids
     // come as text).
