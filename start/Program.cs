@@ -15,6 +15,7 @@ namespace EngineHost
 	{
 		static string server = "http://127.0.0.1:8080/";
 		static string scene;
+		static string sdk = "None";
 
 		public static int Main(string[] args)
 		{
@@ -24,6 +25,7 @@ namespace EngineHost
 				if (args[i] == "--server") server = args[i + 1].TrimEnd('/') + "/";
 				else if (args[i] == "--data") data = args[i + 1];
 				else if (args[i] == "--log") UnityEngine.Debug.quiet = args[i + 1] == "off";
+				else if (args[i] == "--sdk") sdk = args[i + 1];
 			}
 			Console.OutputEncoding = Encoding.UTF8;
 			Directory.CreateDirectory(data);
@@ -57,7 +59,7 @@ namespace EngineHost
 		static void Build(string name)
 		{
 			scene = name;
-			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".scene")).Replace("{server}", server);
+			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".scene")).Replace("{server}", server).Replace("{sdk}", sdk);
 			foreach (string block in text.Split(new[] { "\n---" }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				GameObject template = Prefab.Parse(block.Split('\n'), name);

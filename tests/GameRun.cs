@@ -23,6 +23,8 @@ public sealed class GameRun : IDisposable
     public static string Last(string screen) { return screen.Substring(screen.LastIndexOf("== ")); }
 
     public int Port { get; private set; }
+    // More options of the game's start, such as "--sdk YiJie".
+    public string Options = "";
     public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"), "data");
     Process server;
 
@@ -75,7 +77,7 @@ public sealed class GameRun : IDisposable
     // Runs the game with these commands (one a line) and returns what the screen printed.
     public string Play(params string[] commands)
     {
-        using (Process game = Start("Game.dll", "--server " + Url + " --data " + Data + " --log off", true))
+        using (Process game = Start("Game.dll", "--server " + Url + " --data " + Data + " --log off " + Options, true))
         {
             game.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
             game.StandardInput.Close();
@@ -86,7 +88,7 @@ public sealed class GameRun : IDisposable
     }
 
     // The game kept running, for tests that change the server between commands.
-    public Screen Open() { return new Screen(Start("Game.dll", "--server " + Url + " --data " + Data + " --log off", true)); }
+    public Screen Open() { return new Screen(Start("Game.dll", "--server " + Url + " --data " + Data + " --log off " + Options, true)); }
 
     public sealed class Screen : IDisposable
     {

@@ -64,6 +64,7 @@ namespace EngineHost
 			{
 				GameTime += DeltaTime;
 				RunStarts();
+				NativePlugins.Deliver();
 				foreach (MonoBehaviour mb in Live()) if (Running(mb)) Call(mb, "Update");
 				StepCoroutines();
 				RunInvokes();

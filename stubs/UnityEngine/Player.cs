@@ -1,11 +1,12 @@
 // Stand-in for Unity's player services: Application, Time, Screen, Input, PlayerPrefs (a JSON file in
 // persistentDataPath), Debug (stderr), WWW (real HTTP through HttpClient, file:// from disk), and the components
-// that only hold settings here (Camera, Renderer, colliders, AudioSource), plus Android's Java bridge, which does
-// nothing here.
+// that only hold settings here (Camera, Renderer, colliders, AudioSource), Android's Java bridge, which does
+// nothing here, and UnitySendMessage, the player's call that native plug-ins answer through.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Runtime.InteropServices;
 using System.Text.Json;
 using EngineHost;
 
@@ -192,7 +193,8 @@ namespace UnityEngine
 	{
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
 		public void CallStatic(string methodName, params object[] args) { }
-		public T GetStatic<T>(string fieldName) { return default(T); }
+		// A static Java object, such as the current activity, is an object whose raw pointer is null.
+		public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T); }
 		public IntPtr GetRawObject() { return IntPtr.Zero; }
 		public void Call(string methodName, params object[] args) { }
 		public void Dispose() { }
@@ -201,5 +203,55 @@ namespace UnityEngine
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) { }
+	}
+	// The player's side of native plug-ins: UnitySendMessage calls that method of the active object of that name, with
+	// the message, at the start of the next frame. Each plug-in library the game loads (beside Game.dll, as a build puts
+	// them) is handed it through its export UnitySetSendMessage, if it has one.
+	public static unsafe class NativePlugins
+	{
+		static readonly List<string[]> messages = new List<string[]>();
+
+		static NativePlugins()
+		{
+			NativeLibrary.SetDllImportResolver(typeof(NativePlugins).Assembly, (name, assembly, path) =>
+			{
+				IntPtr library = NativeLibrary.Load(name, assembly, path);
+				IntPtr set;
+				if (NativeLibrary.TryGetExport(library, "UnitySetSendMessage", out set))
+					((delegate* unmanaged<delegate* unmanaged<IntPtr, IntPtr, IntPtr, void>, void>)set)(&UnitySendMessage);
+				return library;
+			});
+			Engine.BusyChecks.Add(() => messages.Count > 0);
+		}
+
+		[UnmanagedCallersOnly]
+		static void UnitySendMessage(IntPtr gameObject, IntPtr method, IntPtr message)
+		{
+			lock (Engine.Sync) messages.Add(new[] { Marshal.PtrToStringUTF8(gameObject), Marshal.PtrToStringUTF8(method), Marshal.PtrToStringUTF8(message) });
+		}
+
+		internal static void Deliver()
+		{
+			string[][] now = messages.ToArray();
+			messages.Clear();
+			foreach (string[] m in now)
+				foreach (GameObject root in Engine.Roots)
+				{
+					GameObject target = Find(root.transform, m[0]);
+					if (target != null) { target.SendMessage(m[1], m[2]); break; }
+				}
+		}
+
+		static GameObject Find(Transform t, string name)
+		{
+			if (!t.gameObject.activeInHierarchy) return null;
+			if (t.name == name) return t.gameObject;
+			for (int i = 0; i < t.childCount; i++)
+			{
+				GameObject found = Find(t.GetChild(i), name);
+				if (found != null) return found;
+			}
+			return null;
+		}
 	}
 }

@@ -1,0 +1,90 @@
+// Platform SDK jobs (JOBS.md §3) and quitting (J11), played through the start's text screen with SdkMgr.sdkType set by
+// --sdk, against the SDK stand-ins (stubs/Sdk) and the server stand-in.
+using System.Linq;
+using Xunit;
+
+public class SdkTests
+{
+    // The SDK stand-in's channel user plays the seeded account u1.
+    static GameRun YiJieAsU1()
+    {
+        return new GameRun(seed => seed["accounts"][0]["channelUId"] = "yj10001") { Options = "--sdk YiJie" };
+    }
+
+    static readonly string[] ToMain = { "wait 3", "click btnCloseNotice", "click btnOpenGame", "wait 3", "click activityList/btnClose" };
+
+    [Fact]
+    public void SdkLogin_YiJieSignsInWithoutTheAccountFieldThenShowsTheNoticeAndServerList()
+    {
+        using (GameRun run = new GameRun() { Options = "--sdk YiJie" })
+        {
+            string screen = run.Play("wait 3", "show", "click btnCloseNotice", "show");
+            Assert.Contains("sdk: signed in as yjuser", screen);
+            Assert.Contains("noticeTitle: \"公告\"", screen);
+            Assert.DoesNotContain("inputNameObject", screen);
+            Assert.Contains("selectServerWidget/labelName: \"桃园一区\"", GameRun.Last(screen));
+            Assert.Contains(run.State["accounts"].AsArray(), a => (string)a["channelUId"] == "yj10001");
+        }
+    }
+
+    [Fact]
+    public void SdkLogin_UCStopsAtItsEmptyLoginResultAndItsExitAtTheEmptyExitResult()
+    {
+        using (GameRun run = new GameRun() { Options = "--sdk UC" })
+        {
+            string screen = run.Play("wait 3", "key W", "show");
+            Assert.Contains("sdk: signed in as ucuser", screen);
+            Assert.Contains("sdk: exit? yes", screen);
+            Assert.DoesNotContain("noticeTitle", GameRun.Last(screen));
+        }
+    }
+
+    [Fact]
+    public void ReportsTheRoleToTheSdkAfterEnteringTheGame()
+    {
+        using (GameRun run = YiJieAsU1())
+        {
+            string screen = run.Play(GameRun.Then(ToMain, "show"));
+            Assert.Contains("sdk: role 1 桃园游侠 level 5, zone 1 黄巾之乱", screen);
+            Assert.StartsWith("== main", GameRun.Last(screen));
+        }
+    }
+
+    [Fact]
+    public void SdkLogout_FromTheSettingsPageSignsOutAndTheLoginPageSignsInAgain()
+    {
+        using (GameRun run = YiJieAsU1())
+        {
+            string screen = run.Play(GameRun.Then(ToMain, "click btnCheck", "click btnBackLogin", "show"));
+            Assert.Contains("sdk: signed out\nsdk: signed in as yjuser", screen);
+            Assert.StartsWith("== login", GameRun.Last(screen));
+            Assert.Contains("noticeTitle: \"公告\"", GameRun.Last(screen));
+        }
+    }
+
+    [Fact]
+    public void J11_QuitsWhenTheSdkExitPromptIsConfirmed_ByTheWKeyAndFromTheSettingsPage()
+    {
+        using (GameRun run = YiJieAsU1())
+        {
+            string screen = run.Play("wait 3", "key W", "show");
+            Assert.Contains("sdk: exit? yes", screen);
+            Assert.DoesNotContain("== ", screen);
+            screen = run.Play(GameRun.Then(ToMain, "show", "click btnCheck", "click btnOutGame", "show"));
+            Assert.Contains("sdk: exit? yes", screen);
+            Assert.Single(screen.Split("== ").Skip(1));
+        }
+    }
+
+    [Fact]
+    public void J11_WithoutAnSdkExitPromptTheGamesOwnDialogOpensOnceAndCancelsOrQuits()
+    {
+        using (GameRun run = new GameRun() { Options = "--sdk SDK_TAOBAO" })
+        {
+            string[] screens = run.Play("wait 3", "key W", "key W", "show", "click btnCancel", "show", "key W", "click btnOK", "show").Split("== ").Skip(1).ToArray();
+            Assert.Equal(2, screens.Length);
+            Assert.Single(screens[0].Split('\n'), line => line.EndsWith("dialogExit(Clone)/btnOK: [button]"));
+            Assert.DoesNotContain("dialogExit", screens[1]);
+        }
+    }
+}
