@@ -1,6 +1,7 @@
 // Stand-in for NGUI's EventDelegate: a callback, or a MonoBehaviour's method called by name (how prefabs wire buttons).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -33,19 +34,16 @@ public class EventDelegate
             return;
         }
         if (mTarget == null) return;
-        MethodInfo m = EngineHost.Engine.FindMethod(mTarget.GetType(), mMethodName);
+        MethodInfo m = EngineHost.Engine.FindMethod(mTarget.GetType(), mMethodName, int.MaxValue);
         if (m == null)
         {
             Debug.LogError("EventDelegate: no method " + mMethodName + " on " + mTarget.GetType().Name);
             return;
         }
-        object[] args = null;
-        if (m.GetParameters().Length == 1)
-        {
-            Type p = m.GetParameters()[0].ParameterType;
-            args = new object[] { p == typeof(GameObject) && mSender != null ? mSender.gameObject : p.IsInstanceOfType(mSender) ? mSender : null };
-        }
-        m.Invoke(mTarget, BindingFlags.DoNotWrapExceptions, null, args, null);
+        // Each argument, as the Inspector sets it here: the widget's GameObject, the widget, or its object's component of that type.
+        object[] args = m.GetParameters().Select(p => mSender == null ? null : p.ParameterType == typeof(GameObject) ? mSender.gameObject
+            : p.ParameterType.IsInstanceOfType(mSender) ? mSender : typeof(Component).IsAssignableFrom(p.ParameterType) ? (object)mSender.GetComponent(p.ParameterType) : null).ToArray();
+        m.Invoke(mTarget, BindingFlags.DoNotWrapExceptions, null, args.Length == 0 ? null : args, null);
     }
 
     public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev)

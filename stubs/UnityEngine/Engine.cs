@@ -132,16 +132,17 @@ namespace EngineHost
 
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 
-		public static MethodInfo FindMethod(Type type, string name)
+		// SendMessage's methods take one argument at most; an EventDelegate's take what the Inspector sets (maxParameters).
+		public static MethodInfo FindMethod(Type type, string name, int maxParameters = 1)
 		{
-			string key = type.FullName + ":" + name;
+			string key = type.FullName + ":" + name + ":" + maxParameters;
 			MethodInfo m;
 			lock (methodCache)
 			{
 				if (methodCache.TryGetValue(key, out m)) return m;
 				for (Type t = type; t != null && m == null; t = t.BaseType)
 					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition)
+						.Where(x => x.Name == name && x.GetParameters().Length <= maxParameters && !x.IsGenericMethodDefinition)
 						.OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 				methodCache[key] = m;
 			}

@@ -176,6 +176,19 @@ namespace EngineHost
 				Object asset = Resources.Load(text.Substring(1));
 				return typeof(Component).IsAssignableFrom(type) ? ((GameObject)asset).GetComponent(type) : asset;
 			}
+			// A reference set in the Inspector to an object of this prefab, by its path.
+			if (typeof(Object).IsAssignableFrom(type) && root.transform.Find(text) != null) return Pick(root.transform.Find(text).gameObject, type);
+			// A plain serializable class: (field=value, ...).
+			if (type.IsClass && type.IsSerializable && text.StartsWith("("))
+			{
+				object o = Activator.CreateInstance(type);
+				foreach (string assignment in Split(text.Substring(1, text.Length - 2), ','))
+				{
+					FieldInfo f = type.GetField(assignment.Substring(0, assignment.IndexOf('=')).Trim());
+					f.SetValue(o, Value(f.FieldType, assignment.Substring(assignment.IndexOf('=') + 1).Trim(), root, null));
+				}
+				return o;
+			}
 			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
 			if (element != null)
 			{
@@ -198,7 +211,7 @@ namespace EngineHost
 			int colon = text.LastIndexOf(':');
 			string path = text.Substring(0, colon).Trim(), method = text.Substring(colon + 1).Trim();
 			Transform t = path.Length == 0 ? root.transform : root.transform.Find(path);
-			MonoBehaviour target = t.gameObject.components.OfType<MonoBehaviour>().First(mb => Engine.FindMethod(mb.GetType(), method) != null);
+			MonoBehaviour target = t.gameObject.components.OfType<MonoBehaviour>().First(mb => Engine.FindMethod(mb.GetType(), method, int.MaxValue) != null);
 			return Activator.CreateInstance(type, target, method);
 		}
 
@@ -208,16 +221,19 @@ namespace EngineHost
 			{
 				if (explicitFields.Contains(new KeyValuePair<Component, string>(c, f.Name))) continue;
 				Type type = f.FieldType;
-				Type element = type.IsArray ? type.GetElementType() : null;
+				// Arrays and lists of objects bind to the children of the object named like the field.
+				Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
 				if (!typeof(Object).IsAssignableFrom(element ?? type)) continue;
 				GameObject named = Nearest(c.gameObject, f.Name) ?? Nearest(root, f.Name);
 				if (named == null) continue;
 				if (element == null) f.SetValue(c, Pick(named, type));
 				else
 				{
-					Array arr = Array.CreateInstance(element, named.transform.childCount);
-					for (int i = 0; i < arr.Length; i++) arr.SetValue(Pick(named.transform.GetChild(i).gameObject, element), i);
-					f.SetValue(c, arr);
+					IList list = type.IsArray ? Array.CreateInstance(element, named.transform.childCount) : (IList)Activator.CreateInstance(type);
+					for (int i = 0; i < named.transform.childCount; i++)
+						if (type.IsArray) list[i] = Pick(named.transform.GetChild(i).gameObject, element);
+						else list.Add(Pick(named.transform.GetChild(i).gameObject, element));
+					f.SetValue(c, list);
 				}
 			}
 		}

@@ -2,7 +2,8 @@ namespace Com.Belveza.Sgyy.Fight
 {
     /// <summary>
     /// How a fight is driven: computed here (Control, PVE, Instance_FightModel) or replayed from a
-    /// record (Record, Watch).
+    /// record (Record; SkillWidget names it Watch, reading the gauge from the view as a replay has no
+    /// fight data).
     /// </summary>
     public enum FightMode
     {
@@ -10,6 +11,6 @@ namespace Com.Belveza.Sgyy.Fight
         PVE,
         Instance_FightModel,
         Record,
-        Watch
+        Watch = Record
     }
 }

@@ -260,6 +260,12 @@ namespace Com.Belveza.Sgyy.Fight{
 					flushHeroHpCount(getHpCount(true),getHpCount(false));
 					mlPro.setValue(100,0,0);
 					bigSkillEffect.gameObject.SetActive(false);
+					// A replay plays its lineup once the view has started and goes on a frame later, when
+					// the new heroes have joined the events; a computed fight's lineup arrives before the
+					// view starts, which then asks for the next action.
+					if(logic.isFighting){
+						StartCoroutine(waitFor(()=>{ logic.fightByTurn(); },0));
+					}
 				break;
 				case 2:
 					//得到行动的英雄id
