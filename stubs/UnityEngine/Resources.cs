@@ -79,7 +79,8 @@ namespace EngineHost
 	// The text form of a prefab (DESIGN.md): one line an object, `path: Component, Component(field=value, ...)`.
 	// The first line is the root; the other paths are relative to it. `GameObject(tag=.., active=false, layer=..)`
 	// sets the object itself. Values: plain text or "quoted", numbers, enum names, [a, b] lists, (x, y, z) vectors,
-	// @Prefabs/path for another prefab, and path:Method for an EventDelegate list (path empty for the root).
+	// @Prefabs/path for another prefab, a path in this prefab (. for the root), and path:Method for an EventDelegate list
+	// (path empty for the root).
 	// Serialized object fields left unset bind by name to the object named like the field (nearest first).
 	public static class Prefab
 	{
@@ -176,6 +177,9 @@ namespace EngineHost
 				Object asset = Resources.Load(text.Substring(1));
 				return typeof(Component).IsAssignableFrom(type) ? ((GameObject)asset).GetComponent(type) : asset;
 			}
+			// An object of this prefab by its path ("." for the root), as an Inspector reference within the prefab.
+			if (typeof(Object).IsAssignableFrom(type) && (text == "." || root.transform.Find(text) != null))
+				return Pick(text == "." ? root : root.transform.Find(text).gameObject, type);
 			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
 			if (element != null)
 			{
@@ -189,6 +193,18 @@ namespace EngineHost
 				}
 				return list;
 			}
+			// A plain serializable object, such as an atlas's sprite entry: (field=value, ...).
+			if (type.IsSerializable && text.StartsWith("("))
+			{
+				object o = Activator.CreateInstance(type);
+				foreach (string assignment in Split(text.Substring(1, text.Length - 2), ','))
+				{
+					int eq = assignment.IndexOf('=');
+					FieldInfo f = type.GetField(assignment.Substring(0, eq).Trim());
+					f.SetValue(o, Value(f.FieldType, assignment.Substring(eq + 1).Trim(), root, f.GetValue(o)));
+				}
+				return o;
+			}
 			throw new FormatException("Can't read a " + type.Name + " from " + text);
 		}
 
@@ -198,7 +214,7 @@ namespace EngineHost
 			int colon = text.LastIndexOf(':');
 			string path = text.Substring(0, colon).Trim(), method = text.Substring(colon + 1).Trim();
 			Transform t = path.Length == 0 ? root.transform : root.transform.Find(path);
-			MonoBehaviour target = t.gameObject.components.OfType<MonoBehaviour>().First(mb => Engine.FindMethod(mb.GetType(), method) != null);
+			MonoBehaviour target = t.gameObject.components.OfType<MonoBehaviour>().First(mb => Engine.FindMethod(mb.GetType(), method, int.MaxValue) != null);
 			return Activator.CreateInstance(type, target, method);
 		}
 
@@ -208,16 +224,19 @@ namespace EngineHost
 			{
 				if (explicitFields.Contains(new KeyValuePair<Component, string>(c, f.Name))) continue;
 				Type type = f.FieldType;
-				Type element = type.IsArray ? type.GetElementType() : null;
+				// Arrays and lists of objects bind to the children of the object named like the field.
+				Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
 				if (!typeof(Object).IsAssignableFrom(element ?? type)) continue;
 				GameObject named = Nearest(c.gameObject, f.Name) ?? Nearest(root, f.Name);
 				if (named == null) continue;
 				if (element == null) f.SetValue(c, Pick(named, type));
 				else
 				{
-					Array arr = Array.CreateInstance(element, named.transform.childCount);
-					for (int i = 0; i < arr.Length; i++) arr.SetValue(Pick(named.transform.GetChild(i).gameObject, element), i);
-					f.SetValue(c, arr);
+					IList list = type.IsArray ? Array.CreateInstance(element, named.transform.childCount) : (IList)Activator.CreateInstance(type);
+					for (int i = 0; i < named.transform.childCount; i++)
+						if (type.IsArray) list[i] = Pick(named.transform.GetChild(i).gameObject, element);
+						else list.Add(Pick(named.transform.GetChild(i).gameObject, element));
+					f.SetValue(c, list);
 				}
 			}
 		}
