@@ -50,6 +50,20 @@ public class SdkTests
         }
     }
 
+    // The client only asks the SDK to pay; the billing stand-in answers unpaid, and nothing is given.
+    [Fact]
+    public void SdkPay_AConfirmedVipWareGoesToTheSdkInFenWithServerPlayerAndWareThenTheShopRefreshes()
+    {
+        using (GameRun run = YiJieAsU1())
+        {
+            string screen = run.Play(GameRun.Then(ToMain, "click VIP", "click vipGameObject(Clone)#2", "click centerPanel/confirm", "show"));
+            Assert.Contains("sdk: pay 新手礼包 x1, 600 fen (1|1|lb_01): unpaid", screen);
+            Assert.DoesNotContain("ConfirmRecruit", GameRun.Last(screen));
+            Assert.Contains("VIP_5_3(Clone)/currGold: \"200\"", GameRun.Last(screen));
+            Assert.Equal(0, (int)run.State["accounts"][0]["player"]["vipLevel"]);
+        }
+    }
+
     [Fact]
     public void SdkLogout_FromTheSettingsPageSignsOutAndTheLoginPageSignsInAgain()
     {
