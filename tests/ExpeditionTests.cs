@@ -14,6 +14,80 @@ public class ExpeditionTests
         return (int?)run.State["accounts"][0]["props"].AsArray().FirstOrDefault(i => (string)i["propCode"] == code)?["num"] ?? 0;
     }
 
+    // The expedition opens at level 8 and the elite instances at 10 (uimenu.txt); more edits the seed further.
+    static Action<JsonObject> AtLevel10(Action<JsonObject> more = null)
+    {
+        return seed =>
+        {
+            seed["accounts"][0]["player"]["level"] = 10;
+            if (more != null) more(seed);
+        };
+    }
+
+    static readonly string[] ToExpedition = GameRun.Then(GameRun.ToMain, "click btnBattle");
+
+    // Three speed-ups of a fight run it to its end.
+    static readonly string[] ToFightEnd = { "click btnSpeed", "wait 10", "wait 10", "wait 1" };
+
+    [Fact]
+    public void J70_FightsTheFirstStageWithAChosenTeamAndItsChestWaits()
+    {
+        using (GameRun run = new GameRun(AtLevel10()))
+        {
+            string[] screens = run.Play(GameRun.Then(ToExpedition, "show", "click expedition_4_3(Clone)/btnFight", "show",
+                "click opponentInfoVS_4_3_1(Clone)/btnFight", "click startToFight", "show", "click hero_1", "click hero_2", "click hero_3",
+                "click startToFight").Concat(ToFightEnd).Append("show").Append("click victory_2_3_1(Clone)/btnClose").Append("show").ToArray()).Split("== ");
+            Assert.Contains("currentLevel/currentLevellb: \"1\"", screens[1]);
+            Assert.Contains("opponsObjs/10/GameObject/head/hero_icon(Clone): sprite=zhang_jiao_head", screens[1]);
+            Assert.Contains("opponentInfoVS_4_3_1(Clone)/opponentName: \"黄巾力士\"", screens[2]);
+            Assert.Contains("prompt(Clone)/info: \"该阵容不能为空，请至少保留一位武将\"", screens[3]);
+            Assert.Contains("victory_2_3_1(Clone)/heroPictruePosition/2/fightOverHeroGameObject(Clone)", screens[4]);
+            Assert.Contains("rewas/1/effectGameObject(Clone)/picture: sprite=bx_wait", screens[5]);
+            JsonNode pass = run.State["accounts"][0]["pass"];
+            Assert.Equal(0, (int)pass["currentLevel"]);
+            Assert.Equal(1, (int)pass["currentReward"]);
+        }
+    }
+
+    [Fact]
+    public void J71_OpensTheWaitingChestForItsRewardsAndTheNextStage()
+    {
+        Action<JsonObject> chestWaits = seed => seed["accounts"][0]["pass"] = new JsonObject
+        {
+            ["currentLevel"] = 0, ["currentReward"] = 2, ["difficulty"] = 1, ["resetTimes"] = 0, ["oppoTroops"] = new JsonObject()
+        };
+        using (GameRun run = new GameRun(AtLevel10(chestWaits)))
+        {
+            string[] screens = run.Play(GameRun.Then(ToExpedition, "click rewas/1", "show", "click rewas/2", "show")).Split("== ");
+            Assert.DoesNotContain("dialogRewards", screens[1]);
+            Assert.Contains("银币 X[-] [ffc560]2000[-]", screens[2]);
+            Assert.Contains("currentLevel/currentLevellb: \"3\"", screens[2]);
+            Assert.Contains("rewas/2/GameObject/chest: sprite=m4_3baoxiangkai", screens[2]);
+            Assert.Equal(12000 + 2000, (int)Player(run)["silver"]);
+            Assert.Equal(5 + 2, Count(run, "dj_txd"));
+        }
+    }
+
+    [Fact]
+    public void J72_ResetsOnceADayToTheFirstStage()
+    {
+        Action<JsonObject> atStageFour = seed => seed["accounts"][0]["pass"] = new JsonObject
+        {
+            ["currentLevel"] = 4, ["currentReward"] = 0, ["difficulty"] = 1, ["resetTimes"] = 0, ["oppoTroops"] = new JsonObject()
+        };
+        using (GameRun run = new GameRun(AtLevel10(atStageFour)))
+        {
+            string[] screens = run.Play(GameRun.Then(ToExpedition, "show", "click expedition_4_3(Clone)/btnReset", "show",
+                "click centerPanel/confirm", "show", "click expedition_4_3(Clone)/btnReset", "click centerPanel/confirm", "show")).Split("== ");
+            Assert.Contains("currentLevel/currentLevellb: \"4\"", screens[1]);
+            Assert.Contains("ConfirmRecruit(Clone)/centerPanel/top/info: \"是否选择刷新远征？\"", screens[2]);
+            Assert.Contains("currentLevel/currentLevellb: \"1\"", screens[3]);
+            Assert.DoesNotContain("ConfirmRecruit", screens[3]);
+            Assert.Contains("redoHttpRequestDialog(Clone)/labelContent: \"今日重置次数已用完\"", screens[4]);
+            Assert.Equal(1, (int)run.State["accounts"][0]["pass"]["currentLevel"]);
+        }
+    }
+
     [Fact]
     public void J79_TrainingSpendsTheChosenVitalityForExpSilverAndPillsThenRefusesBelowTen()
     {

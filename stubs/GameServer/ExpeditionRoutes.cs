@@ -28,5 +28,79 @@ static partial class Program
             reply["data"]["player"]["vitality"] = r.Account["player"]["vitality"].DeepClone();
             return reply;
         },
+        // PlayerPassReturnData: the account's progress (currentLevel: the stage to fight, 0 while its chest waits;
+        // currentReward: the stage whose chest waits) and the ten stage opponents.
+        ["PlayerPassController/getInfo"] = r => Ok(new JsonObject { ["playerPass"] = Pass(r.Account).DeepClone(), ["passOppos"] = state["passOppos"].DeepClone() }),
+        // The current stage's opponent and its heroes, with the troops they kept from earlier tries.
+        ["PlayerPassController/prepareFight"] = r =>
+        {
+            JsonObject pass = Pass(r.Account);
+            JsonNode oppo = state["passOppos"].AsArray().FirstOrDefault(o => (int)o["passLevel"] == (int)pass["currentLevel"]);
+            if (oppo == null)
+                return Err(1, "没有可挑战的关卡");
+            JsonArray heros = new JsonArray();
+            string[] codes = ((string)oppo["oppoHeros"]).Split('|');
+            for (int i = 0; i < codes.Length; i++)
+            {
+                JsonObject hero = SysHero(codes[i].TrimEnd("0123456789".ToCharArray())).DeepClone().AsObject();
+                int id = (int)oppo["passOppoId"] * 10 + i;
+                hero["passOppoHeroId"] = id;
+                hero["passOppoId"] = oppo["passOppoId"].DeepClone();
+                hero["heroLevel"] = oppo["level"].DeepClone();
+                hero["passTroopsNumber"] = pass["oppoTroops"][id.ToString()]?.DeepClone() ?? 10000;
+                heros.Add(hero);
+            }
+            return Ok(new JsonObject { ["playerPass"] = pass.DeepClone(), ["passOppos"] = new JsonArray(oppo.DeepClone()), ["passOppoheros"] = heros });
+        },
+        // PassFightPostData: the troops (of 10000) both sides kept. A stage whose heroes have none left is passed and its
+        // chest waits.
+        ["PlayerPassController/passFightEnd"] = r =>
+        {
+            JsonObject pass = Pass(r.Account);
+            JsonArray heroIds = r.Json["heroIds"].AsArray(), oppoIds = r.Json["oppoHeroIds"].AsArray();
+            for (int i = 0; i < heroIds.Count; i++)
+                FindBy(r.Account, "heros", "playerHeroId", int.Parse((string)heroIds[i]))["passTroopsNumber"] = int.Parse((string)r.Json["troopsNumbers"][i]);
+            for (int i = 0; i < oppoIds.Count; i++)
+                pass["oppoTroops"][(string)oppoIds[i]] = int.Parse((string)r.Json["oppoTroopsNumbers"][i]);
+            // Enemies without troops stay out of a fight, so a stage is passed when those that fought have none left.
+            if (oppoIds.Count > 0 && r.Json["oppoTroopsNumbers"].AsArray().All(t => (string)t == "0"))
+            {
+                pass["currentReward"] = pass["currentLevel"].DeepClone();
+                pass["currentLevel"] = 0;
+            }
+            return Ok(new JsonObject { ["playerPass"] = pass.DeepClone() });
+        },
+        // The waiting chest's rewards; then the next stage, or, after the tenth, currentLevel 11 with currentReward 10.
+        ["PlayerPassController/obtainReward"] = r =>
+        {
+            JsonObject pass = Pass(r.Account);
+            int stage = (int)pass["currentReward"];
+            if (stage == 0 || (int)pass["currentLevel"] != 0)
+                return Err(1, "没有可领取的宝箱");
+            JsonObject reply = Give(r.Account, state["passOppos"][stage - 1]["rewards"].AsArray());
+            pass["currentLevel"] = stage + 1;
+            pass["currentReward"] = stage < 10 ? 0 : 10;
+            reply["data"]["playerPass"] = pass.DeepClone();
+            return reply;
+        },
+        // Once a day: the first stage again, every hero at full troops.
+        ["PlayerPassController/reset"] = r =>
+        {
+            JsonObject pass = Pass(r.Account);
+            if ((int)pass["resetTimes"] > 0)
+                return Err(1, "今日重置次数已用完");
+            r.Account["pass"] = new JsonObject { ["currentLevel"] = 1, ["currentReward"] = 0, ["difficulty"] = 1, ["resetTimes"] = (int)pass["resetTimes"] + 1, ["oppoTroops"] = new JsonObject() };
+            foreach (JsonNode hero in r.Account["heros"].AsArray())
+                hero["passTroopsNumber"] = 10000;
+            return Ok(new JsonObject { ["playerPass"] = r.Account["pass"].DeepClone() });
+        },
     };
+
+    // The account's expedition progress, begun at the first stage.
+    static JsonObject Pass(JsonObject account)
+    {
+        if (account["pass"] == null)
+            account["pass"] = new JsonObject { ["currentLevel"] = 1, ["currentReward"] = 0, ["difficulty"] = 1, ["resetTimes"] = 0, ["oppoTroops"] = new JsonObject() };
+        return account["pass"].AsObject();
+    }
 }
