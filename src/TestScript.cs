@@ -11,6 +11,8 @@ public class TestScript : MonoBehaviour {
         
         // Start only builds a two-against-two fight from hero list entries and hands it to
         // FightLogic; timeStart is read but not used afterwards.
+        // The hero templates are loaded here, as the fight lab does, since this scene has no loading scene before it.
+        mmvc.manager.DataManager.instance.loadAllDatas();
         float timeStart = Time.time;
         
         List<HeroData> leftHeros = new List<HeroData>();

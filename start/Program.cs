@@ -18,19 +18,21 @@ namespace EngineHost
 
 		public static int Main(string[] args)
 		{
-			string data = Path.Combine(AppContext.BaseDirectory, "data");
+			string data = Path.Combine(AppContext.BaseDirectory, "data"), first = "loading";
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				if (args[i] == "--server") server = args[i + 1].TrimEnd('/') + "/";
 				else if (args[i] == "--data") data = args[i + 1];
 				else if (args[i] == "--log") UnityEngine.Debug.quiet = args[i + 1] == "off";
+				// As the editor opens a scene: that scene alone, e.g. the test scenes (TestFight, TestScript, ...).
+				else if (args[i] == "--scene") first = args[i + 1];
 			}
 			Console.OutputEncoding = Encoding.UTF8;
 			Directory.CreateDirectory(data);
 			Application.persistentDataPath = Path.GetFullPath(data);
 			Application.streamingAssetsPath = "file://" + PackStreamingAssets(Path.Combine(Application.persistentDataPath, "..", "StreamingAssets"));
 			Engine.SceneBuilder = Build;
-			Engine.LoadLevel("loading");
+			Engine.LoadLevel(first);
 			Run(1);
 			string line;
 			while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

@@ -10,7 +10,7 @@ static partial class Program
     static readonly HashSet<string> openRoutes = new HashSet<string>
     {
         "VersionsController/getAllInfo", "VersionsController/download", "GameController/notice", "PassportController/checkLogin",
-        "GameController/startGame"
+        "GameController/startGame", "TestFightController/getAllHeroCodes", "TestFightController/prepareFight"
     };
 
     static readonly Dictionary<string, Func<Req, object>> routes = new Dictionary<string, Func<Req, object>>

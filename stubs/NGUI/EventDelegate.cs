@@ -40,10 +40,20 @@ public class EventDelegate
             Debug.LogError("EventDelegate: no method " + mMethodName + " on " + mTarget.GetType().Name);
             return;
         }
-        // Each argument, as the Inspector sets it here: the widget's GameObject, the widget, or its object's component of that type.
-        object[] args = m.GetParameters().Select(p => mSender == null ? null : p.ParameterType == typeof(GameObject) ? mSender.gameObject
-            : p.ParameterType.IsInstanceOfType(mSender) ? mSender : typeof(Component).IsAssignableFrom(p.ParameterType) ? (object)mSender.GetComponent(p.ParameterType) : null).ToArray();
+        // Each argument, as the Inspector sets it here: the widget's GameObject, the widget, its object's component of that
+        // type, or for a string the text of its object's label.
+        object[] args = m.GetParameters().Select(p => Argument(p.ParameterType)).ToArray();
         m.Invoke(mTarget, BindingFlags.DoNotWrapExceptions, null, args.Length == 0 ? null : args, null);
+    }
+
+    static object Argument(Type type)
+    {
+        if (mSender == null) return null;
+        if (type == typeof(GameObject)) return mSender.gameObject;
+        if (type.IsInstanceOfType(mSender)) return mSender;
+        if (typeof(Component).IsAssignableFrom(type)) return mSender.GetComponent(type);
+        UILabel label = mSender.GetComponent<UILabel>();
+        return type == typeof(string) && label != null ? label.text : null;
     }
 
     public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev)
