@@ -15,6 +15,7 @@ namespace EngineHost
 	{
 		static string server = "http://127.0.0.1:8080/";
 		static string scene;
+		static string sdk = "None";
 
 		public static int Main(string[] args)
 		{
@@ -26,6 +27,7 @@ namespace EngineHost
 				else if (args[i] == "--log") UnityEngine.Debug.quiet = args[i + 1] == "off";
 				// As the editor opens a scene: that scene alone, e.g. the test scenes (TestFight, TestScript, ...).
 				else if (args[i] == "--scene") first = args[i + 1];
+				else if (args[i] == "--sdk") sdk = args[i + 1];
 			}
 			Console.OutputEncoding = Encoding.UTF8;
 			Directory.CreateDirectory(data);
@@ -59,7 +61,7 @@ namespace EngineHost
 		static void Build(string name)
 		{
 			scene = name;
-			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".scene")).Replace("{server}", server);
+			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".scene")).Replace("{server}", server).Replace("{sdk}", sdk);
 			foreach (string block in text.Split(new[] { "\n---" }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				GameObject template = Prefab.Parse(block.Split('\n'), name);
@@ -138,10 +140,13 @@ namespace EngineHost
 		{
 			lock (Engine.Sync)
 			{
+				// PATH#N: the Nth of the objects PATH names, in the order `show` prints them (rows of a list share a name).
+				int hash = path.LastIndexOf('#'), n = 0;
+				if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
 				List<KeyValuePair<string, GameObject>> all = Objects();
 				List<KeyValuePair<string, GameObject>> found = all.Where(o => o.Key == path).ToList();
 				if (found.Count == 0) found = all.Where(o => o.Key.EndsWith("/" + path)).ToList();
-				if (found.Count == 1) return found[0].Value;
+				if (n > 0 ? n <= found.Count : found.Count == 1) return found[Math.Max(n, 1) - 1].Value;
 				if (found.Count == 0) throw new ArgumentException("no active object " + path);
 				throw new ArgumentException(path + " is not unique: " + string.Join(", ", found.Select(o => o.Key)));
 			}
