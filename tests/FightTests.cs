@@ -27,7 +27,7 @@ public class FightTests
     // Investigate 张宝, who speaks once, then the fight starts.
     static readonly string[] ToFight = GameRun.Then(GameRun.ToMain, "click btnInvestigate", "click dialogLeft(Clone)");
 
-    // Three speed-ups of the fight run it to its end.
+    // At triple speed the fight runs to its end; the result page takes taps after a second.
     static readonly string[] ToEnd = GameRun.Then(ToFight, "click btnSpeed", "wait 10", "wait 10", "wait 1");
 
     [Fact]
@@ -35,19 +35,17 @@ public class FightTests
     {
         using (GameRun run = new GameRun(AtTheFight()))
         {
-            string screen = run.Play(GameRun.Then(ToFight, "show"));
-            Assert.Contains("fightview(Clone)/parentHero/hero_6/attWidget/nameLabel: \"张宝\"", screen);
-            Assert.Contains("skillRoot/skillwidget-guan_yu: [button]", screen);
-
-            screen = run.Play(GameRun.Then(ToEnd, "show", "click dataLook", "show", "click fightDataPage(Clone)/btnClose", "click btnClose", "show"));
-            string[] pages = screen.Split("== ");
-            Assert.Contains("victory_2_3_1(Clone)/taskNotReward", pages[1]);
-            Assert.Contains("heroPictruePosition/2/fightOverHeroGameObject(Clone)/allHead(Clone)/itemPicture(Clone)/level: \"5\"", pages[1]);
-            Assert.Contains("labelRightCount/dead: \"2/2\"", pages[2]);
-            Assert.Contains("labelRightCount/hp: \"0%\"", pages[2]);
-            Assert.Contains("right/rightHero(Clone)/itemPicture(Clone)/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", pages[2]);
-            Assert.DoesNotContain("victory_2_3_1", pages[3]);
-            Assert.Contains("mainPage/btnActivity", pages[3]);
+            string[] pages = run.Play(GameRun.Then(ToFight, "show", "click btnSpeed", "wait 10", "wait 10", "wait 1", "show", "click dataLook", "show",
+                "click fightDataPage(Clone)/btnClose", "click btnClose", "show")).Split("== ");
+            Assert.Contains("fightview(Clone)/parentHero/hero_6/attWidget/nameLabel: \"张宝\"", pages[1]);
+            Assert.Contains("skillRoot/skillwidget-guan_yu: [button]", pages[1]);
+            Assert.Contains("victory_2_3_1(Clone)/taskNotReward", pages[2]);
+            Assert.Contains("heroPictruePosition/2/fightOverHeroGameObject(Clone)/allHead(Clone)/itemPicture(Clone)/level: \"5\"", pages[2]);
+            Assert.Contains("labelRightCount/dead: \"2/2\"", pages[3]);
+            Assert.Contains("labelRightCount/hp: \"0%\"", pages[3]);
+            Assert.Contains("right/rightHero(Clone)/itemPicture(Clone)/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", pages[3]);
+            Assert.DoesNotContain("victory_2_3_1", pages[4]);
+            Assert.Contains("mainPage/btnActivity", pages[4]);
         }
     }
 
