@@ -88,6 +88,66 @@ public class ExpeditionTests
         }
     }
 
+    // The tower's first visit tells of it once.
+    static readonly string[] ToTower = GameRun.Then(GameRun.ToMain, "click btnTower", "click dialogSystem(Clone)");
+
+    static Action<JsonObject> Tower(int level, int levelMax)
+    {
+        return seed => seed["accounts"][0]["tower"] = new JsonObject { ["level"] = level, ["levelMax"] = levelMax };
+    }
+
+    [Fact]
+    public void J76_ShowsTheFloorsAroundTheCurrentOneAndAFloorsDetailsButNoneAboveIt()
+    {
+        using (GameRun run = new GameRun(Tower(1, 3)))
+        {
+            string[] screens = run.Play(GameRun.Then(ToTower, "show", "click towers/4/picture", "show", "click prompt(Clone)/btnClose",
+                "click towers/1/picture", "show", "click towerInfo(Clone)/btnClose", "click towers/2/picture", "show")).Split("== ");
+            Assert.Contains("tower(Clone)/currNumLB: \"2\"", screens[1]);
+            Assert.Contains("tower(Clone)/historyMaxLB: \"3\"", screens[1]);
+            Assert.Contains("towers/1/nameLB: \"已通关\"", screens[1]);
+            Assert.Contains("towers/5/nameLB: \"第5层\"", screens[1]);
+            Assert.Contains("prompt(Clone)/info: \"请先通过第3层后方可攻打\"", screens[2]);
+            Assert.Contains("towerInfo(Clone)/bossNamelLB: \"张宝\"", screens[3]);
+            Assert.Contains("towerInfo(Clone)/rewardLabels/0: \"500\"", screens[3]);
+            Assert.Contains("towerInfo(Clone)/btn/Label: \"已通关\"", screens[3]);
+            Assert.Contains("towerInfo(Clone)/infoNameLB: \"第2层\"", screens[4]);
+            Assert.Contains("towerInfo(Clone)/btn/Label: \"出击！\"", screens[4]);
+        }
+    }
+
+    [Fact]
+    public void J77_FightsTheCurrentFloorWithAChosenTeamAndClearsIt()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string[] screens = run.Play(GameRun.Then(ToTower, "click tower(Clone)/btnFight", "click towerInfo(Clone)/btn", "click startToFight",
+                "show", "click hero_1", "click startToFight").Concat(ToFightEnd).Append("show").Append("click victory_2_3_1(Clone)/btnClose")
+                .Append("show").ToArray()).Split("== ");
+            Assert.Contains("prompt(Clone)/info: \"该阵容不能为空，请至少保留一位武将\"", screens[1]);
+            Assert.Contains("victory_2_3_1(Clone)/reward/RW/victoryReward(Clone)/allHead(Clone)/itemPicture(Clone)/level: \"500\"", screens[2]);
+            Assert.Contains("tower(Clone)/currNumLB: \"2\"", screens[3]);
+            Assert.Contains("towers/1/nameLB: \"已通关\"", screens[3]);
+            Assert.Equal(1, (int)run.State["accounts"][0]["tower"]["levelMax"]);
+            Assert.Equal(12000 + 500, (int)Player(run)["silver"]);
+        }
+    }
+
+    [Fact]
+    public void J78_SweepsUpToTheLastWholeFiveOfTheBestFloorThenNoFurther()
+    {
+        using (GameRun run = new GameRun(Tower(1, 6)))
+        {
+            string[] screens = run.Play(GameRun.Then(ToTower, "click btnQuickFight", "show", "click dialogRewards(Clone)", "click btnQuickFight",
+                "show")).Split("== ");
+            Assert.Contains("银币 X[-] [ffc560]2500[-]", screens[1]);
+            Assert.Contains("tower(Clone)/currNumLB: \"6\"", screens[1]);
+            Assert.Contains("prompt(Clone)/info: \"当前攻打层次已超过\\n最高扫荡层，不能扫荡\"", screens[2]);
+            Assert.Equal(5, (int)run.State["accounts"][0]["tower"]["level"]);
+            Assert.Equal(12000 + 1000 + 1500 + 2000 + 2500, (int)Player(run)["silver"]);
+        }
+    }
+
     [Fact]
     public void J79_TrainingSpendsTheChosenVitalityForExpSilverAndPillsThenRefusesBelowTen()
     {

@@ -94,6 +94,62 @@ static partial class Program
                 hero["passTroopsNumber"] = 10000;
             return Ok(new JsonObject { ["playerPass"] = r.Account["pass"].DeepClone() });
         },
+        // TowerReturnData: floors cleared (level), the best ever (levelMax) and how many players stand on this floor (num).
+        ["PlayerTowerController/towerList"] = r =>
+        {
+            JsonObject tower = Tower(r.Account);
+            int players = state["accounts"].AsArray().Count(a => (int?)a["tower"]?["level"] == (int)tower["level"]);
+            return Ok(new JsonObject { ["level"] = tower["level"].DeepClone(), ["levelMax"] = tower["levelMax"].DeepClone(), ["num"] = players });
+        },
+        // A floor's guard, its level and its rewards (TowerInfoPostData.level).
+        ["PlayerTowerController/levelDetail"] = r =>
+        {
+            JsonNode floor = state["towerFloors"].AsArray().ElementAtOrDefault(int.Parse((string)r.Json["level"] ?? "0") - 1);
+            if (floor == null)
+                return Err(1, "没有这一层");
+            return Ok(new JsonObject { ["instance"] = floor["instance"].DeepClone(), ["heroLevel"] = floor["heroLevel"].DeepClone(), ["rewards"] = floor["rewards"].DeepClone() });
+        },
+        // The next floor's guards, as the fight lab's heroes at the floor's level.
+        ["PlayerTowerController/towerFight"] = r =>
+        {
+            int next = (int)Tower(r.Account)["level"] + 1;
+            JsonNode floor = state["towerFloors"].AsArray().ElementAtOrDefault(next - 1);
+            if (floor == null)
+                return Err(1, "已到达塔顶");
+            JsonArray enemies = new JsonArray();
+            foreach (string code in ((string)floor["instance"]["heroCodes"]).Split('|'))
+            {
+                JsonNode hero = state["heroTemplates"][code].DeepClone();
+                hero["heroLevel"] = floor["heroLevel"].DeepClone();
+                enemies.Add(hero);
+            }
+            return Ok(new JsonObject { ["encounterCode"] = floor["instance"]["instanceCode"].DeepClone(), ["enemyHeros"] = enemies });
+        },
+        // A won fight clears the next floor for its rewards.
+        ["PlayerInstanceController/towerFightEnd"] = r =>
+        {
+            JsonObject tower = Tower(r.Account);
+            int next = (int)tower["level"] + 1;
+            if (r.Json["result"]?.ToString() != "1")
+                return FightEndReply(r, null);
+            tower["level"] = next;
+            tower["levelMax"] = Math.Max(next, (int)tower["levelMax"]);
+            return FightEndReply(r, state["towerFloors"][next - 1]["rewards"].AsArray());
+        },
+        // Sweeps the floors up to the last whole five of the best floor, for their rewards.
+        ["PlayerTowerController/quickFight"] = r =>
+        {
+            JsonObject tower = Tower(r.Account);
+            int from = (int)tower["level"] + 1, to = (int)tower["levelMax"] / 5 * 5;
+            if (from > to)
+                return Err(1, "当前攻打层次已超过最高扫荡层，不能扫荡");
+            JsonArray rewards = new JsonArray();
+            for (int floor = from; floor <= to; floor++)
+                foreach (JsonNode reward in state["towerFloors"][floor - 1]["rewards"].AsArray())
+                    rewards.Add(reward.DeepClone());
+            tower["level"] = to;
+            return Give(r.Account, rewards);
+        },
     };
 
     // The account's expedition progress, begun at the first stage.
@@ -102,5 +158,23 @@ static partial class Program
         if (account["pass"] == null)
             account["pass"] = new JsonObject { ["currentLevel"] = 1, ["currentReward"] = 0, ["difficulty"] = 1, ["resetTimes"] = 0, ["oppoTroops"] = new JsonObject() };
         return account["pass"].AsObject();
+    }
+
+    // The account's tower: floors cleared today and the best ever.
+    static JsonObject Tower(JsonObject account)
+    {
+        if (account["tower"] == null)
+            account["tower"] = new JsonObject { ["level"] = 0, ["levelMax"] = 0 };
+        return account["tower"].AsObject();
+    }
+
+    // FightEndReturnData for a fight the client computed: its result, and the rewards of a won one.
+    static JsonObject FightEndReply(Req r, JsonArray rewards)
+    {
+        JsonObject reply = rewards == null ? PlayerUpdate(r.Account) : Give(r.Account, rewards);
+        reply["data"]["fightEnd"] = new JsonObject { ["result"] = int.Parse((string)r.Json["result"]), ["encounterCode"] = r.Json["encounterCode"]?.DeepClone() };
+        if (reply["data"]["changeInfo"] == null)
+            reply["data"]["changeInfo"] = new JsonObject();
+        return reply;
     }
 }
