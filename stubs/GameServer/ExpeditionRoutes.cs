@@ -150,6 +150,71 @@ static partial class Program
             tower["level"] = to;
             return Give(r.Account, rewards);
         },
+        // InstanceRData.isOpens: how many instances of each of the four kinds are open.
+        ["PlayerInstanceController/instanceList"] = r => Ok(new JsonObject
+        {
+            ["isOpens"] = new JsonArray(Enumerable.Range(1, 4).Select(type => (JsonNode)state["instances"].AsArray()
+                .Count(i => (int)i["type"] == type && (int)i["instance"]["isOpen"] == 1)).ToArray())
+        }),
+        // The difficulties of one kind, and the tries left today for that kind.
+        ["PlayerInstanceController/diffList"] = r => Ok(new JsonObject
+        {
+            ["diffList"] = new JsonArray(state["instances"].AsArray().Where(i => i["type"].ToString() == (string)r.Json["type"]).Select(i => i["instance"].DeepClone()).ToArray()),
+            ["leftTimes"] = LeftTimes(r.Account, (string)r.Json["type"])
+        }),
+        // One instance: its data, rewards, tries left and whether it may be swept (0 not cleared, 1 yes, 2 VIP too low).
+        ["PlayerInstanceController/instanceDetail"] = r =>
+        {
+            JsonNode found = FindInstance((string)r.Json["type"], (string)r.Json["diff"]);
+            if (found == null)
+                return Err(1, "没有这个副本");
+            return Ok(new JsonObject
+            {
+                ["instance"] = found["instance"].DeepClone(), ["rewards"] = found["rewards"].DeepClone(),
+                ["leftTimes"] = LeftTimes(r.Account, (string)r.Json["type"]), ["isQuick"] = IsQuick(r.Account, found)
+            });
+        },
+        // EntryInstance: keeps the world position the player comes back to, gives the instance map's entry.
+        ["PlayerInstanceController/entryInstance"] = r =>
+        {
+            JsonNode found = state["instances"].AsArray().FirstOrDefault(i => (string)i["instance"]["instanceCode"] == (string)r.Json["instanceCode"]);
+            if (found == null || (int)found["instance"]["isOpen"] != 1)
+                return Err(1, "副本未开放");
+            Instances(r.Account)["run"] = new JsonObject { ["instanceCode"] = r.Json["instanceCode"].DeepClone(), ["worldPosition"] = r.Json["worldPosition"].DeepClone() };
+            return Ok(new JsonObject { ["instancePosition"] = found["instance"]["instancePosition"].DeepClone() });
+        },
+        ["PlayerInstanceController/exitInstance"] = r =>
+        {
+            JsonNode run = Instances(r.Account)["run"];
+            if (run == null)
+                return Err(1, "不在副本中");
+            Instances(r.Account).Remove("run");
+            return Ok(new JsonObject { ["worldPosition"] = run["worldPosition"].DeepClone() });
+        },
+        // A fight on an instance map; winning its boss clears the instance: one try of its kind and its rewards.
+        ["PlayerInstanceController/instanceFightEnd"] = r =>
+        {
+            string code = (string)Instances(r.Account)["run"]?["instanceCode"];
+            JsonNode found = state["instances"].AsArray().FirstOrDefault(i => (string)i["instance"]["instanceCode"] == code);
+            if (found == null || (string)r.Json["result"] != "1" || (string)found["boss"] != (string)r.Json["encounterCode"])
+                return FightEndReply(r, null);
+            JsonObject instances = Instances(r.Account);
+            instances["leftTimes"][found["type"].ToString()] = LeftTimes(r.Account, found["type"].ToString()) - 1;
+            if (!instances["cleared"].AsArray().Any(c => (string)c == code))
+                instances["cleared"].AsArray().Add(code);
+            return FightEndReply(r, found["rewards"].AsArray());
+        },
+        // Sweeps a cleared instance for its rewards, as VIP 2 and above may.
+        ["PlayerInstanceController/quickFight"] = r =>
+        {
+            JsonNode found = FindInstance((string)r.Json["type"], (string)r.Json["diff"]);
+            if (found == null || IsQuick(r.Account, found) != 1)
+                return Err(1, "扫荡条件未达成");
+            if (LeftTimes(r.Account, (string)r.Json["type"]) <= 0)
+                return Err(1, "今日此副本挑战次数已用完");
+            Instances(r.Account)["leftTimes"][(string)r.Json["type"]] = LeftTimes(r.Account, (string)r.Json["type"]) - 1;
+            return Give(r.Account, found["rewards"].AsArray());
+        },
     };
 
     // The account's expedition progress, begun at the first stage.
@@ -176,5 +241,31 @@ static partial class Program
         if (reply["data"]["changeInfo"] == null)
             reply["data"]["changeInfo"] = new JsonObject();
         return reply;
+    }
+
+    // The account's elite instances: tries left by kind (three a day), the cleared codes, the visit under way.
+    static JsonObject Instances(JsonObject account)
+    {
+        if (account["instances"] == null)
+            account["instances"] = new JsonObject { ["leftTimes"] = new JsonObject(), ["cleared"] = new JsonArray() };
+        return account["instances"].AsObject();
+    }
+
+    static int LeftTimes(JsonObject account, string type)
+    {
+        return (int?)Instances(account)["leftTimes"][type ?? ""] ?? 3;
+    }
+
+    static JsonNode FindInstance(string type, string diff)
+    {
+        return state["instances"].AsArray().FirstOrDefault(i => i["type"].ToString() == type && i["diff"].ToString() == diff);
+    }
+
+    static int IsQuick(JsonObject account, JsonNode instance)
+    {
+        if (!Instances(account)["cleared"].AsArray().Any(c => (string)c == (string)instance["instance"]["instanceCode"]))
+            return 0;
+        JsonNode permit = state["vipPermits"].AsArray().FirstOrDefault(p => (int)p["level"] == (int)account["player"]["vipLevel"]);
+        return (int?)permit?["instanceQuick"] == 1 ? 1 : 2;
     }
 }
