@@ -1,0 +1,69 @@
+// Stand-in for the game's server: the world map, story and quest routes (tasks, story and random fights, post station,
+// chapter summary, teleport charms, daily tasks and achievements).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+static partial class Program
+{
+    static readonly Dictionary<string, Func<Req, object>> storyRoutes = new Dictionary<string, Func<Req, object>>
+    {
+        // FinishTaskReturnData: the task reaches the order sent, the new tasks start at order 1, and the seed's rewards for
+        // that order ("tag.order") are given.
+        ["PlayerTaskController/finishTask"] = r =>
+        {
+            JsonObject account = r.Account, tasks = Tasks(account);
+            string tag = (string)r.Json["tag"], order = (string)r.Json["order"];
+            JsonObject finish = null;
+            if (!string.IsNullOrEmpty(tag))
+            {
+                tasks[tag] = int.Parse(order);
+                finish = new JsonObject { ["tag"] = tag, ["order"] = int.Parse(order) };
+            }
+            JsonArray newTasks = new JsonArray();
+            foreach (JsonNode t in r.Json["newTasks"]?.AsArray() ?? new JsonArray())
+                if (!tasks.ContainsKey((string)t))
+                {
+                    tasks[(string)t] = 1;
+                    newTasks.Add((string)t);
+                }
+            account["player"]["tasks"] = tasks.ToJsonString();
+            JsonObject reply = Give(account, state["taskRewards"]?[tag + "." + order]?.AsArray());
+            reply["data"]["updateTasks"] = new JsonObject { ["finishTask"] = finish, ["newTasks"] = newTasks };
+            return reply;
+        },
+    };
+
+    // The player's tasks, kept as the client reads them: a JSON object of tag -> order in a string.
+    static JsonObject Tasks(JsonObject account)
+    {
+        return JsonNode.Parse((string)account["player"]["tasks"] ?? "{}").AsObject();
+    }
+
+    // Gives rewards ({type, code, num}: a player field, or a prop or an equipment by code) and returns the player update
+    // with data.changeInfo.rewards, as RewardsShowInBG reads them.
+    static JsonObject Give(JsonObject account, JsonArray rewards)
+    {
+        rewards = (JsonArray)rewards?.DeepClone() ?? new JsonArray();
+        List<string> fields = new List<string>();
+        JsonArray props = new JsonArray(), equips = new JsonArray();
+        foreach (JsonNode reward in rewards)
+        {
+            string type = (string)reward["type"];
+            int num = (int)reward["num"];
+            if (type == "prop" || type == "equip")
+                (type == "prop" ? props : equips).Add(AddItem(account, type + "s", (string)reward["code"], num).DeepClone());
+            else
+            {
+                account["player"][type] = ((int?)account["player"][type] ?? 0) + num;
+                fields.Add(type);
+            }
+        }
+        JsonObject reply = PlayerUpdate(account, fields.ToArray());
+        reply["data"]["changeInfo"] = new JsonObject { ["rewards"] = rewards };
+        if (props.Count > 0) reply["data"]["props"] = props;
+        if (equips.Count > 0) reply["data"]["equips"] = equips;
+        return reply;
+    }
+}
