@@ -131,14 +131,18 @@ namespace EngineHost
 			foreach (Transform t in go.transform) Walk(t.gameObject, path + "/" + t.name, list);
 		}
 
-		// PATH is the whole path from the root, or any end of it that is unique.
+		// PATH is the whole path from the root, or any end of it that is unique; PATH#N is the Nth (from 0) of those it names.
 		static GameObject Find(string path)
 		{
 			lock (Engine.Sync)
 			{
+				int nth, hash = path.LastIndexOf('#');
+				if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
+				else nth = -1;
 				List<KeyValuePair<string, GameObject>> all = Objects();
 				List<KeyValuePair<string, GameObject>> found = all.Where(o => o.Key == path).ToList();
 				if (found.Count == 0) found = all.Where(o => o.Key.EndsWith("/" + path)).ToList();
+				if (nth >= 0 && nth < found.Count) return found[nth].Value;
 				if (found.Count == 1) return found[0].Value;
 				if (found.Count == 0) throw new ArgumentException("no active object " + path);
 				throw new ArgumentException(path + " is not unique: " + string.Join(", ", found.Select(o => o.Key)));
