@@ -33,7 +33,36 @@ static partial class Program
             reply["data"]["updateTasks"] = new JsonObject { ["finishTask"] = finish, ["newTasks"] = newTasks };
             return reply;
         },
+
+        // Fire and forget (the client reads no reply): the post station costs 1000 silver.
+        ["PlayerRpgController/useStation"] = r => Spend(r.Account, "silver", 1000) ? PlayerUpdate(r.Account, "silver") : Err(1, "银币不足"),
+
+        // NewTopicPageReturnData: the chapter summary counted from the player's state; main tasks are the 0xxx tags.
+        ["PlayerRpgController/statistics"] = r =>
+        {
+            JsonObject player = r.Account["player"].AsObject();
+            List<KeyValuePair<string, JsonNode>> done = Tasks(r.Account).ToList();
+            return Ok(new JsonObject
+            {
+                ["diff"] = player["diff"].ToString(), ["totalTime"] = (int)(DateTime.Now - started).TotalMinutes + "分钟",
+                ["level"] = player["level"].DeepClone(), ["heroNum"] = r.Account["heros"].AsArray().Count,
+                ["main"] = done.Count(t => t.Key.StartsWith("0")), ["sub"] = done.Count(t => !t.Key.StartsWith("0")), ["hide"] = 0,
+                ["pvpRank"] = r.Account["pvp"]?["rank"]?.DeepClone() ?? 0, ["towerLevel"] = r.Account["towerLevel"]?.DeepClone() ?? 0
+            });
+        },
+
+        // NextDiffReturnData: the next difficulty starts the story again from the first task at the first city.
+        ["PlayerRpgController/nextDiff"] = r =>
+        {
+            JsonObject player = r.Account["player"].AsObject();
+            player["diff"] = (int)player["diff"] + 1;
+            player["tasks"] = "{\"0101\":1}";
+            player["recordPosition"] = player["birthPosition"].DeepClone();
+            return PlayerUpdate(r.Account, "diff", "tasks", "recordPosition");
+        },
     };
+
+    static readonly DateTime started = DateTime.Now;
 
     // The player's tasks, kept as the client reads them: a JSON object of tag -> order in a string.
     static JsonObject Tasks(JsonObject account)
