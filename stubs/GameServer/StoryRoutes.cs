@@ -60,7 +60,28 @@ static partial class Program
             player["recordPosition"] = player["birthPosition"].DeepClone();
             return PlayerUpdate(r.Account, "diff", "tasks", "recordPosition");
         },
+
+        // MarkTeleportReturnData: the marked "tag:x,y" becomes the player's markPosition.
+        ["UsePropController/markTeleport"] = r =>
+        {
+            r.Account["player"]["markPosition"] = (string)r.Json["markPosition"];
+            return PlayerUpdate(r.Account, "markPosition");
+        },
+
+        // UseSpecialPropReturnData: one return-home or flying charm (the player's prop of that id) is used up.
+        ["UsePropController/backCity"] = r => UseCharm(r, "dj_hcf"),
+        ["UsePropController/teleport"] = r => UseCharm(r, "dj_sxf"),
     };
+
+    static JsonObject UseCharm(Req r, string code)
+    {
+        JsonNode prop = r.Account["props"].AsArray().FirstOrDefault(p => p["playerPropId"]?.ToString() == (string)r.Json["playerPropId"]);
+        if (prop == null || (string)prop["propCode"] != code || (int)prop["num"] <= 0)
+            return Err(1, "道具数量不足");
+        JsonObject reply = PlayerUpdate(r.Account);
+        reply["data"]["props"] = new JsonArray(AddItem(r.Account, "props", code, -1).DeepClone());
+        return reply;
+    }
 
     static readonly DateTime started = DateTime.Now;
 
