@@ -71,7 +71,24 @@ static partial class Program
         // UseSpecialPropReturnData: one return-home or flying charm (the player's prop of that id) is used up.
         ["UsePropController/backCity"] = r => UseCharm(r, "dj_hcf"),
         ["UsePropController/teleport"] = r => UseCharm(r, "dj_sxf"),
+
+        // GetTaskProcessReturnData: the account's daily tasks (type 1) and achievements (type 2) not yet claimed; claiming a
+        // finished one gives its rewards.
+        ["PlayerTaskController/getDailyTask"] = r => Ok(new JsonObject { ["taskProcessList"] = r.Account["dailyTasks"]?.DeepClone() ?? new JsonArray() }),
+        ["PlayerTaskController/getAchieveTask"] = r => Ok(new JsonObject { ["taskProcessList"] = r.Account["achieveTasks"]?.DeepClone() ?? new JsonArray() }),
+        ["PlayerTaskController/getDailyAchieve"] = r => Claim(r, "dailyTasks"),
+        ["PlayerTaskController/getAchieve"] = r => Claim(r, "achieveTasks"),
     };
+
+    static JsonObject Claim(Req r, string list)
+    {
+        JsonArray tasks = r.Account[list]?.AsArray() ?? new JsonArray();
+        JsonNode task = tasks.FirstOrDefault(t => (string)t["rewardCode"] == (string)r.Json["rewardCode"]);
+        if (task == null || (int)task["current"] < (int)task["finish"])
+            return Err(1, "任务尚未完成");
+        tasks.Remove(task);
+        return Give(r.Account, task["rewards"].AsArray());
+    }
 
     static JsonObject UseCharm(Req r, string code)
     {
