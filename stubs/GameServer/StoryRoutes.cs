@@ -127,8 +127,17 @@ static partial class Program
                 fields.Add(type);
             }
         }
-        JsonObject reply = PlayerUpdate(account, fields.ToArray());
-        reply["data"]["changeInfo"] = new JsonObject { ["rewards"] = rewards };
+        JsonObject player = account["player"].AsObject(), changeInfo = new JsonObject { ["rewards"] = rewards };
+        // A level is gained each time the experience reaches the next level's mark.
+        for (int upgrade = (int?)player["expUpgrade"] ?? 0; fields.Contains("exp") && upgrade > 0 && (int)player["exp"] >= upgrade; )
+        {
+            player["exp"] = (int)player["exp"] - upgrade;
+            player["level"] = (int)player["level"] + 1;
+            changeInfo["playerLevel"] = (int)player["level"];
+            fields.Add("level");
+        }
+        JsonObject reply = PlayerUpdate(account, fields.Distinct().ToArray());
+        reply["data"]["changeInfo"] = changeInfo;
         if (props.Count > 0) reply["data"]["props"] = props;
         if (equips.Count > 0) reply["data"]["equips"] = equips;
         return reply;
