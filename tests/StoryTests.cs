@@ -53,6 +53,8 @@ public class StoryTests
             Assert.DoesNotContain("dialogParent/", screen.Split("== ")[1]);
             Assert.Contains("content: \"在下关羽，字云长。", GameRun.Last(screen));
         }
+        using (GameRun run = new GameRun(Player("recordPosition", "010000:7,8")))
+            Assert.Contains("content: \"仔细调查了一番，但是没有收获\"", run.Play(Main("click btnRight", "click btnInvestigate", "show")));
     }
 
     [Fact]
