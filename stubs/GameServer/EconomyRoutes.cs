@@ -228,30 +228,4 @@ static partial class Program
         return account["redPacketTaken"] == null && packet?["to"].AsArray().Any(u => (string)u == (string)account["channelUId"]) == true ? packet : null;
     }
 
-    // Gives rewards (Reward: type, code, num): a prop or an equipment by its code, else the player field of that name
-    // (silver, gold, vitality, taskPoint, honor, exp, guildPoint). The reply holds what changed and changeInfo.rewards.
-    static JsonObject Give(JsonObject account, JsonArray rewards)
-    {
-        List<string> fields = new List<string>();
-        JsonArray props = new JsonArray(), equips = new JsonArray();
-        foreach (JsonNode reward in rewards)
-        {
-            string type = (string)reward["type"];
-            int num = (int)reward["num"];
-            if (type == "prop" || type == "equip")
-                (type == "prop" ? props : equips).Add(AddItem(account, type + "s", (string)reward["code"], num).DeepClone());
-            else
-            {
-                account["player"][type] = ((int?)account["player"][type] ?? 0) + num;
-                fields.Add(type);
-            }
-        }
-        JsonObject reply = PlayerUpdate(account, fields.ToArray());
-        if (props.Count > 0)
-            reply["data"]["props"] = props;
-        if (equips.Count > 0)
-            reply["data"]["equips"] = equips;
-        reply["data"]["changeInfo"] = new JsonObject { ["rewards"] = rewards.DeepClone() };
-        return reply;
-    }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the game's server: the world map, story and quest routes (tasks, story and random fights, post station,
-// chapter summary, teleport charms, daily tasks and achievements).
+// Stand-in for the game's server: the world map, story and quest routes (tasks, post station, chapter summary,
+// teleport mark, daily tasks and achievements).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,10 +68,6 @@ static partial class Program
             return PlayerUpdate(r.Account, "markPosition");
         },
 
-        // UseSpecialPropReturnData: one return-home or flying charm (the player's prop of that id) is used up.
-        ["UsePropController/backCity"] = r => UseCharm(r, "dj_hcf"),
-        ["UsePropController/teleport"] = r => UseCharm(r, "dj_sxf"),
-
         // GetTaskProcessReturnData: the account's daily tasks (type 1) and achievements (type 2) not yet claimed; claiming a
         // finished one gives its rewards.
         ["PlayerTaskController/getDailyTask"] = r => Ok(new JsonObject { ["taskProcessList"] = r.Account["dailyTasks"]?.DeepClone() ?? new JsonArray() }),
@@ -88,16 +84,6 @@ static partial class Program
             return Err(1, "任务尚未完成");
         tasks.Remove(task);
         return Give(r.Account, task["rewards"].AsArray());
-    }
-
-    static JsonObject UseCharm(Req r, string code)
-    {
-        JsonNode prop = r.Account["props"].AsArray().FirstOrDefault(p => p["playerPropId"]?.ToString() == (string)r.Json["playerPropId"]);
-        if (prop == null || (string)prop["propCode"] != code || (int)prop["num"] <= 0)
-            return Err(1, "道具数量不足");
-        JsonObject reply = PlayerUpdate(r.Account);
-        reply["data"]["props"] = new JsonArray(AddItem(r.Account, "props", code, -1).DeepClone());
-        return reply;
     }
 
     static readonly DateTime started = DateTime.Now;
