@@ -140,6 +140,57 @@ public class StoryTests
     }
 
     [Fact]
+    public void J21_WinningTheStoryFightGoesOnWithTheScript()
+    {
+        using (GameRun run = new GameRun(seed =>
+        {
+            seed["accounts"][0]["player"]["tasks"] = "{\"0101\":3,\"0102\":3}";
+            seed["accounts"][0]["player"]["recordPosition"] = "010000:7,4";
+            seed["accounts"][0]["player"]["diff"] = 0;
+        }))
+        {
+            string screen = run.Play(Main("click btnInvestigate", "click dialogLeft(Clone)", "show", "click btnSpeed", "wait 10", "wait 10", "wait 1", "show",
+                "click btnClose", "wait 3", "show"));
+            Assert.Contains("nameLabel: \"张宝\"", screen.Split("== ")[1]);
+            Assert.Contains("victory_2_3_1(Clone)/btnClose", screen.Split("== ")[2]);
+            Assert.DoesNotContain("heroParent/huangjin", GameRun.Last(screen));
+            Assert.Equal("{\"0101\":3,\"0102\":4}", (string)Account(run)["player"]["tasks"]);
+        }
+    }
+
+    [Fact]
+    public void J22_WalkingTheWildMeetsRandomEnemiesUnlessTooTired()
+    {
+        string[] walk = { "click " + Tile(8, 1), "wait 5", "click " + Tile(1, 6), "wait 5", "show" };
+        using (GameRun run = new GameRun(Player("recordPosition", "010000:5,5")))
+        {
+            string screen = run.Play(Main(GameRun.Then(walk, "click btnSpeed", "wait 10", "wait 10", "wait 1", "show")));
+            Assert.Contains("nameLabel: \"黄巾贼\"", screen.Split("== ")[1]);
+            Assert.Contains("nameLabel: \"黄巾术士\"", screen.Split("== ")[1]);
+            Assert.Contains("reward/RW/victoryReward(Clone)/allHead(Clone)/itemPicture(Clone)/heroHead/wp(Clone): sprite=xt_yinbi", GameRun.Last(screen));
+            Assert.Equal(12200, (int)Account(run)["player"]["silver"]);
+        }
+        using (GameRun run = new GameRun(seed =>
+        {
+            seed["accounts"][0]["player"]["recordPosition"] = "010000:5,5";
+            seed["accounts"][0]["player"]["vitality"] = 1;
+        }))
+            Assert.DoesNotContain("fightview", run.Play(Main(walk)));
+    }
+
+    [Fact]
+    public void J23_AScriptOpensTheShopItOffers()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string screen = run.Play(Main("click heroParent/xiaowei", "wait 3", "click dialogLeft(Clone)", "show", "click table/1", "wait 2", "show"));
+            Assert.Contains("table/0/label: \"兵器铺\"", screen);
+            Assert.Contains("table/3/label: \"擂台\"", screen);
+            Assert.Contains("supermarket_4_6(Clone)/haveWhat: \"现有功勋\"", GameRun.Last(screen));
+        }
+    }
+
+    [Fact]
     public void J24_ThePostStationTakesTheHeroToTheOpenStationForSilver()
     {
         string[] toStation = { "click heroParent/shangren", "wait 3", "click dialogLeft(Clone)", "wait 2", "click dialogNewTask(Clone)", "wait 2",

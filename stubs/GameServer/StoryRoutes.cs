@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the world map, story and quest routes (tasks, post station, chapter summary,
-// teleport mark, daily tasks and achievements).
+// teleport mark, random encounters, daily tasks and achievements).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +74,26 @@ static partial class Program
         ["PlayerTaskController/getAchieveTask"] = r => Ok(new JsonObject { ["taskProcessList"] = r.Account["achieveTasks"]?.DeepClone() ?? new JsonArray() }),
         ["PlayerTaskController/getDailyAchieve"] = r => Claim(r, "dailyTasks"),
         ["PlayerTaskController/getAchieve"] = r => Claim(r, "achieveTasks"),
+
+        // ReturnHeroListData: a random encounter on a map, the seed's encounter of that map tag (no enemy player).
+        ["PlayerRpgController/mineFight"] = r =>
+        {
+            string mapTag = (string)r.Json["mapTag"];
+            JsonNode enemies = state["encounters"]?[mapTag ?? ""];
+            if (enemies == null)
+                return Err(1, "这里没有敌人");
+            r.Account["mineFight"] = mapTag;
+            return Ok(new JsonObject { ["encounterCode"] = mapTag, ["enemyPlayer"] = null, ["enemyHeros"] = enemies.DeepClone() });
+        },
+
+        // FightEndReturnData: a won encounter gives the seed's rewards for its map ("encounterRewards").
+        ["PlayerRpgController/mineFightEnd"] = r =>
+        {
+            int result = int.Parse((string)r.Json["result"] ?? "0");
+            JsonObject reply = Give(r.Account, result == 1 ? state["encounterRewards"]?[(string)r.Account["mineFight"] ?? ""]?.AsArray() : null);
+            reply["data"]["fightEnd"] = new JsonObject { ["result"] = result, ["encounterCode"] = r.Account["mineFight"]?.DeepClone() };
+            return reply;
+        },
     };
 
     static JsonObject Claim(Req r, string list)
