@@ -17,11 +17,12 @@ public class OperatorController : MonoBehaviour {
 
 	void Start () {
 		gmController = GameObject.FindGameObjectWithTag(ConstantController.GameManagerTag).GetComponent<GameManagerController>();
-        // Hero is read once at Start; if it is still null then, the press handlers will fail.
+        // Hero is read at Start and again on each press, since a story script's changeHero replaces it.
         heroController = gmController.hero;
 	}
 
     public void onButtonPressed(string name) {
+        heroController = gmController.hero;
         WalkTargetPlace.INSTANCE.clear();
         NotificationCenter.DefaultCenter().PostNotification(this, NotificationEnum.EndAutoWalk);
 

@@ -88,14 +88,15 @@ public class StoryTests
         using (GameRun run = new GameRun())
         {
             string screen = run.Play(Main(GameRun.Then(GuanYu, "click btnTask", "click task_3_6(Clone)/btnClose", "click heroParent/zhangfei", "wait 3", "click dialogLeft(Clone)", "click dialogRight(Clone)",
-                "wait 3", "show", "click dialogLeft(Clone)", "wait 3", "show")));
+                "wait 3", "show", "click dialogLeft(Clone)", "wait 3", "show", "click dialogRewards(Clone)", "wait 2", "click btnLeft", "show")));
             string led = screen.Split("== ")[4];
             Assert.Contains("heroParent/zhang_fei/zhang_fei", led);
             Assert.DoesNotContain("heroParent/liu_bei", led);
             Assert.Contains("heroName: \"张飞:\"", led);
             Assert.Contains("content: \"哈哈，酒坛果然在这里！\"", led);
-            Assert.Contains("heroParent/liu_bei/liu_bei", GameRun.Last(screen));
-            Assert.Contains("[fff954]元宝 X[-] [ffc560]20[-]", GameRun.Last(screen));
+            Assert.Contains("[fff954]元宝 X[-] [ffc560]20[-]", screen.Split("== ")[5]);
+            // The D-pad turns the hero that came back, not the one the script replaced.
+            Assert.Contains("heroParent/liu_bei/liu_bei: sprite=liu_bei_left_01", GameRun.Last(screen));
             Assert.Equal(2, (int)JsonNode.Parse((string)Account(run)["player"]["tasks"])["1002"]);
         }
     }
