@@ -24,26 +24,6 @@ static partial class Program
         ["UsePropController/hide"] = r => UseProp(r, null),
         ["UsePropController/addPlayerVitality"] = r => UseProp(r, (p, value) => p["vitality"] = (int)p["vitality"] + value, "vitality"),
 
-        // HeroUpgradeLevelReturnData: the hero gains the potions' exp, levelling up to the player's level at most.
-        ["UsePropController/addHeroExp"] = r =>
-        {
-            JsonObject hero = r.Account["heros"].AsArray().Select(h => h.AsObject())
-                .FirstOrDefault(h => h["playerHeroId"].ToString() == (string)r.Json["playerHeroId"]);
-            if (hero == null)
-                return Err(1, "武将不存在");
-            JsonObject reply = UseProp(r, (p, value) =>
-            {
-                int exp = (int)hero["exp"] + value, level = (int)hero["heroLevel"], upgrade = (int)hero["expUpgrade"];
-                for (; exp >= upgrade && level < (int)p["level"]; level++)
-                    exp -= upgrade;
-                hero["exp"] = Math.Min(exp, upgrade);
-                hero["heroLevel"] = level;
-            });
-            if ((int)reply["errCode"] == 0)
-                reply["data"]["heros"] = new JsonArray(hero.DeepClone());
-            return reply;
-        },
-
         // EquipDecompositionReturnData: one equipment of star s becomes 2^(s-1) one-star copies and upgrade stones, for the
         // cost the page shows (FixedNumber.DECOMPOSITION_MONEY, UpgradeStar.RETURN_QHS).
         ["PlayerEquipController/decompose"] = r =>
