@@ -88,6 +88,74 @@ public class ExpeditionTests
         }
     }
 
+    static readonly string[] ToInstanceInfo = GameRun.Then(GameRun.ToMain, "click btnCopy", "click ims/wei", "click diffItems/1");
+
+    [Fact]
+    public void J73_BrowsesTheKindsTheirDifficultiesAndAnInstancesDetails()
+    {
+        using (GameRun run = new GameRun(AtLevel10()))
+        {
+            string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnCopy", "click ims/shu", "show", "click ims/wei", "show",
+                "click diffItems/1", "show")).Split("== ");
+            Assert.DoesNotContain("instanceChange_4_8_1", screens[1]);
+            Assert.Contains("instanceChange_4_8_1(Clone)/leftTimeLB: \"今日还可挑战3次\"", screens[2]);
+            Assert.Contains("diffItems/1/diffName: \"黄巾余营\"", screens[2]);
+            Assert.Contains("diffItems/2/diffName: \"黄巾本阵\"", screens[2]);
+            Assert.Contains("instanceInfo_4_8_2(Clone)/storeDescLB: \"张角残部聚于山谷，劫掠乡里。\"", screens[3]);
+            Assert.Contains("fightHeros/2/allHead(Clone)/itemPicture(Clone)/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", screens[3]);
+            Assert.Contains("rewards/1/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", screens[3]);
+            Assert.Contains("instanceInfo_4_8_2(Clone)/uiBTNTwo: [button]", screens[3]);
+        }
+    }
+
+    [Fact]
+    public void J74_EntersWithATeamHoldingItsHeroBeatsTheMapsGuardsAndLeavesWithItsRewards()
+    {
+        using (GameRun run = new GameRun(AtLevel10()))
+        {
+            string[] screens = run.Play(GameRun.Then(ToInstanceInfo, "click uiBTNOne", "click hero_1", "click startToFight", "show",
+                "click prompt(Clone)/btnClose", "click hero_2", "click startToFight", "wait 2", "show", "click btnInstanceInfo", "show",
+                "click instanceInfo_4_8_2(Clone)/btnClose", "click heroParent/yudang", "wait 2", "click dialogLeft(Clone)")
+                .Concat(ToFightEnd).Concat(new[] { "click victory_2_3_1(Clone)/btnClose", "wait 2", "click heroParent/qushuai", "wait 3",
+                "click dialogRight(Clone)", "wait 10", "wait 10", "wait 10", "show", "click victory_2_3_1(Clone)/btnClose", "wait 2", "show",
+                "click dialogSystem(Clone)", "click btnExitInstance", "wait 2", "show" }).ToArray()).Split("== ");
+            Assert.Contains("prompt(Clone)/info: \"刘备必须上阵\"", screens[1]);
+            Assert.Contains("heroParent/qushuai/zhang_jiao: sprite=zhang_jiao_down", screens[2]);
+            Assert.Contains("mainPage/opt3/btnExitInstance: [button]", screens[2]);
+            Assert.DoesNotContain("instanceInfo_4_8_2(Clone)/uiBTNOne", screens[3]);
+            Assert.Contains("instanceInfo_4_8_2(Clone)/leftTimeLB: \"今日还可挑战3次\"", screens[3]);
+            Assert.Contains("victoryReward(Clone)/allHead(Clone)/itemPicture(Clone)/level: \"3000\"", screens[4]);
+            Assert.Contains("dialogSystem(Clone)/content: \"副本已通关，点击退出副本返回。\"", screens[5]);
+            Assert.DoesNotContain("heroParent/yudang", screens[5]);
+            Assert.Contains("heroParent/lizhang", screens[6]);
+            Assert.DoesNotContain("opt3", screens[6]);
+            JsonNode instances = run.State["accounts"][0]["instances"];
+            Assert.Equal(2, (int)instances["leftTimes"]["1"]);
+            Assert.Equal("3101", (string)instances["cleared"][0]);
+            Assert.Equal(12000 + 3000, (int)Player(run)["silver"]);
+        }
+    }
+
+    [Fact]
+    public void J75_SweepsAClearedInstanceAsVip2UntilNoTriesAreLeft()
+    {
+        Action<JsonObject> clearedOnce = seed =>
+        {
+            seed["accounts"][0]["player"]["vipLevel"] = 2;
+            seed["accounts"][0]["instances"] = new JsonObject { ["leftTimes"] = new JsonObject { ["1"] = 1 }, ["cleared"] = new JsonArray("3101") };
+        };
+        using (GameRun run = new GameRun(AtLevel10(clearedOnce)))
+        {
+            string[] screens = run.Play(GameRun.Then(ToInstanceInfo, "click uiBTNTwo", "show", "click dialogRewards(Clone)", "click uiBTNTwo",
+                "show")).Split("== ");
+            Assert.Contains("张角魂石 X[-] [ffc560]2[-]", screens[1]);
+            Assert.Contains("instanceInfo_4_8_2(Clone)/leftTimeLB: \"今日已无挑战次数\"", screens[1]);
+            Assert.Contains("prompt(Clone)/info: \"今日此副本挑战次数已用完\"", screens[2]);
+            Assert.Equal(0, (int)run.State["accounts"][0]["instances"]["leftTimes"]["1"]);
+            Assert.Equal(12 + 2, Count(run, "hs_zhang_jiao"));
+        }
+    }
+
     // The tower's first visit tells of it once.
     static readonly string[] ToTower = GameRun.Then(GameRun.ToMain, "click btnTower", "click dialogSystem(Clone)");
 
