@@ -144,7 +144,7 @@ public class Arena : ManagerFinder
     public void OnOpponentSpriteClick(PlayerPvp playerPvp)
     {
         GameObject thirdLayerObject = gameManager.uiController.showThirdLayerPage("opponentInfo_4_1_4");
-        thirdLayerObject.GetComponent<OpponentInfo>().ShowAll(playerPvp);
+        thirdLayerObject.GetComponent<OpponentInfo>().ShowAll(playerPvp, PvP1);
     }
     /// <summary>
     /// 点击对手挑战按钮出现换队界面
