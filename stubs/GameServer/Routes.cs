@@ -10,7 +10,7 @@ static partial class Program
     static readonly HashSet<string> openRoutes = new HashSet<string>
     {
         "VersionsController/getAllInfo", "VersionsController/download", "GameController/notice", "PassportController/checkLogin",
-        "GameController/startGame"
+        "GameController/startGame", "TestFightController/getAllHeroCodes", "TestFightController/prepareFight"
     };
 
     static readonly Dictionary<string, Func<Req, object>> routes = new Dictionary<string, Func<Req, object>>
@@ -23,10 +23,10 @@ static partial class Program
         // LoginReturnData as LoginPage.showNoticeFromWWW reads it: data.title, data.content.
         ["GameController/notice"] = r => Ok(state["notice"].DeepClone()),
 
-        // ServerListData: an unknown channelUId gets a new account; both servers are this stand-in.
+        // ServerListData: an unknown channelUId (or YiJie channel user, uin) gets a new account; both servers are this stand-in.
         ["PassportController/checkLogin"] = r =>
         {
-            string uid = (string)r.Json["channelUId"];
+            string uid = (string)(r.Json["channelUId"] ?? r.Json["uin"]);
             if (string.IsNullOrEmpty(uid))
                 return Err(1, "账号不能为空");
             JsonObject account = FindAccount("channelUId", uid) ?? NewAccount(uid);
