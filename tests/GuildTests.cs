@@ -386,6 +386,29 @@ public class GuildInstanceTests
     }
 
     [Fact]
+    public void J114_FightsTheBossWithATeamALossKeepsItsTroopsAndAWinTakesTheNextLevel()
+    {
+        using (GameRun run = new GameRun(InGuild(2, 0, seed => seed["guilds"][0]["instances"]["1"] = new JsonObject { ["currentLevel"] = 1 })))
+        {
+            string[] shows = run.Play(ToGuild("click btnInstance", "click dekaronBTN#1", "click fightBTN", "click startToFight", "show", "click hero_1",
+                "click startToFight", "click btnSpeed", "click btnAuto", "wait 10", "wait 10", "wait 10", "show", "click failure_2_3_2(Clone)/btnClose",
+                "click btnInstance", "click dekaronBTN#1", "show", "click fightBTN", "click hero_2", "click hero_3", "click startToFight", "click btnSpeed",
+                "wait 10", "wait 10", "wait 10", "show")).Split("== ");
+            Assert.Contains("prompt(Clone)/info: \"该阵容不能为空，请至少保留一位武将\"", shows[1]);
+            Assert.Contains("failure_2_3_2(Clone)/btnClose", shows[2]);
+            Assert.Contains("guildInstanceInfo_2_1_1(Clone)/lastNumLB: \"2次\"", shows[3]);
+            Assert.Contains("victory_2_3_1(Clone)/btnClose", shows[4]);
+            JsonNode account = run.State["accounts"][0];
+            // The two fights took the boss's 2000 troops between them; the win gave the first level's rewards.
+            Assert.Equal(2000, (int)account["guildDamage"]["1"]);
+            Assert.InRange((int)account["historyDamage"]["1"], 1001, 1999);
+            Assert.Equal(2, (int)run.State["guilds"][0]["instances"]["1"]["currentLevel"]);
+            Assert.Equal(1, (int)account["guildInstanceLeft"]);
+            Assert.Equal(15000, (int)account["player"]["silver"]);
+        }
+    }
+
+    [Fact]
     public void J115_ShowsTheGuildsAndTheWorldsDamageRankingsAndTheRewardsByRank()
     {
         using (GameRun run = new GameRun(InGuild(0, 2, seed => seed["accounts"][0]["guildDamage"] = new JsonObject { ["1"] = 6000 })))
