@@ -70,20 +70,35 @@ namespace EngineHost
 		}
 
 		// Runs at least `frames` frames, then on until nothing has been in flight (a request, a tween, a scene load) for
-		// five frames and a tenth of a second, up to ten seconds of game time (thirty of real time while a request waits
-		// for its reply). Frames take some real time too, so that the game's own threads (unzipping, file checks) keep pace.
+		// five frames, a tenth of a second of rest (real time, so that the game's own threads, unzipping and file checks,
+		// keep pace) and five frames more; up to ten seconds of game time. A reply takes no game time: frames wait for it
+		// (thirty seconds at most). So a run repeats, whatever the pace of the machine and the server.
 		static void Run(int frames)
 		{
 			float end = Engine.GameTime + 10;
 			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-			long quietSince = 0;
-			for (int i = 0, quiet = 0; !Engine.QuitRequested && (i < frames || quiet < 5 || clock.ElapsedMilliseconds - quietSince < 100); i++)
+			bool rested = false;
+			for (int i = 0, quiet = 0; !Engine.QuitRequested && (i < frames || quiet < 5 || !rested); i++)
 			{
+				if (Engine.PendingRequests > 0 && clock.ElapsedMilliseconds < 30000)
+				{
+					System.Threading.Thread.Sleep(1);
+					i--;
+					quiet = 0;
+					rested = false;
+					continue;
+				}
 				Engine.Frame();
 				System.Threading.Thread.Sleep(3);
-				if (Engine.Busy) { quiet = 0; quietSince = clock.ElapsedMilliseconds; }
+				if (Engine.Busy) { quiet = 0; rested = false; }
 				else quiet++;
 				if (Engine.GameTime > end && (Engine.PendingRequests == 0 || clock.ElapsedMilliseconds > 30000)) break;
+				if (quiet == 5 && !rested)
+				{
+					System.Threading.Thread.Sleep(100);
+					rested = true;
+					quiet = 0;
+				}
 			}
 		}
 
