@@ -69,4 +69,122 @@ public class ArenaTests
             Assert.Equal(-1, (int)LastRecord(run)["result"]);
         }
     }
+
+    [Fact]
+    public void J64_TheDefenceTeamIsChangedFromTheArena()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string screen = GameRun.Last(run.Play(ToArena("click " + Page + "team", "click heroPictrue/1", "click heroPictrue/2", "click startToFight", "show")));
+            Assert.Contains(Page + "team/pictures/1/allHead(Clone)/itemPicture(Clone)/heroHead/hero_icon(Clone): sprite=zhang_fei_head", screen);
+            Assert.DoesNotContain(Page + "team/pictures/2/allHead", screen);
+            Assert.Contains(Page + "powerValue: \"310\"", screen);
+            Assert.Equal("13", (string)run.State["accounts"][0]["formations"].AsArray().Single(f => (int)f["scene"] == 2)["playerHeroIds"]);
+        }
+    }
+
+    [Fact]
+    public void J65_TheCooldownAfterAChallengeIsClearedForFiftyGoldAndWithoutThemTheGoldShopIsOffered()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string[] shows = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_3"), "click btnClose", "show", "click opponent/1/challenge", "show",
+                "click confirm", "show"))).Split("== ");
+            Assert.Matches(@"opponent/1/challenge/Label: ""(10:00|09:5\d)""", shows[1]);
+            Assert.Contains("info: \"是否花费 [fff954]50元宝[-] 购买竞技冷却?\"", shows[2]);
+            Assert.Contains(Page + "opponent/1/challenge/Label: \"挑战\"", shows[3]);
+            Assert.Contains("lbGold: \"150\"", shows[3]);
+            Assert.Equal(150, (int)run.State["accounts"][0]["player"]["gold"]);
+        }
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["player"]["gold"] = 40))
+        {
+            string screen = GameRun.Last(run.Play(ToArena(GameRun.Then(Challenge(2, "hero_3"), "click btnClose", "click opponent/1/challenge", "show"))));
+            Assert.Contains("info: \"元宝不足，是否要去充值\"", screen);
+            Assert.Equal(40, (int)run.State["accounts"][0]["player"]["gold"]);
+        }
+    }
+
+    [Fact]
+    public void J66_ChallengesAreBoughtUntilTheDaysBuysAreUsedUpAndWithoutGoldTheGoldShopIsOffered()
+    {
+        string[] buy = { "click btnBuyTimes", "click buyPvpNum(Clone)/buyPvpNum" };
+        using (GameRun run = new GameRun())
+        {
+            string[] shows = run.Play(ToArena(GameRun.Then(GameRun.Then(GameRun.Then(buy, "show"), buy), GameRun.Then(buy, "click btnBuyTimes", "show")))).Split("== ");
+            Assert.Contains(Page + "remainingNumber: \"10\"", shows[1]);
+            Assert.Contains("lbGold: \"180\"", shows[1]);
+            Assert.Contains("buyPvpNum(Clone)/number: \"3/3\"", shows[2]);
+            Assert.Contains("buyPvpNum(Clone)/currNum: \"20\"", shows[2]);
+            Assert.Contains("buyPvpNum(Clone)/notLeftTimeLB: \"今日购买次数已用完\"", shows[2]);
+            Assert.Contains("buyPvpNum(Clone)/buyPvpNum/Label: \"提升VIP\"", shows[2]);
+        }
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["player"]["gold"] = 10))
+        {
+            Assert.Contains("info: \"元宝不足，是否要去充值\"", GameRun.Last(run.Play(ToArena(GameRun.Then(buy, "show")))));
+            Assert.Equal(10, (int)run.State["accounts"][0]["player"]["gold"]);
+        }
+    }
+
+    [Fact]
+    public void J67_TheRecordsListTheFightsFromThePlayersSideAndOneIsWatchedAgain()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string[] shows = run.Play(ToArena(GameRun.Then(Challenge(1, "hero_1", "hero_2", "hero_3"), "click btnClose", "click btnRecords", "show",
+                "click btnWatch#2", "show"))).Split("== ");
+            string row = "pvpRecords_4_1_1(Clone)/scrollView/gridRecords(Clone)/pvpRecordGameObject(Clone)/";
+            Assert.Contains(row + "timeLB: \"刚刚\"", shows[1]);
+            Assert.Contains(row + "jiantou: sprite=m0_jiantoulv", shows[1]);
+            Assert.Contains(row + "numberLB: \"2\"", shows[1]);
+            Assert.Equal(2, shows[1].Split(row + "nickNameLB: \"云长旧部\"").Length - 1);
+            // The seeded record, fought from its hero ids when first asked for, plays through and closes on the main screen.
+            Assert.DoesNotContain("pvpRecords_4_1_1", shows[2]);
+            Assert.Contains("mainPage/opt2/btnCompetition: [button]", shows[2]);
+        }
+    }
+
+    [Fact]
+    public void J68_ARecordIsSharedToWorldChatOnceInFifteenSecondsAndWatchedFromThere()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string[] shows = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_1", "hero_2", "hero_3"), "click victory_2_3_1(Clone)/share", "show", "click victory_2_3_1(Clone)/btnClose",
+                "click btnRecords", "click btnShare#2", "click btnShare#1", "show", "click pvpRecords_4_1_1(Clone)/btnClose", "click arena_4_1(Clone)/btnClose",
+                "click btnMessage", "show", "click Com.Belveza.Sgyy.JsonEntity.Msg/infoLB#6", "show"))).Split("== ");
+            Assert.Contains("prompt(Clone)/info: \"已分享到世界聊天\"", shows[1]);
+            Assert.Contains("prompt(Clone)/info: \"间隔时间未到！\"", shows[2]);
+            // The fight's record, shared from the victory page, then the seed's record 1 from the records list: record links (type 1).
+            JsonNode[] lines = run.State["chat"].AsArray().TakeLast(2).ToArray();
+            Assert.Equal(new[] { (int)LastRecord(run)["playerRecordId"], 1 }, lines.Select(c => (int)c["playerRecordId"]));
+            Assert.All(lines, c => Assert.Equal(1, (int)c["type"]));
+            Assert.Contains("infoLB: \"[dbc1a6]我与黄天使者的竞技场之战，快来看录像[-] \"", shows[3]);
+            Assert.DoesNotContain("chat_5_5", shows[4]);
+            Assert.Contains("mainPage/opt2/btnCompetition: [button]", shows[4]);
+        }
+    }
+
+    [Fact]
+    public void J69_TheBoardsRankThePlayersWithThePlayersOwnRow()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string[] shows = run.Play(GameRun.Then(GameRun.ToMain, "click btnRank", "show", "click sideBar/task", "show", "click sideBar/guild", "show",
+                "click sideBar/pvp", "click lookInfo#2", "show")).Split("== ");
+            string rows = "scrollView/gridRecords(Clone)/pvpRankListGameObject(Clone)/", mine = "myRankPostion/pvpRankListGameObject(Clone)/";
+            Assert.Contains("title: \"竞技排行榜\"", shows[1]);
+            Assert.Equal(new[] { "云长旧部", "黄天使者", "桃园游侠" }, Names(shows[1], rows));
+            Assert.Contains(mine + "ranking: \"3\"", shows[1]);
+            Assert.Contains(mine + "pvpLB/1: \"930\"", shows[1]);
+            Assert.Equal(new[] { "黄天使者", "云长旧部", "桃园游侠" }, Names(shows[2], rows));
+            Assert.Contains(rows + "taskLB/taskSum: \"1\"", shows[2]);
+            Assert.Contains(rows + "playerName: \"桃园盟\"", shows[3]);
+            Assert.Contains("playerNoRank: \"当前自身暂无排名\"", shows[3]);
+            Assert.Contains("opponentInfo_4_1_4(Clone)/opponentName: \"黄天使者\"", shows[4]);
+        }
+    }
+
+    static string[] Names(string screen, string rows)
+    {
+        return screen.Split('\n').Where(l => l.Contains(rows + "playerName: ")).Select(l => l.Split('"')[1]).ToArray();
+    }
 }
