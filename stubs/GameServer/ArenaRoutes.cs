@@ -296,12 +296,6 @@ static partial class Program
         return Ok(new JsonObject { ["type"] = type, ["rankings"] = rows, ["playerRank"] = mine });
     }
 
-    // The player's tasks map: task code -> the step it is at.
-    static JsonObject Tasks(JsonObject account)
-    {
-        return JsonNode.Parse((string)account["player"]["tasks"] ?? "{}").AsObject();
-    }
-
     // The tasks past their last step, by task.txt (group -> code -> count).
     static IEnumerable<string> FinishedTasks(JsonObject account)
     {
