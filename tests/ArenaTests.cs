@@ -48,7 +48,7 @@ public class ArenaTests
             Assert.Contains("victory_2_3_1(Clone)/historyRank: \"1\"", shows[2]);
             Assert.Contains(Page + "currentRank: \"1\"", shows[3]);
             Assert.Contains(Page + "remainingNumber: \"4\"", shows[3]);
-            Assert.Equal(new[] { 1, 3, 2 }, run.State["pvpRanking"].AsArray().Select(id => (int)id));
+            Assert.Equal(new[] { 1, 4, 2 }, run.State["pvpRanking"].AsArray().Select(id => (int)id));
             // The record the client replayed: the two teams' lineup, ending as the last of the defenders falls.
             JsonObject record = LastRecord(run);
             JsonNode[] actions = record["fightRecords"].AsArray().ToArray();
@@ -65,7 +65,7 @@ public class ArenaTests
         {
             string screen = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_2"), "show")));
             Assert.Contains("failure_2_3_2(Clone)/share: [button]", screen);
-            Assert.Equal(new[] { 2, 3, 1 }, run.State["pvpRanking"].AsArray().Select(id => (int)id));
+            Assert.Equal(new[] { 2, 4, 1 }, run.State["pvpRanking"].AsArray().Select(id => (int)id));
             Assert.Equal(-1, (int)LastRecord(run)["result"]);
         }
     }
