@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the mines (state.mines, each owned by a playerId, and state.robs, the raids on them).
 // A mine's status is the client's MineralWidget one: 0 locked (mineLimit), 2 idle, 3 mining (until endAt), 4 finished.
 // Its revenue is what it yields when finished, as MineralTypeWidget shows it; while mining, the part of it mined so far.
-// Raids and their replays are decided by FightRecord from the two teams.
+// Raids and their replays are decided by FightRecord from the two teams. The boss (state.boss) stands open while its
+// troops last: each player fights it with a team of its own (state.bossPlayers), its damage ranked.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -126,7 +127,136 @@ static partial class Program
                 ["mining"] = new JsonArray(Mines(enemy).Select(m => (JsonNode)MineView(m, r.Account)).ToArray()), ["taskPoint"] = robTaskPoint
             });
         },
+
+        // BossInfoData: the boss (its troops before the damage not yet shown to this player, troopsNum), the times, the
+        // damage ranking, this player's row and the seconds until it may fight again (wtime).
+        ["PlayerFightBossController/getInfo"] = r =>
+        {
+            JsonObject boss = state["boss"].AsObject(), self = BossPlayer(r.Account, false);
+            JsonArray hurts = state["bossHurts"].AsArray();
+            int seen = (int?)r.Account["bossHurtsSeen"] ?? 0;
+            r.Account["bossHurtsSeen"] = hurts.Count;
+            JsonArray ranking = BossRanking();
+            return Ok(new JsonObject
+            {
+                ["wtime"] = BossOpen() && self != null ? Math.Max(0, (long)self["nextAt"] - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) : 0,
+                ["stime"] = boss["stime"].DeepClone(), ["etime"] = boss["etime"].DeepClone(),
+                ["troopsNum"] = new JsonArray(hurts.Skip(seen).Select(h => h.DeepClone()).ToArray()),
+                ["ranking"] = ranking, ["self"] = self == null ? null : BossRank(self), ["boss"] = boss.DeepClone(),
+                ["maxDamage"] = ranking.FirstOrDefault()?.DeepClone()
+            });
+        },
+
+        // FormationsData: the boss team, or none yet.
+        ["PlayerFightBossController/loadHero"] = r => BossTeam(r.Account),
+
+        ["PlayerFightBossController/add"] = r =>
+        {
+            JsonArray ids = r.Json["playerHeroIds"]?.AsArray();
+            if (ids == null || ids.Count == 0 || ids.Any(id => FindBy(r.Account, "heros", "playerHeroId", id) == null))
+                return Err(1, "请选择武将");
+            BossPlayer(r.Account, true)["heroIds"] = string.Join("|", ids.Select(id => id.ToString()));
+            return BossTeam(r.Account);
+        },
+
+        // LastFightData: who dealt the last blow, the best, the ranking, and this player's row with its rewards.
+        ["PlayerFightBossController/fightBossResult"] = r =>
+        {
+            JsonArray ranking = BossRanking();
+            JsonObject self = BossPlayer(r.Account, false), last = state["bossPlayers"].AsArray()
+                .FirstOrDefault(p => (int)p["playerId"] == ((int?)state["boss"]["lastFight"] ?? 0))?.AsObject();
+            JsonObject selfRank = self == null ? null : BossRank(self);
+            if (selfRank != null)
+                selfRank["rewards"] = new JsonArray(new JsonObject { ["type"] = "silver", ["num"] = (int)self["damage"] / 10 },
+                    new JsonObject { ["type"] = "honor", ["num"] = 100 / (int)selfRank["rank"] });
+            return Ok(new JsonObject
+            {
+                ["lastFight"] = last == null ? null : BossRank(last), ["maxDamage"] = ranking.FirstOrDefault()?.DeepClone(),
+                ["ranking"] = ranking, ["self"] = selfRank
+            });
+        },
+
+        // 20 gold (VIP1 or higher) end the wait at once.
+        ["PlayerFightBossController/revive"] = r =>
+        {
+            JsonObject self = BossPlayer(r.Account, true);
+            if (((int?)r.Account["player"]["vipLevel"] ?? 0) < 1)
+                return Err(1, "VIP1以上用户方可立刻复活");
+            if (!Spend(r.Account, "gold", 20))
+                return Err(1, "元宝不足");
+            self["nextAt"] = 0L;
+            return BossPlayerUpdate(r.Account, self);
+        },
+
+        // 20 gold add 10 to the player's ability (in percent), up to 200.
+        ["PlayerFightBossController/playerAbility"] = r =>
+        {
+            JsonObject self = BossPlayer(r.Account, true);
+            if ((int)self["ability"] >= 200)
+                return Err(1, "能力已加满");
+            if (!Spend(r.Account, "gold", 20))
+                return Err(1, "元宝不足");
+            self["ability"] = (int)self["ability"] + 10;
+            return BossPlayerUpdate(r.Account, self);
+        },
     };
+
+    static bool BossOpen()
+    {
+        JsonNode boss = state["boss"];
+        return (int)boss["stime"] == 0 && (int)boss["etime"] > 0 && (int)boss["troopsNumber"] > 0;
+    }
+
+    // This player's boss entry (state.bossPlayers: damage, ability, heroIds, nextAt), made if asked.
+    static JsonObject BossPlayer(JsonObject account, bool make)
+    {
+        JsonArray players = state["bossPlayers"].AsArray();
+        JsonObject self = players.Select(p => p.AsObject()).FirstOrDefault(p => (int)p["playerId"] == PlayerId(account));
+        if (self == null && make)
+            players.Add(self = new JsonObject { ["playerId"] = PlayerId(account), ["damage"] = 0, ["ability"] = 100, ["heroIds"] = "", ["nextAt"] = 0L });
+        return self;
+    }
+
+    // RankData of a boss entry.
+    static JsonObject BossRank(JsonObject entry)
+    {
+        JsonNode player = PlayerOf((int)entry["playerId"])["player"];
+        return new JsonObject
+        {
+            ["playerId"] = entry["playerId"].DeepClone(), ["damage"] = entry["damage"].DeepClone(), ["ability"] = entry["ability"].DeepClone(),
+            ["rank"] = state["bossPlayers"].AsArray().Count(p => (int)p["damage"] > (int)entry["damage"]) + 1,
+            ["nickname"] = player["nickname"].DeepClone(), ["gold"] = player["gold"].DeepClone()
+        };
+    }
+
+    static JsonArray BossRanking()
+    {
+        return new JsonArray(state["bossPlayers"].AsArray().Where(p => (int)p["damage"] > 0).OrderByDescending(p => (int)p["damage"])
+            .Select(p => (JsonNode)BossRank(p.AsObject())).ToArray());
+    }
+
+    static JsonObject BossTeam(JsonObject account)
+    {
+        string ids = (string)BossPlayer(account, false)?["heroIds"] ?? "";
+        JsonArray heros = HerosOf(account, ids);
+        return Ok(new JsonObject
+        {
+            ["formations"] = new JsonArray(heros.Count == 0 ? null : new JsonObject
+            {
+                ["playerHeroIds"] = ids, ["playerHeroCodes"] = string.Join("|", heros.Select(h => (string)h["heroCode"])),
+                ["sumPowerValue"] = heros.Sum(h => (int)h["powerValue"])
+            })
+        });
+    }
+
+    // PlayerData: the player's gold, its wait and its ability.
+    static JsonObject BossPlayerUpdate(JsonObject account, JsonObject self)
+    {
+        JsonObject reply = PlayerUpdate(account, "gold");
+        reply["data"]["wtime"] = 0;
+        reply["data"]["ability"] = self["ability"].DeepClone();
+        return reply;
+    }
 
     static JsonObject Mine(JsonNode id)
     {
