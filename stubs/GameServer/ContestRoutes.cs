@@ -2,7 +2,9 @@
 // A mine's status is the client's MineralWidget one: 0 locked (mineLimit), 2 idle, 3 mining (until endAt), 4 finished.
 // Its revenue is what it yields when finished, as MineralTypeWidget shows it; while mining, the part of it mined so far.
 // Raids and their replays are decided by FightRecord from the two teams. The boss (state.boss) stands open while its
-// troops last: each player fights it with a team of its own (state.bossPlayers), its damage ranked.
+// troops last: each player fights it with a team of its own (state.bossPlayers), its damage ranked. The point race
+// (state.pointRace) ranks the players who sign up (state.pointRacers) by section; a fight meets another racer of the
+// section and is kept for its replay (state.pointRaceRecords).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -199,6 +201,64 @@ static partial class Program
             self["ability"] = (int)self["ability"] + 10;
             return BossPlayerUpdate(r.Account, self);
         },
+
+        // PointRaceRData: the race's hours, this player's section, and whether it has signed up (status 1; 2 if not;
+        // 0 while the season is being settled).
+        ["PlayerPointRaceController/prepareInfo"] = r => Ok(new JsonObject
+        {
+            ["stime"] = state["pointRace"]["stime"].DeepClone(), ["etime"] = state["pointRace"]["etime"].DeepClone(),
+            ["status"] = (bool)state["pointRace"]["settling"] ? 0 : Racer(r.Account, false) == null ? 2 : 1, ["section"] = Section(r.Account)
+        }),
+
+        // Signs this player up (if it has not) and gives its main page: figures, fights left today and its team.
+        ["PlayerPointRaceController/main"] = r => Ok(RaceMain(r.Account, Racer(r.Account, true))),
+
+        // The race team: eight heroes.
+        ["PlayerPointRaceController/formation"] = r =>
+        {
+            JsonArray ids = r.Json["playerHeroIds"]?.AsArray();
+            if (ids == null || ids.Count < 8 || ids.Any(id => FindBy(r.Account, "heros", "playerHeroId", id) == null))
+                return Err(1, "争霸队伍不足8人");
+            JsonObject racer = Racer(r.Account, true);
+            racer["heroIds"] = string.Join("|", ids.Select(id => id.ToString()));
+            return Ok(RaceMain(r.Account, racer));
+        },
+
+        // PointRaceRData.rankings: the racers of a section (this player's if none is named), by points.
+        ["PlayerPointRaceController/ranking"] = r =>
+        {
+            int section = int.Parse((string)r.Json["section"] ?? Section(r.Account).ToString());
+            return RaceRanking(r.Account, section, state["pointRacers"].AsArray().Where(p => (int)p["section"] == section)
+                .OrderByDescending(p => (int)p["point"]).Select((p, i) => new JsonObject
+                {
+                    ["playerId"] = p["playerId"].DeepClone(), ["rank"] = i + 1, ["point"] = p["point"].DeepClone(), ["fightTimes"] = p["fightTimes"].DeepClone()
+                }));
+        },
+
+        // The last season's rankings of a section (state.pointRace.history).
+        ["PlayerPointRaceController/historyRanking"] = r =>
+        {
+            string section = (string)r.Json["section"] ?? Section(r.Account).ToString();
+            return RaceRanking(r.Account, int.Parse(section), (state["pointRace"]["history"][section]?.AsArray() ?? new JsonArray()).Select(p => p.DeepClone().AsObject()));
+        },
+
+        // PvpRecordsReturnData.records: this player's race fights, newest first, from its side.
+        ["PlayerPointRaceController/getRecords"] = r => Ok(new JsonObject
+        {
+            ["records"] = new JsonArray(state["pointRaceRecords"].AsArray().Where(f => (int)f["playerId"] == PlayerId(r.Account) || (int)f["oppoPlayerId"] == PlayerId(r.Account))
+                .Reverse().Select(f =>
+                {
+                    bool mine = (int)f["playerId"] == PlayerId(r.Account);
+                    JsonObject oppo = PlayerOf((int)f[mine ? "oppoPlayerId" : "playerId"]);
+                    return (JsonNode)new JsonObject
+                    {
+                        ["playerRecordId"] = f["playerRecordId"].DeepClone(), ["oppoNickname"] = oppo["player"]["nickname"].DeepClone(),
+                        ["oppoHead"] = oppo["player"]["head"].DeepClone(), ["fightTimestamp"] = f["fightTimestamp"].DeepClone(),
+                        ["oppoHeroCodes"] = string.Join("|", HerosOf(oppo, (string)f[mine ? "oppoHeroIds" : "playerHeroIds"]).Select(h => (string)h["heroCode"])),
+                        ["result"] = mine ? (int)f["result"] : -(int)f["result"], ["point"] = mine ? f["point"].DeepClone() : 0
+                    };
+                }).ToArray())
+        }),
     };
 
     static bool BossOpen()
@@ -256,6 +316,59 @@ static partial class Program
         reply["data"]["wtime"] = 0;
         reply["data"]["ability"] = self["ability"].DeepClone();
         return reply;
+    }
+
+    // A player's race section, by its level: 30 (bronze) to 70 (diamond).
+    static int Section(JsonObject account)
+    {
+        return Math.Clamp((int)account["player"]["level"] / 10 * 10, 30, 70);
+    }
+
+    // This player's race entry (state.pointRacers: section, heroIds, point, fightTimes, leftTimes), made if asked.
+    static JsonObject Racer(JsonObject account, bool make)
+    {
+        JsonArray racers = state["pointRacers"].AsArray();
+        JsonObject racer = racers.Select(p => p.AsObject()).FirstOrDefault(p => (int)p["playerId"] == PlayerId(account));
+        if (racer == null && make)
+            racers.Add(racer = new JsonObject
+            {
+                ["playerId"] = PlayerId(account), ["section"] = Section(account), ["heroIds"] = "", ["point"] = 0, ["fightTimes"] = 0,
+                ["leftTimes"] = state["pointRace"]["free"].DeepClone()
+            });
+        return racer;
+    }
+
+    static JsonObject RaceMain(JsonObject account, JsonObject racer)
+    {
+        JsonArray heros = HerosOf(account, (string)racer["heroIds"]);
+        return new JsonObject
+        {
+            ["pointRace"] = new JsonObject
+            {
+                ["section"] = racer["section"].DeepClone(), ["fightTimes"] = racer["fightTimes"].DeepClone(), ["point"] = racer["point"].DeepClone(),
+                ["rank"] = state["pointRacers"].AsArray().Count(p => (int)p["section"] == (int)racer["section"] && (int)p["point"] > (int)racer["point"]) + 1,
+                ["sumPowerValue"] = heros.Sum(h => (int)h["powerValue"])
+            },
+            ["leftTimes"] = racer["leftTimes"].DeepClone(), ["formation"] = heros
+        };
+    }
+
+    // PointRaceRData of a section's rows (playerId, rank, point, fightTimes), named, with this player's row.
+    static JsonObject RaceRanking(JsonObject account, int section, IEnumerable<JsonObject> rows)
+    {
+        JsonArray rankings = new JsonArray();
+        foreach (JsonObject row in rows)
+        {
+            JsonNode player = PlayerOf((int)row["playerId"])["player"];
+            row["nickname"] = player["nickname"].DeepClone();
+            row["head"] = player["head"].DeepClone();
+            rankings.Add(row);
+        }
+        return Ok(new JsonObject
+        {
+            ["type"] = section, ["rankings"] = rankings,
+            ["playerRank"] = rankings.FirstOrDefault(row => (int)row["playerId"] == PlayerId(account))?.DeepClone()
+        });
     }
 
     static JsonObject Mine(JsonNode id)
