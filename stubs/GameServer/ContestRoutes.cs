@@ -99,6 +99,50 @@ static partial class Program
             return Ok(view);
         },
 
+        // A raid (type 1: a searched mine, a free raid of the day or a task point; 2: revenge, a task point) with the
+        // request's heroes on the mine's miners. A win takes a fifth of the mine's revenue.
+        ["PlayerMiningController/robMineFight"] = r =>
+        {
+            JsonObject mine = Mine(r.Json["mineId"]);
+            JsonArray heros = Heros(r.Account, string.Join("|", (r.Json["playerHeroIds"]?.AsArray() ?? new JsonArray()).Select(id => id.ToString())));
+            if (mine == null || (int)mine["playerId"] == PlayerId(r.Account) || ((int)MineView(mine, r.Account)["status"] != 3 && (int)mine["status"] != 4))
+                return Err(1, "没有矿可抢");
+            if (heros.Count == 0)
+                return Err(1, "请选择武将");
+            if ((string)r.Json["type"] != "2" && RobMineLeft(r.Account) > 0)
+                r.Account["robMineLeft"] = RobMineLeft(r.Account) - 1;
+            else if (!Spend(r.Account, "taskPoint", robTaskPoint))
+                return Err(1, "令牌不足");
+            JsonObject owner = PlayerOf((int)mine["playerId"]), fight = FightRecord(heros, Heros(owner, (string)mine["heroIds"]));
+            string kind = ((string)mine["mineCode"]).Split('_')[1];
+            int taken = (int)fight["result"] == 1 ? (int)MineView(mine, r.Account)["revenue"] / 5 : 0;
+            mine["revenue"] = (int)mine["revenue"] - taken;
+            mine["robbedTimes"] = (int)mine["robbedTimes"] + 1;
+            mine["robbedNum"] = (int)mine["robbedNum"] + taken;
+            int id = NewId();
+            state["robs"].AsArray().Add(new JsonObject
+            {
+                ["id"] = id, ["attPlayerId"] = PlayerId(r.Account), ["defPlayerId"] = mine["playerId"].DeepClone(), ["mineCode"] = mine["mineCode"].DeepClone(),
+                ["attHeroIds"] = string.Join("|", heros.Select(h => h["playerHeroId"].ToString())), ["defHeroIds"] = mine["heroIds"].DeepClone(),
+                ["robbedNum"] = taken, ["robDate"] = DateTime.Now.ToString("MM-dd HH:mm")
+            });
+            JsonObject reply = Give(r.Account, taken == 0 ? new JsonArray() : new JsonArray(new JsonObject { ["type"] = kind, ["num"] = taken }));
+            reply["data"]["player"]["taskPoint"] = r.Account["player"]["taskPoint"].DeepClone();
+            reply["data"]["fightRecords"] = fight["fightRecords"].DeepClone();
+            reply["data"]["fightEnd"] = new JsonObject { ["result"] = fight["result"].DeepClone(), ["recordId"] = id };
+            return reply;
+        },
+
+        // FightRecordX: a raid's replay.
+        ["PlayerMiningController/getMineVideo"] = r =>
+        {
+            JsonObject rob = Robs(o => o["id"].ToString() == (string)r.Json["id"]).FirstOrDefault();
+            if (rob == null)
+                return Err(1, "没有这场战斗");
+            JsonObject fight = FightRecord(Heros(PlayerOf((int)rob["attPlayerId"]), (string)rob["attHeroIds"]),
+                Heros(PlayerOf((int)rob["defPlayerId"]), (string)rob["defHeroIds"]));
+            return Ok(new JsonObject { ["result"] = fight["result"].DeepClone(), ["fightRecord"] = fight["fightRecords"].DeepClone() });
+        },
         // EnemyList.robList: the players who raided this one, by how often (hatred).
         ["PlayerMiningController/robListByHatred"] = r => Ok(new JsonObject
         {
@@ -160,6 +204,31 @@ static partial class Program
             BossPlayer(r.Account, true)["heroIds"] = string.Join("|", ids.Select(id => id.ToString()));
             return BossTeam(r.Account);
         },
+
+        // The boss team fights the boss: the record (FightAction list), and its damage, times the player's ability in
+        // percent, taken from the boss. The player then waits state.boss.wait seconds, or revives.
+        ["PlayerFightBossController/fightBoss"] = r =>
+        {
+            JsonObject boss = state["boss"].AsObject(), self = BossPlayer(r.Account, true);
+            JsonArray heros = Heros(r.Account, (string)self["heroIds"]);
+            if (!BossOpen())
+                return Err(1, "请等待活动开放后方可使用");
+            if ((long)self["nextAt"] > DateTimeOffset.UtcNow.ToUnixTimeSeconds())
+                return Err(1, "请等待复活");
+            if (heros.Count == 0)
+                return Err(1, "请先布阵");
+            JsonArray actions = FightRecord(heros, new JsonArray(boss.DeepClone()))["fightRecords"].DeepClone().AsArray();
+            int hurt = actions.Where(a => (int)a["type"] == 2 && (int)a["actor"] <= 5).Sum(a => -int.Parse((string)a["value"][0]));
+            int damage = Math.Min((int)boss["troopsNumber"], hurt * (int)self["ability"] / 100);
+            boss["troopsNumber"] = (int)boss["troopsNumber"] - damage;
+            if ((int)boss["troopsNumber"] == 0)
+                boss["lastFight"] = PlayerId(r.Account);
+            self["damage"] = (int)self["damage"] + damage;
+            self["nextAt"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)boss["wait"];
+            state["bossHurts"].AsArray().Add(damage);
+            return Ok(actions);
+        },
+
 
         // LastFightData: who dealt the last blow, the best, the ranking, and this player's row with its rewards.
         ["PlayerFightBossController/fightBossResult"] = r =>
@@ -242,6 +311,52 @@ static partial class Program
             return RaceRanking(r.Account, int.Parse(section), (state["pointRace"]["history"][section]?.AsArray() ?? new JsonArray()).Select(p => p.DeepClone().AsObject()));
         },
 
+        // A fight with another racer of the section: a free fight of the day, else a task point. A win gives 2 points.
+        ["PlayerPointRaceController/fight"] = r =>
+        {
+            JsonObject racer = Racer(r.Account, true), oppo = state["pointRacers"].AsArray().Select(p => p.AsObject())
+                .FirstOrDefault(p => p != racer && (int)p["section"] == (int)racer["section"] && (string)p["heroIds"] != "");
+            if (oppo == null)
+                return Ok(new JsonObject { ["status"] = 0 });
+            if ((int)racer["leftTimes"] > 0)
+                racer["leftTimes"] = (int)racer["leftTimes"] - 1;
+            else if (!Spend(r.Account, "taskPoint", 1))
+                return Err(1, "令牌不足，请获取更多令牌后方可战斗");
+            JsonObject oppoAccount = PlayerOf((int)oppo["playerId"]);
+            // The first five of each team fight, as the fight has five places a side.
+            Func<JsonNode, string> five = ids => string.Join("|", ((string)ids).Split('|').Take(5));
+            JsonArray left = Heros(r.Account, five(racer["heroIds"])), right = Heros(oppoAccount, five(oppo["heroIds"]));
+            JsonObject fight = FightRecord(left, right);
+            int point = (int)fight["result"] == 1 ? 2 : 0;
+            racer["point"] = (int)racer["point"] + point;
+            racer["fightTimes"] = (int)racer["fightTimes"] + 1;
+            state["pointRaceRecords"].AsArray().Add(new JsonObject
+            {
+                ["playerRecordId"] = NewId(), ["playerId"] = PlayerId(r.Account), ["oppoPlayerId"] = oppo["playerId"].DeepClone(),
+                ["playerHeroIds"] = five(racer["heroIds"]), ["oppoHeroIds"] = five(oppo["heroIds"]), ["result"] = fight["result"].DeepClone(),
+                ["point"] = point, ["fightTimestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+            });
+            Func<JsonArray, string> codes = heros => string.Join("|", heros.Select(h => (string)h["heroCode"]));
+            return Ok(new JsonObject
+            {
+                ["fightEnd"] = fight, ["leftName"] = r.Account["player"]["nickname"].DeepClone(), ["rightName"] = oppoAccount["player"]["nickname"].DeepClone(),
+                ["leftHeros"] = codes(left), ["rightHeros"] = codes(right), ["leftPower"] = left.Sum(h => (int)h["powerValue"]).ToString(),
+                ["rightPower"] = right.Sum(h => (int)h["powerValue"]).ToString(), ["status"] = 1,
+                ["player"] = new JsonObject { ["taskPoint"] = r.Account["player"]["taskPoint"].DeepClone() }
+            });
+        },
+
+        // Fight.ReturnDataX: a race fight's replay.
+        ["PlayerPointRaceController/watchRecord"] = r =>
+        {
+            JsonObject record = state["pointRaceRecords"].AsArray().Select(f => f.AsObject()).FirstOrDefault(f => f["playerRecordId"].ToString() == (string)r.Json["playerRecordId"]);
+            if (record == null)
+                return Err(1, "没有这场战斗");
+            JsonObject fight = FightRecord(Heros(PlayerOf((int)record["playerId"]), (string)record["playerHeroIds"]),
+                Heros(PlayerOf((int)record["oppoPlayerId"]), (string)record["oppoHeroIds"]));
+            return Ok(new JsonObject { ["result"] = fight["result"].DeepClone(), ["fightRecord"] = fight["fightRecords"].DeepClone() });
+        },
+
         // PvpRecordsReturnData.records: this player's race fights, newest first, from its side.
         ["PlayerPointRaceController/getRecords"] = r => Ok(new JsonObject
         {
@@ -254,7 +369,7 @@ static partial class Program
                     {
                         ["playerRecordId"] = f["playerRecordId"].DeepClone(), ["oppoNickname"] = oppo["player"]["nickname"].DeepClone(),
                         ["oppoHead"] = oppo["player"]["head"].DeepClone(), ["fightTimestamp"] = f["fightTimestamp"].DeepClone(),
-                        ["oppoHeroCodes"] = string.Join("|", HerosOf(oppo, (string)f[mine ? "oppoHeroIds" : "playerHeroIds"]).Select(h => (string)h["heroCode"])),
+                        ["oppoHeroCodes"] = string.Join("|", Heros(oppo, (string)f[mine ? "oppoHeroIds" : "playerHeroIds"]).Select(h => (string)h["heroCode"])),
                         ["result"] = mine ? (int)f["result"] : -(int)f["result"], ["point"] = mine ? f["point"].DeepClone() : 0
                     };
                 }).ToArray())
@@ -298,7 +413,7 @@ static partial class Program
     static JsonObject BossTeam(JsonObject account)
     {
         string ids = (string)BossPlayer(account, false)?["heroIds"] ?? "";
-        JsonArray heros = HerosOf(account, ids);
+        JsonArray heros = Heros(account, ids);
         return Ok(new JsonObject
         {
             ["formations"] = new JsonArray(heros.Count == 0 ? null : new JsonObject
@@ -340,7 +455,7 @@ static partial class Program
 
     static JsonObject RaceMain(JsonObject account, JsonObject racer)
     {
-        JsonArray heros = HerosOf(account, (string)racer["heroIds"]);
+        JsonArray heros = Heros(account, (string)racer["heroIds"]);
         return new JsonObject
         {
             ["pointRace"] = new JsonObject
@@ -395,14 +510,7 @@ static partial class Program
 
     static JsonObject PlayerOf(int playerId)
     {
-        return state["accounts"].AsArray().Select(a => a.AsObject()).FirstOrDefault(a => (int?)a["player"]?["playerId"] == playerId);
-    }
-
-    // The heroes of these playerHeroIds ("11|12"), in that order.
-    static JsonArray HerosOf(JsonObject account, string ids)
-    {
-        return new JsonArray((ids ?? "").Split('|', StringSplitOptions.RemoveEmptyEntries).Select(id => FindBy(account, "heros", "playerHeroId", id))
-            .Where(h => h != null).Select(h => h.DeepClone()).ToArray());
+        return Players().FirstOrDefault(a => PlayerId(a) == playerId);
     }
 
     static int RobMineLeft(JsonObject account)
@@ -430,7 +538,7 @@ static partial class Program
         long left = Math.Max(0, ((long?)mine["endAt"] ?? 0) - DateTimeOffset.UtcNow.ToUnixTimeSeconds());
         if ((int)mine["status"] == 3 && left == 0)
             mine["status"] = view["status"] = 4;
-        JsonArray heros = HerosOf(owner, (string)mine["heroIds"]);
+        JsonArray heros = Heros(owner, (string)mine["heroIds"]);
         int hours = mine["mineCode"] == null ? 1 : int.Parse(((string)mine["mineCode"]).Split('_')[2]), revenue = (int?)mine["revenue"] ?? 0;
         view["etime"] = left;
         view["revenue"] = (int)(revenue - revenue * left / (hours * 3600L));
