@@ -103,9 +103,9 @@ static partial class Program
         // request's heroes on the mine's miners. A win takes a fifth of the mine's revenue.
         ["PlayerMiningController/robMineFight"] = r =>
         {
-            JsonObject mine = Mine(r.Json["mineId"]);
+            JsonObject mine = Mine(r.Json["mineId"]), view = mine == null ? null : MineView(mine, r.Account);
             JsonArray heros = Heros(r.Account, string.Join("|", (r.Json["playerHeroIds"]?.AsArray() ?? new JsonArray()).Select(id => id.ToString())));
-            if (mine == null || (int)mine["playerId"] == PlayerId(r.Account) || ((int)MineView(mine, r.Account)["status"] != 3 && (int)mine["status"] != 4))
+            if (view == null || (int)mine["playerId"] == PlayerId(r.Account) || ((int)view["status"] != 3 && (int)view["status"] != 4))
                 return Err(1, "没有矿可抢");
             if (heros.Count == 0)
                 return Err(1, "请选择武将");
@@ -115,7 +115,7 @@ static partial class Program
                 return Err(1, "令牌不足");
             JsonObject owner = PlayerOf((int)mine["playerId"]), fight = FightRecord(heros, Heros(owner, (string)mine["heroIds"]));
             string kind = ((string)mine["mineCode"]).Split('_')[1];
-            int taken = (int)fight["result"] == 1 ? (int)MineView(mine, r.Account)["revenue"] / 5 : 0;
+            int taken = (int)fight["result"] == 1 ? (int)view["revenue"] / 5 : 0;
             mine["revenue"] = (int)mine["revenue"] - taken;
             mine["robbedTimes"] = (int)mine["robbedTimes"] + 1;
             mine["robbedNum"] = (int)mine["robbedNum"] + taken;
@@ -137,12 +137,9 @@ static partial class Program
         ["PlayerMiningController/getMineVideo"] = r =>
         {
             JsonObject rob = Robs(o => o["id"].ToString() == (string)r.Json["id"]).FirstOrDefault();
-            if (rob == null)
-                return Err(1, "没有这场战斗");
-            JsonObject fight = FightRecord(Heros(PlayerOf((int)rob["attPlayerId"]), (string)rob["attHeroIds"]),
-                Heros(PlayerOf((int)rob["defPlayerId"]), (string)rob["defHeroIds"]));
-            return Ok(new JsonObject { ["result"] = fight["result"].DeepClone(), ["fightRecord"] = fight["fightRecords"].DeepClone() });
+            return rob == null ? Err(1, "没有这场战斗") : Replay(rob["attPlayerId"], rob["attHeroIds"], rob["defPlayerId"], rob["defHeroIds"]);
         },
+
         // EnemyList.robList: the players who raided this one, by how often (hatred).
         ["PlayerMiningController/robListByHatred"] = r => Ok(new JsonObject
         {
@@ -228,7 +225,6 @@ static partial class Program
             state["bossHurts"].AsArray().Add(damage);
             return Ok(actions);
         },
-
 
         // LastFightData: who dealt the last blow, the best, the ranking, and this player's row with its rewards.
         ["PlayerFightBossController/fightBossResult"] = r =>
@@ -350,11 +346,8 @@ static partial class Program
         ["PlayerPointRaceController/watchRecord"] = r =>
         {
             JsonObject record = state["pointRaceRecords"].AsArray().Select(f => f.AsObject()).FirstOrDefault(f => f["playerRecordId"].ToString() == (string)r.Json["playerRecordId"]);
-            if (record == null)
-                return Err(1, "没有这场战斗");
-            JsonObject fight = FightRecord(Heros(PlayerOf((int)record["playerId"]), (string)record["playerHeroIds"]),
-                Heros(PlayerOf((int)record["oppoPlayerId"]), (string)record["oppoHeroIds"]));
-            return Ok(new JsonObject { ["result"] = fight["result"].DeepClone(), ["fightRecord"] = fight["fightRecords"].DeepClone() });
+            return record == null ? Err(1, "没有这场战斗")
+                : Replay(record["playerId"], record["playerHeroIds"], record["oppoPlayerId"], record["oppoHeroIds"]);
         },
 
         // PvpRecordsReturnData.records: this player's race fights, newest first, from its side.
@@ -511,6 +504,13 @@ static partial class Program
     static JsonObject PlayerOf(int playerId)
     {
         return Players().FirstOrDefault(a => PlayerId(a) == playerId);
+    }
+
+    // Fight.FightRecordX: the replay of a kept fight between these players' heroes.
+    static JsonObject Replay(JsonNode attPlayerId, JsonNode attHeroIds, JsonNode defPlayerId, JsonNode defHeroIds)
+    {
+        JsonObject fight = FightRecord(Heros(PlayerOf((int)attPlayerId), (string)attHeroIds), Heros(PlayerOf((int)defPlayerId), (string)defHeroIds));
+        return Ok(new JsonObject { ["result"] = fight["result"].DeepClone(), ["fightRecord"] = fight["fightRecords"].DeepClone() });
     }
 
     static int RobMineLeft(JsonObject account)
