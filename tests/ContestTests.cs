@@ -192,7 +192,7 @@ public class ContestTests
             Assert.Contains("pointRaceFightOpenShow(Clone)/leftPowerValueLB: \"1530\"", shows[1]);
             Assert.Contains("fightview(Clone)/parentHero/hero_7/attWidget/nameLabel: \"张飞\"", shows[2]);
             Assert.Contains("victory_2_3_1(Clone)/btnClose", shows[3]);
-            Assert.Contains(Race + "integralLB: \"2\"", shows[4]);
+            Assert.Contains(Race + "integralLB: \"10\"", shows[4]);
             Assert.Contains(Race + "noLeftTime/currTaskPointLB: \"X0\"", shows[4]);
             Assert.Contains("prompt(Clone)/info: \"令牌不足，请获取更多令牌后方可战斗\"", shows[5]);
             JsonObject record = run.State["pointRaceRecords"].AsArray().Last().AsObject();

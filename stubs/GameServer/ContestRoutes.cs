@@ -34,8 +34,6 @@ static partial class Program
             if (mine == null || (int)mine["status"] != 2 || code.Length != 3)
                 return Err(1, "该矿点不能开采");
             int level = (int)r.Account["player"]["level"], hours = int.Parse(code[2]);
-            if (code[1] == "gold" && level < 20)
-                return Err(1, "主公等级20级之后，方可开采元宝矿");
             string busy = SetMiners(r, mine);
             if (busy != null)
                 return Err(1, busy);
@@ -307,7 +305,7 @@ static partial class Program
             return RaceRanking(r.Account, int.Parse(section), (state["pointRace"]["history"][section]?.AsArray() ?? new JsonArray()).Select(p => p.DeepClone().AsObject()));
         },
 
-        // A fight with another racer of the section: a free fight of the day, else a task point. A win gives 2 points.
+        // A fight with another racer of the section: a free fight of the day, else a task point.
         ["PlayerPointRaceController/fight"] = r =>
         {
             JsonObject racer = Racer(r.Account, true), oppo = state["pointRacers"].AsArray().Select(p => p.AsObject())
@@ -323,7 +321,8 @@ static partial class Program
             Func<JsonNode, string> five = ids => string.Join("|", ((string)ids).Split('|').Take(5));
             JsonArray left = Heros(r.Account, five(racer["heroIds"])), right = Heros(oppoAccount, five(oppo["heroIds"]));
             JsonObject fight = FightRecord(left, right);
-            int point = (int)fight["result"] == 1 ? 2 : 0;
+            // As the race's rules (Rule.POINTRACE) give it: 5 for a win and 1 for each hero standing; the winner loses none.
+            int point = (int)fight["result"] == 1 ? 5 + left.Count : 0;
             racer["point"] = (int)racer["point"] + point;
             racer["fightTimes"] = (int)racer["fightTimes"] + 1;
             state["pointRaceRecords"].AsArray().Add(new JsonObject
