@@ -91,11 +91,11 @@ public class GuildTests
         {
             JsonNode other = seed["accounts"][2].DeepClone();
             other["channelUId"] = "u5";
-            other["player"]["playerId"] = 4;
+            other["player"]["playerId"] = 3;
             other["player"]["nickname"] = "燕人旧部";
             other["player"]["guildId"] = 0;
             seed["accounts"].AsArray().Add(other);
-            seed["guilds"][0]["applicants"].AsArray().Add(4);
+            seed["guilds"][0]["applicants"].AsArray().Add(3);
         }))
         {
             Assert.Contains("prompt(Clone)/info: \"已提交申请，请耐心等待\"", run.Play(ToGuild("click joinBTN#1", "show")));
