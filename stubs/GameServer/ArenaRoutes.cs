@@ -116,7 +116,7 @@ static partial class Program
                 bool mine = (int)record["playerId"] == me;
                 if (!mine && (int)record["oppoPlayerId"] != me)
                     continue;
-                JsonObject oppo = Players().First(a => PlayerId(a) == (int)record[mine ? "oppoPlayerId" : "playerId"]);
+                JsonObject oppo = PlayerOf((int)record[mine ? "oppoPlayerId" : "playerId"]);
                 records.Add(new JsonObject
                 {
                     ["playerRecordId"] = record["playerRecordId"].DeepClone(), ["oppoNickname"] = oppo["player"]["nickname"].DeepClone(),
@@ -148,7 +148,7 @@ static partial class Program
             int me = PlayerId(r.Account), oppo = (int)record[(int)record["playerId"] == me ? "oppoPlayerId" : "playerId"];
             state["chat"].AsArray().Add(new JsonObject
             {
-                ["channel"] = "world", ["playerId"] = me, ["to"] = null, ["msg"] = "我与" + FindPlayer(oppo)["nickname"] + "的竞技场之战，快来看录像",
+                ["channel"] = "world", ["playerId"] = me, ["to"] = null, ["msg"] = "我与" + PlayerOf(oppo)["player"]["nickname"] + "的竞技场之战，快来看录像",
                 ["time"] = DateTime.Now.ToString("HH:mm"), ["type"] = 1, ["playerRecordId"] = record["playerRecordId"].DeepClone()
             });
             return Ok(new JsonObject());
@@ -269,8 +269,8 @@ static partial class Program
         JsonObject record = node.AsObject();
         if (record["fightRecords"] == null)
         {
-            JsonObject fight = FightRecord(Heros(Players().First(a => PlayerId(a) == (int)record["playerId"]), (string)record["playerHeroIds"]),
-                Heros(Players().First(a => PlayerId(a) == (int)record["oppoPlayerId"]), (string)record["oppoHeroIds"]));
+            JsonObject fight = FightRecord(Heros(PlayerOf((int)record["playerId"]), (string)record["playerHeroIds"]),
+                Heros(PlayerOf((int)record["oppoPlayerId"]), (string)record["oppoHeroIds"]));
             record["result"] = fight["result"].DeepClone();
             record["fightRecords"] = fight["fightRecords"].DeepClone();
         }

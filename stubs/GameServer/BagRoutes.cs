@@ -107,8 +107,7 @@ static partial class Program
     // A prop or equipment of the account by its id: list is "props" or "equips".
     static JsonObject FindItem(JsonObject account, string list, string id)
     {
-        string key = list == "props" ? "playerPropId" : "playerEquipId";
-        return account[list].AsArray().Select(i => i.AsObject()).FirstOrDefault(i => i[key].ToString() == id);
+        return FindBy(account, list, list == "props" ? "playerPropId" : "playerEquipId", id);
     }
 
     // Takes num of that item if the account has that many; null if not.
@@ -124,10 +123,8 @@ static partial class Program
     // Adds the changed items to a reply's data, as the client's BaseData lists.
     static JsonObject WithItems(JsonObject reply, string list, params JsonObject[] items)
     {
-        JsonArray all = (JsonArray)reply["data"][list] ?? new JsonArray();
         foreach (JsonObject item in items)
-            all.Add(item.DeepClone());
-        reply["data"][list] = all;
+            Changed(reply["data"].AsObject(), list, item);
         return reply;
     }
 

@@ -93,7 +93,7 @@ static partial class Program
             string type = (string)r.Json["worshipType"];
             if (type == "2" && !Spend(r.Account, "gold", 50))
                 return Err(1, "元宝不足");
-            JsonObject member = AccountOf(r.Json["oopPlayerId"]);
+            JsonObject member = PlayerOf(int.Parse((string)r.Json["oopPlayerId"]));
             member["worshipReceive"] = ((int?)member["worshipReceive"] ?? 0) + 1;
             r.Account["worshipLeft"] = left - 1;
             JsonObject reply = Give(r.Account, state["worshipRewards"][type].AsArray());
@@ -164,7 +164,7 @@ static partial class Program
         // GuildARData: the member (taskText among its fields), its place in the contribution ranking and its contribution.
         ["GuildManagementController/playerInfo"] = r =>
         {
-            JsonObject member = AccountOf(r.Json["oopPlayerId"]);
+            JsonObject member = PlayerOf(int.Parse((string)r.Json["oopPlayerId"]));
             return Ok(new JsonObject
             {
                 ["player"] = member["player"].DeepClone(), ["playerRank"] = (Ranking(MyGuildOf(r.Account)).IndexOf(member) + 1).ToString(),
@@ -186,7 +186,7 @@ static partial class Program
         // The member is sent out of the guild.
         ["GuildManagementController/adviseGuild"] = r =>
         {
-            LeaveGuild(AccountOf(r.Json["oopPlayerId"]));
+            LeaveGuild(PlayerOf(int.Parse((string)r.Json["oopPlayerId"])));
             return Ok(new JsonObject());
         },
 
@@ -198,7 +198,7 @@ static partial class Program
 
         ["GuildManagementController/approvalList"] = r => Ok(new JsonObject
         {
-            ["guildApplyList"] = new JsonArray(MyGuildOf(r.Account)["applicants"].AsArray().Select(id => FindPlayer((int)id).DeepClone()).ToArray())
+            ["guildApplyList"] = new JsonArray(MyGuildOf(r.Account)["applicants"].AsArray().Select(id => PlayerOf((int)id)["player"].DeepClone()).ToArray())
         }),
 
         // agree 1000 takes the applicant in as a member, 2000 turns it down; either ends the application.
@@ -208,7 +208,7 @@ static partial class Program
             JsonArray applicants = guild["applicants"].AsArray();
             applicants.Remove(applicants.First(id => id.ToString() == (string)r.Json["oopPlayerId"]));
             if ((string)r.Json["agree"] == "1000")
-                JoinTo(AccountOf(r.Json["oopPlayerId"]), guild, 0);
+                JoinTo(PlayerOf(int.Parse((string)r.Json["oopPlayerId"])), guild, 0);
             return Ok(new JsonObject());
         },
 
@@ -344,11 +344,6 @@ static partial class Program
         return Members(guild).OrderByDescending(a => (int?)a["tributeExp"] ?? 0).ToList();
     }
 
-    static JsonObject AccountOf(JsonNode playerId)
-    {
-        return state["accounts"].AsArray().Select(a => a.AsObject()).FirstOrDefault(a => a["player"]?["playerId"]?.ToString() == playerId.ToString());
-    }
-
     // GuildData: the guild without its skills, applicants and instances, with its member count.
     static JsonObject GuildView(JsonObject guild)
     {
@@ -376,7 +371,7 @@ static partial class Program
 
     static JsonObject SetRole(Req r, int role)
     {
-        AccountOf(r.Json["oopPlayerId"])["player"]["guildRole"] = role;
+        PlayerOf(int.Parse((string)r.Json["oopPlayerId"]))["player"]["guildRole"] = role;
         return Ok(new JsonObject());
     }
 

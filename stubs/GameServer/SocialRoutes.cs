@@ -20,13 +20,13 @@ static partial class Program
         // ChatReturnData.blacklist: the blocked players, as Player.
         ["ChatController/showBlacklist"] = r => Ok(new JsonObject
         {
-            ["blacklist"] = new JsonArray(Blacklist(r.Account).Select(id => FindPlayer(id)?.DeepClone()).Where(p => p != null).ToArray())
+            ["blacklist"] = new JsonArray(Blacklist(r.Account).Select(id => PlayerOf(id)?["player"].DeepClone()).Where(p => p != null).ToArray())
         }),
 
         ["ChatController/joinBlacklist"] = r =>
         {
             int id = int.Parse((string)r.Json["blackId"]);
-            if (FindPlayer(id) == null)
+            if (PlayerOf(id) == null)
                 return Err(1, "该玩家不存在");
             if (!Blacklist(r.Account).Contains(id))
                 state["blacklists"].AsArray().Add(new JsonObject { ["playerId"] = PlayerId(r.Account), ["blackId"] = id });
@@ -124,11 +124,6 @@ static partial class Program
         return (int)account["player"]["playerId"];
     }
 
-    static JsonObject FindPlayer(int playerId)
-    {
-        return state["accounts"].AsArray().Select(a => a["player"] as JsonObject).FirstOrDefault(p => p != null && (int?)p["playerId"] == playerId);
-    }
-
     static List<int> Blacklist(JsonObject account)
     {
         return state["blacklists"].AsArray().Where(b => (int)b["playerId"] == PlayerId(account)).Select(b => (int)b["blackId"]).ToList();
@@ -146,7 +141,7 @@ static partial class Program
                 if (channel != "world")
                     return Err(1, channel == "guild" ? "你还没有加入公会" : "请选择私聊对象");
             }
-            else if (channel == "private" && FindPlayer(to.Value) == null)
+            else if (channel == "private" && PlayerOf(to.Value) == null)
                 return Err(1, "该玩家不存在");
             all.Add(new JsonObject
             {
@@ -170,7 +165,7 @@ static partial class Program
                 continue;
             // A private line shows the other player: type 4 for one I sent, 5 for one sent to me.
             int other = channel == "private" && from == me ? (int)line["to"] : from;
-            JsonObject player = FindPlayer(other);
+            JsonNode player = PlayerOf(other)["player"];
             JsonObject msg = line.DeepClone().AsObject();
             msg.Remove("channel");
             msg.Remove("to");
