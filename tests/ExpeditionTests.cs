@@ -27,7 +27,7 @@ public class ExpeditionTests
     static readonly string[] ToExpedition = GameRun.Then(GameRun.ToMain, "click btnBattle");
 
     // Three speed-ups of a fight run it to its end.
-    static readonly string[] ToFightEnd = { "click btnSpeed", "wait 10", "wait 10", "wait 2" };
+    static readonly string[] ToFightEnd = { "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1" };
 
     [Fact]
     public void J70_FightsTheFirstStageWithAChosenTeamAndItsChestWaits()

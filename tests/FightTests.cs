@@ -28,14 +28,14 @@ public class FightTests
     static readonly string[] ToFight = GameRun.Then(GameRun.ToMain, "click btnInvestigate", "click dialogLeft(Clone)");
 
     // At triple speed the fight runs to its end; the result page takes taps after a second.
-    static readonly string[] ToEnd = GameRun.Then(ToFight, "click btnSpeed", "wait 10", "wait 10", "wait 2");
+    static readonly string[] ToEnd = GameRun.Then(ToFight, "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1");
 
     [Fact]
     public void J138_J141_TheStoryFightIsComputedAndEndsOnTheVictoryPageWithItsData()
     {
         using (GameRun run = new GameRun(AtTheFight()))
         {
-            string[] pages = run.Play(GameRun.Then(ToFight, "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "show", "click dataLook", "show",
+            string[] pages = run.Play(GameRun.Then(ToFight, "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1", "show", "click dataLook", "show",
                 "click fightDataPage(Clone)/btnClose", "click btnClose", "show")).Split("== ");
             Assert.Contains("fightview(Clone)/parentHero/hero_6/attWidget/nameLabel: \"张宝\"", pages[1]);
             Assert.Contains("skillRoot/skillwidget-guan_yu: [button]", pages[1]);

@@ -150,7 +150,7 @@ public class StoryTests
             seed["accounts"][0]["player"]["diff"] = 0;
         }))
         {
-            string screen = run.Play(Main("click btnInvestigate", "click dialogLeft(Clone)", "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "show",
+            string screen = run.Play(Main("click btnInvestigate", "click dialogLeft(Clone)", "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1", "show",
                 "click btnClose", "wait 3", "show"));
             Assert.Contains("nameLabel: \"张宝\"", screen.Split("== ")[1]);
             Assert.Contains("victory_2_3_1(Clone)/btnClose", screen.Split("== ")[2]);
@@ -165,7 +165,7 @@ public class StoryTests
         string[] walk = { "click " + Tile(8, 1), "wait 5", "click " + Tile(1, 6), "wait 5", "show" };
         using (GameRun run = new GameRun(Player("recordPosition", "010000:5,5")))
         {
-            string screen = run.Play(Main(GameRun.Then(walk, "click btnSpeed", "wait 10", "wait 10", "wait 2", "show")));
+            string screen = run.Play(Main(GameRun.Then(walk, "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1", "show")));
             Assert.Contains("nameLabel: \"黄巾贼\"", screen.Split("== ")[1]);
             Assert.Contains("nameLabel: \"黄巾术士\"", screen.Split("== ")[1]);
             Assert.Contains("reward/RW/victoryReward(Clone)/allHead(Clone)/itemPicture(Clone)/heroHead/wp(Clone): sprite=xt_yinbi", GameRun.Last(screen));
