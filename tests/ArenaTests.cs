@@ -8,6 +8,9 @@ public class ArenaTests
 {
     const string Page = "arena_4_1(Clone)/";
 
+    // The arena opens at level 10 (uimenu.txt), so these runs raise u1 (level 5) to it.
+    static void AtLevel10(JsonObject seed) { seed["accounts"][0]["player"]["level"] = 10; }
+
     static string[] ToArena(params string[] more) { return GameRun.Then(GameRun.Then(GameRun.ToMain, "click btnCompetition"), more); }
 
     // Challenges the opponent in slot n with the heroes of these list rows (hero_1 关羽, hero_2 刘备, hero_3 张飞).
@@ -21,7 +24,7 @@ public class ArenaTests
     [Fact]
     public void J61_J62_TheArenaShowsTheStandingAndTheNearestOpponentsWhoseDetailsOpen()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string[] shows = run.Play(ToArena("show", "click opponent/2/head", "show")).Split("== ");
             Assert.Contains(Page + "currentRank: \"3\"", shows[1]);
@@ -39,7 +42,7 @@ public class ArenaTests
     [Fact]
     public void J63_TheStrongerTeamWinsTheReplayedChallengeAndTakesTheOpponentsRank()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string[] shows = run.Play(ToArena(GameRun.Then(new[] { "click opponent/1/challenge", "click startToFight", "show" },
                 GameRun.Then(Challenge(1, "hero_1", "hero_2", "hero_3"), "show", "click victory_2_3_1(Clone)/btnClose", "show")))).Split("== ");
@@ -61,7 +64,7 @@ public class ArenaTests
     [Fact]
     public void J63_AWeakerTeamLosesAndKeepsItsRank()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string screen = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_2"), "show")));
             Assert.Contains("failure_2_3_2(Clone)/share: [button]", screen);
@@ -73,7 +76,7 @@ public class ArenaTests
     [Fact]
     public void J64_TheDefenceTeamIsChangedFromTheArena()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string screen = GameRun.Last(run.Play(ToArena("click " + Page + "team", "click heroPictrue/1", "click heroPictrue/2", "click startToFight", "show")));
             Assert.Contains(Page + "team/pictures/1/allHead(Clone)/itemPicture(Clone)/heroHead/hero_icon(Clone): sprite=zhang_fei_head", screen);
@@ -86,7 +89,7 @@ public class ArenaTests
     [Fact]
     public void J65_TheCooldownAfterAChallengeIsClearedForFiftyGoldAndWithoutThemTheGoldShopIsOffered()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string[] shows = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_3"), "click btnClose", "show", "click opponent/1/challenge", "show",
                 "click confirm", "show"))).Split("== ");
@@ -96,7 +99,7 @@ public class ArenaTests
             Assert.Contains("lbGold: \"150\"", shows[3]);
             Assert.Equal(150, (int)run.State["accounts"][0]["player"]["gold"]);
         }
-        using (GameRun run = new GameRun(seed => seed["accounts"][0]["player"]["gold"] = 40))
+        using (GameRun run = new GameRun(seed => { AtLevel10(seed); seed["accounts"][0]["player"]["gold"] = 40; }))
         {
             string screen = GameRun.Last(run.Play(ToArena(GameRun.Then(Challenge(2, "hero_3"), "click btnClose", "click opponent/1/challenge", "show"))));
             Assert.Contains("info: \"元宝不足，是否要去充值\"", screen);
@@ -108,7 +111,7 @@ public class ArenaTests
     public void J66_ChallengesAreBoughtUntilTheDaysBuysAreUsedUpAndWithoutGoldTheGoldShopIsOffered()
     {
         string[] buy = { "click btnBuyTimes", "click buyPvpNum(Clone)/buyPvpNum" };
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string[] shows = run.Play(ToArena(GameRun.Then(GameRun.Then(GameRun.Then(buy, "show"), buy), GameRun.Then(buy, "click btnBuyTimes", "show")))).Split("== ");
             Assert.Contains(Page + "remainingNumber: \"10\"", shows[1]);
@@ -118,7 +121,7 @@ public class ArenaTests
             Assert.Contains("buyPvpNum(Clone)/notLeftTimeLB: \"今日购买次数已用完\"", shows[2]);
             Assert.Contains("buyPvpNum(Clone)/buyPvpNum/Label: \"提升VIP\"", shows[2]);
         }
-        using (GameRun run = new GameRun(seed => seed["accounts"][0]["player"]["gold"] = 10))
+        using (GameRun run = new GameRun(seed => { AtLevel10(seed); seed["accounts"][0]["player"]["gold"] = 10; }))
         {
             Assert.Contains("info: \"元宝不足，是否要去充值\"", GameRun.Last(run.Play(ToArena(GameRun.Then(buy, "show")))));
             Assert.Equal(10, (int)run.State["accounts"][0]["player"]["gold"]);
@@ -128,7 +131,7 @@ public class ArenaTests
     [Fact]
     public void J67_TheRecordsListTheFightsFromThePlayersSideAndOneIsWatchedAgain()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string[] shows = run.Play(ToArena(GameRun.Then(Challenge(1, "hero_1", "hero_2", "hero_3"), "click btnClose", "click btnRecords", "show",
                 "click btnWatch#2", "show"))).Split("== ");
@@ -146,7 +149,7 @@ public class ArenaTests
     [Fact]
     public void J68_ARecordIsSharedToWorldChatOnceInFifteenSecondsAndWatchedFromThere()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10))
         {
             string[] shows = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_1", "hero_2", "hero_3"), "click victory_2_3_1(Clone)/share", "show", "click victory_2_3_1(Clone)/btnClose",
                 "click btnRecords", "click btnShare#2", "click btnShare#1", "show", "click pvpRecords_4_1_1(Clone)/btnClose", "click arena_4_1(Clone)/btnClose",

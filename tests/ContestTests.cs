@@ -1,5 +1,6 @@
 // Boss, point race and mining jobs (J80–J93), played through the start's text screen against the server stand-in. The
-// mines open at level 12 and the boss at 15 (uimenu), so these runs raise u1 (level 5) as they need. The seed's boss:
+// boss opens at level 15 (uimenu), so its runs raise u1 (level 5); the mines' runs raise it to 12, the level that their
+// yields below are worked out at. The seed's boss:
 // 张角, 80000 of 100000 troops, 云长旧部 first with 20000 damage; u1's mines: 1 finished (张飞, 7562 silver), 2 idle,
 // 3 locked; 云长旧部's: 4 (silver, 关羽) and 5 (gold, 张飞); raids: u1 on 云长旧部 (1), 云长旧部 twice on u1 (2, 3).
 using System;

@@ -14,12 +14,12 @@ public class ExpeditionTests
         return (int?)run.State["accounts"][0]["props"].AsArray().FirstOrDefault(i => (string)i["propCode"] == code)?["num"] ?? 0;
     }
 
-    // The expedition opens at level 8 and the elite instances at 10 (uimenu.txt); more edits the seed further.
-    static Action<JsonObject> AtLevel10(Action<JsonObject> more = null)
+    // The expedition opens at level 21 and the elite instances at 12 (uimenu.txt); more edits the seed further.
+    static Action<JsonObject> AtLevel21(Action<JsonObject> more = null)
     {
         return seed =>
         {
-            seed["accounts"][0]["player"]["level"] = 10;
+            seed["accounts"][0]["player"]["level"] = 21;
             if (more != null) more(seed);
         };
     }
@@ -32,7 +32,7 @@ public class ExpeditionTests
     [Fact]
     public void J70_FightsTheFirstStageWithAChosenTeamAndItsChestWaits()
     {
-        using (GameRun run = new GameRun(AtLevel10()))
+        using (GameRun run = new GameRun(AtLevel21()))
         {
             string[] screens = run.Play(GameRun.Then(ToExpedition, "show", "click expedition_4_3(Clone)/btnFight", "show",
                 "click opponentInfoVS_4_3_1(Clone)/btnFight", "click startToFight", "show", "click hero_1", "click hero_2", "click hero_3",
@@ -56,7 +56,7 @@ public class ExpeditionTests
         {
             ["currentLevel"] = 0, ["currentReward"] = 2, ["difficulty"] = 1, ["resetTimes"] = 0, ["oppoTroops"] = new JsonObject()
         };
-        using (GameRun run = new GameRun(AtLevel10(chestWaits)))
+        using (GameRun run = new GameRun(AtLevel21(chestWaits)))
         {
             string[] screens = run.Play(GameRun.Then(ToExpedition, "click rewas/1", "show", "click rewas/2", "show")).Split("== ");
             Assert.DoesNotContain("dialogRewards", screens[1]);
@@ -75,7 +75,7 @@ public class ExpeditionTests
         {
             ["currentLevel"] = 4, ["currentReward"] = 0, ["difficulty"] = 1, ["resetTimes"] = 0, ["oppoTroops"] = new JsonObject()
         };
-        using (GameRun run = new GameRun(AtLevel10(atStageFour)))
+        using (GameRun run = new GameRun(AtLevel21(atStageFour)))
         {
             string[] screens = run.Play(GameRun.Then(ToExpedition, "show", "click expedition_4_3(Clone)/btnReset", "show",
                 "click centerPanel/confirm", "show", "click expedition_4_3(Clone)/btnReset", "click centerPanel/confirm", "show")).Split("== ");
@@ -93,7 +93,7 @@ public class ExpeditionTests
     [Fact]
     public void J73_BrowsesTheKindsTheirDifficultiesAndAnInstancesDetails()
     {
-        using (GameRun run = new GameRun(AtLevel10()))
+        using (GameRun run = new GameRun(AtLevel21()))
         {
             string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnCopy", "click ims/shu", "show", "click ims/wei", "show",
                 "click diffItems/1", "show")).Split("== ");
@@ -111,7 +111,7 @@ public class ExpeditionTests
     [Fact]
     public void J74_EntersWithATeamHoldingItsHeroBeatsTheMapsGuardsAndLeavesWithItsRewards()
     {
-        using (GameRun run = new GameRun(AtLevel10()))
+        using (GameRun run = new GameRun(AtLevel21()))
         {
             string[] screens = run.Play(GameRun.Then(ToInstanceInfo, "click uiBTNOne", "click hero_1", "click startToFight", "show",
                 "click prompt(Clone)/btnClose", "click hero_2", "click startToFight", "wait 2", "show", "click btnInstanceInfo", "show",
@@ -144,7 +144,7 @@ public class ExpeditionTests
             seed["accounts"][0]["player"]["vipLevel"] = 2;
             seed["accounts"][0]["instances"] = new JsonObject { ["leftTimes"] = new JsonObject { ["1"] = 1 }, ["cleared"] = new JsonArray("3101") };
         };
-        using (GameRun run = new GameRun(AtLevel10(clearedOnce)))
+        using (GameRun run = new GameRun(AtLevel21(clearedOnce)))
         {
             string[] screens = run.Play(GameRun.Then(ToInstanceInfo, "click uiBTNTwo", "show", "click dialogRewards(Clone)", "click uiBTNTwo",
                 "show")).Split("== ");

@@ -308,6 +308,7 @@ public class StoryTests
     {
         using (GameRun run = new GameRun(seed =>
         {
+            seed["accounts"][0]["player"]["level"] = 17;
             seed["accounts"][0]["player"]["exp"] = 450;
             seed["accounts"][0]["dailyTasks"][0]["rewards"] = new JsonArray(new JsonObject { ["type"] = "exp", ["num"] = 100 });
         }))
@@ -315,10 +316,10 @@ public class StoryTests
             string screen = run.Play(Main("click btnMelting", "show", "click commonDialog(Clone)/btnPre", "click btnTask", "click btnDaily",
                 "click btnObject#1", "wait 2", "click upgrade/btnClose", "click dialogRewards(Clone)", "click task_3_6(Clone)/btnClose", "show",
                 "click dialogSystem(Clone)", "show"));
-            Assert.Contains("labelTip: \"熔炼将在主公等级达到6级时开启\"", screen);
+            Assert.Contains("labelTip: \"熔炼将在主公等级达到18级时开启\"", screen);
             Assert.Contains("content: \"恭喜开启了新功能：熔炼！\"", screen.Split("== ")[2]);
             Assert.Contains("btnChange/hint(Clone)", GameRun.Last(screen));
-            Assert.Equal(6, (int)Account(run)["player"]["level"]);
+            Assert.Equal(18, (int)Account(run)["player"]["level"]);
         }
     }
 
