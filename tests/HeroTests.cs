@@ -127,7 +127,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void J51_J60_RecruitsTheSpecialHeroForItsGoldAndShowsItsRules()
+    public void J51_J60_RecruitsTheSpecialHeroForItsGoldAndShowsItsRulesAndMeltings()
     {
         using (GameRun run = new GameRun(seed => { HeroRun.TavernOpen(seed); HeroRun.Player(seed)["gold"] = 1000; }))
         {
@@ -138,6 +138,8 @@ public class HeroTests
             Assert.Contains("labelTip: \"VIP6方可招募神将\"", screen);
             Assert.Contains("ruleDescription_4_1_3(Clone)/titleLB: \"神将招募规则\"", screen);
             Assert.Contains("ruleDescription_4_1_3(Clone)/description: \"1、每周都有指定神将可以招募", screen);
+            screen = run.Play(GameRun.Then(GameRun.ToMain, "click btnBag", "click btnMelting", "click btnRule", "show"));
+            Assert.Contains("ruleDescription_4_1_3(Clone)/titleLB: \"熔炼规则\"", screen);
         }
         using (GameRun run = new GameRun(seed => { HeroRun.TavernOpen(seed); HeroRun.Player(seed)["gold"] = 1000; HeroRun.Player(seed)["vipLevel"] = 6; }))
         {
@@ -247,9 +249,9 @@ public class EquipTeamTests
     }
 
     [Fact]
-    public void J57_RaisesTheWornHelmetsStarThenLacksASpare()
+    public void J57_RaisesTheWornHelmetsStarThenLacksASpareAndRaisesTheGlaivesStar()
     {
-        using (GameRun run = new GameRun(seed => seed["accounts"][0]["props"].AsArray().Add(new JsonObject { ["playerPropId"] = 86, ["propCode"] = "dj_qhs", ["num"] = 20 })))
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["props"].AsArray().Add(new JsonObject { ["playerPropId"] = 86, ["propCode"] = "dj_qhs", ["num"] = 40 })))
         {
             string screen = run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click cells/helmet", "click btnPutOn_1", "click btnChange",
                 "click body/equipSprite", "show", "click btnUpStar", "show", "click btnUpStar", "show"));
@@ -260,7 +262,11 @@ public class EquipTeamTests
             JsonObject state = run.State;
             Assert.Equal("zb_tk_2", (string)HeroRun.Hero(state, "liu_bei")["initEquipCodeHelmet"]);
             Assert.Equal(1, HeroRun.Num(state, "equips", "zb_tk_1"));
-            Assert.Equal(10, HeroRun.Num(state, "props", "dj_qhs"));
+            Assert.Equal(30, HeroRun.Num(state, "props", "dj_qhs"));
+            screen = run.Play(GameRun.Then(HeroRun.ToHeroList, "click guan_yu", "click cells/weapon", "click btnPutOn_1", "click btnChange",
+                "click body/equipSprite", "click btnUpStar", "show"));
+            Assert.Contains("rightEquipInfo/1/value: \" +180\"", screen);
+            Assert.Equal("zb_qlyyd_2", (string)HeroRun.Hero(run.State, "guan_yu")["initEquipCodeWeapon"]);
         }
     }
 
