@@ -26,13 +26,37 @@ public class UCSdk : Sdk {
 		} else if (code == "1") {
 		} else if (code == "2") {
 		}
+		back ((code == "0") ? SdkEvent.PaySucc : SdkEvent.PayFail, null);
 	}
+	/// <summary>
+	/// Code "1" reports LoginSucc with the sid in "data" as LoginPage's user, and any other code LoginFail.
+	/// </summary>
 	public override void LoginResult (string result)
 	{
-		
+		SFJSONObject json = new SFJSONObject(result);
+		string code = (string)json.get("result");
+		string sid = (string)json.get("data");
+
+		if (code == "1") {
+			// LoginPage reads app, sdk name, user and session; UC has no app code, and its sid is both.
+			back (SdkEvent.LoginSucc, new string[]{null, "uc", sid, sid});
+		} else {
+			back (SdkEvent.LoginFail, null);
+		}
 	}
+	/// <summary>
+	/// As YJSdk's: "data" of "true" confirms and "false" cancels.
+	/// </summary>
 	public override void ExitResult (string result)
 	{
+		SFJSONObject json = new SFJSONObject(result);
+		string data = (string)json.get("data");
+
+		if (data == "true") {
+			back (SdkEvent.ExitSure, null);
+		} else if (data == "false") {
+			back (SdkEvent.ExitCancel, null);
+		}
 	}
 
     /// <summary>
