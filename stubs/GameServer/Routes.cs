@@ -23,10 +23,10 @@ static partial class Program
         // LoginReturnData as LoginPage.showNoticeFromWWW reads it: data.title, data.content.
         ["GameController/notice"] = r => Ok(state["notice"].DeepClone()),
 
-        // ServerListData: an unknown channelUId (or YiJie channel user, uin) gets a new account; both servers are this stand-in.
+        // ServerListData: an unknown channelUId (or YiJie channel user, uin, or UC sid) gets a new account; both servers are this stand-in.
         ["PassportController/checkLogin"] = r =>
         {
-            string uid = (string)(r.Json["channelUId"] ?? r.Json["uin"]);
+            string uid = (string)(r.Json["channelUId"] ?? r.Json["uin"] ?? r.Json["sid"]);
             if (string.IsNullOrEmpty(uid))
                 return Err(1, "账号不能为空");
             JsonObject account = FindAccount("channelUId", uid) ?? NewAccount(uid);

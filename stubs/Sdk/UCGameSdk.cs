@@ -1,7 +1,7 @@
 // Stand-in for the UC game platform SDK's Unity bridge (UCGameSdk): a sign-in and billing service of the device, absent
 // here. It answers through UCCallbackMessage and shows what the SDK's own screens would show as one line "sdk: ..." on
-// the text screen: init succeeds, the sign-in signs in one user, a payment answers unpaid, the exit prompt answers as a
-// user who confirms. The other calls do nothing.
+// the text screen: init succeeds, the sign-in signs in one user, the role report is shown, a payment answers unpaid, the
+// exit prompt answers as a user who confirms. The other calls do nothing.
 public static class UCGameSdk
 {
 	public static void exitSDK ()
@@ -23,6 +23,7 @@ public static class UCGameSdk
 
 	public static void notifyZone (string zoneName, string roleId, string roleName)
 	{
+		System.Console.WriteLine ("sdk: zone " + zoneName + ", role " + roleId + " " + roleName);
 	}
 
 	public static void pay (bool allowContinuousPay, float amount, int serverId, string roleId, string roleName, string grade, string customInfo, string notifyUrl)
@@ -45,5 +46,6 @@ public static class UCGameSdk
 
 	public static void submitExtendData (string dataType, string dataStr)
 	{
+		System.Console.WriteLine ("sdk: " + dataType + " " + dataStr);
 	}
 }
