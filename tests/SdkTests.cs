@@ -27,15 +27,30 @@ public class SdkTests
         }
     }
 
+    // The UC stand-in's sid plays the seeded account u1. The server restarts before the payment, so the shop's new
+    // reading of the wares after it meets an expired session.
     [Fact]
-    public void SdkLogin_UCStopsAtItsEmptyLoginResultAndItsExitAtTheEmptyExitResult()
+    public void SdkLogin_UCSignsInWithItsSidReportsTheRoleLogsOutAndQuits_ThenAnUnpaidPaymentRereadsTheWares()
     {
-        using (GameRun run = new GameRun() { Options = "--sdk UC" })
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["channelUId"] = "uc10001-sid") { Options = "--sdk UC" })
         {
-            string screen = run.Play("wait 3", "key W", "show");
-            Assert.Contains("sdk: signed in as ucuser", screen);
-            Assert.Contains("sdk: exit? yes", screen);
-            Assert.DoesNotContain("noticeTitle", GameRun.Last(screen));
+            string screen = run.Play(GameRun.Then(ToMain, "show", "click btnCheck", "click btnBackLogin", "show", "key W", "show"));
+            Assert.StartsWith("sdk: signed in as ucuser\nsdk: loginGameRole {\"roleLevel\":\"5\",\"roleId\":\"1\",", screen);
+            Assert.Contains("sdk: zone 黄巾之乱, role 1 桃园游侠\n== main", screen);
+            Assert.Contains("sdk: signed in as ucuser\n== login", screen);
+            Assert.Contains("noticeTitle: \"公告\"", GameRun.Last(screen));
+            Assert.EndsWith("sdk: exit? yes\n", screen);
+            using (GameRun.Screen game = run.Open())
+            {
+                game.Do(GameRun.Then(ToMain, "click VIP", "click vipGameObject(Clone)#2"));
+                Assert.Contains("centerPanel/confirm", game.Show());
+                run.StopServer();
+                run.StartServer();
+                game.Do("click centerPanel/confirm");
+                screen = game.Show();
+                Assert.Contains("sdk: pay 6 yuan (1|1|lb_01): unpaid", screen);
+                Assert.Contains("登录已失效", screen);
+            }
         }
     }
 
