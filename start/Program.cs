@@ -71,11 +71,12 @@ namespace EngineHost
 
 		// Runs at least `frames` frames, then on until nothing has been in flight (a request, a tween, a scene load) for
 		// five frames, a tenth of a second of rest (real time, so that the game's own threads, unzipping and file checks,
-		// keep pace) and five frames more; up to ten seconds of game time. A reply takes no game time: frames wait for it
-		// (thirty seconds at most). So a run repeats, whatever the pace of the machine and the server.
+		// keep pace) and five frames more; up to ten seconds of game time, or the frames asked for if longer. A reply takes
+		// no game time: frames wait for it (thirty seconds at most). So a run repeats, whatever the pace of the machine and
+		// the server.
 		static void Run(int frames)
 		{
-			float end = Engine.GameTime + 10;
+			float end = Engine.GameTime + Math.Max(10, frames * Engine.DeltaTime);
 			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 			bool rested = false;
 			for (int i = 0, quiet = 0; !Engine.QuitRequested && (i < frames || quiet < 5 || !rested); i++)
