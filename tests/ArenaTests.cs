@@ -8,7 +8,7 @@ public class ArenaTests
 {
     const string Page = "arena_4_1(Clone)/";
 
-    static string[] ToArena(params string[] more) { return GameRun.Then(GameRun.Then(GameRun.ToMain, "click btnCompetition"), more); }
+    static string[] ToArena(params string[] more) { return GameRun.Then(GameRun.Then(GameRun.ToMain, "click btnChange", "click btnCompetition"), more); }
 
     // Challenges the opponent in slot n with the heroes of these list rows (hero_1 关羽, hero_2 刘备, hero_3 张飞).
     static string[] Challenge(int n, params string[] heros)
@@ -148,8 +148,9 @@ public class ArenaTests
     {
         using (GameRun run = new GameRun())
         {
-            string[] shows = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_1", "hero_2", "hero_3"), "click victory_2_3_1(Clone)/share", "show", "click victory_2_3_1(Clone)/btnClose",
-                "click btnRecords", "click btnShare#2", "click btnShare#1", "show", "click pvpRecords_4_1_1(Clone)/btnClose", "click arena_4_1(Clone)/btnClose",
+            string[] shows = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_1", "hero_2", "hero_3"), "click victory_2_3_1(Clone)/share", "show",
+                "click prompt(Clone)/btnClose", "click victory_2_3_1(Clone)/btnClose", "click btnRecords", "click btnShare#2", "click btnShare#1", "show",
+                "click pvpRecords_4_1_1(Clone)/btnClose", "click arena_4_1(Clone)/btnClose",
                 "click btnMessage", "show", "click Com.Belveza.Sgyy.JsonEntity.Msg/infoLB#6", "show"))).Split("== ");
             Assert.Contains("prompt(Clone)/info: \"已分享到世界聊天\"", shows[1]);
             Assert.Contains("prompt(Clone)/info: \"间隔时间未到！\"", shows[2]);

@@ -39,7 +39,7 @@ public class ContestTests
         }
     }
 
-    static string[] Then(params string[] more) { return GameRun.Then(GameRun.ToMain, more); }
+    static string[] Then(params string[] more) { return GameRun.Then(GameRun.Then(GameRun.ToMain, "click btnChange"), more); }
 
     static string[] ToMines(params string[] more)
     {

@@ -82,7 +82,7 @@ public class EconomyTests
     {
         using (GameRun run = new GameRun())
         {
-            string[] shows = run.Play(Then(ToMain, "click btnSupermarket", "show", "click sideBar/gh", "show", "click sideBar/hs", "show")).Split("== ");
+            string[] shows = run.Play(Then(ToMain, "click btnChange", "click btnSupermarket", "show", "click sideBar/gh", "show", "click sideBar/hs", "show")).Split("== ");
             Assert.Contains("haveWhat: \"现有银币\"", shows[1]);
             Assert.Equal(4, shows[1].Split("equipShopObject(Clone)/money:").Length - 1);
             Assert.Contains("equipShopObject(Clone)/haveNone: \"已售罄\"", shows[1]);
@@ -100,7 +100,7 @@ public class EconomyTests
         using (GameRun run = new GameRun())
         {
             int swords = Num(run, "equips", "equipCode", "zb_tj_1");
-            string screen = run.Play(Then(ToMain, "click btnSupermarket", "click colli#1", "click btnAdd", "show", "click btnBuy", "show"));
+            string screen = run.Play(Then(ToMain, "click btnChange", "click btnSupermarket", "click colli#1", "click btnAdd", "show", "click btnBuy", "show"));
             Assert.Contains("buy_4_5_2(Clone)/buyNeedMoney: \"2000\"", screen);
             Assert.Contains("haveNum: \"10000\"", Last(screen));
             Assert.Equal(10000, (int)Player(run)["silver"]);
@@ -116,7 +116,7 @@ public class EconomyTests
         using (GameRun run = new GameRun())
         {
             int swords = Num(run, "equips", "equipCode", "zb_tj_1");
-            string screen = run.Play(Then(ToMain, "click btnSupermarket", "click sideBar/gx", "click colli#1", "click btnAdd", "click btnBuy", "show"));
+            string screen = run.Play(Then(ToMain, "click btnChange", "click btnSupermarket", "click sideBar/gx", "click colli#1", "click btnAdd", "click btnBuy", "show"));
             Assert.Contains("buy_4_5_2(Clone)/currMoneyT: \"现有功勋\"", screen);
             Assert.Contains("buy_4_5_2(Clone)/buyNum: \"0\"", screen);
             Assert.Equal(swords, Num(run, "equips", "equipCode", "zb_tj_1"));
@@ -129,7 +129,7 @@ public class EconomyTests
     {
         using (GameRun run = new GameRun())
         {
-            string screen = run.Play(Then(ToMain, "click btnSupermarket", "click sideBar/sz", "click btnRefresh", "show", "click centerPanel/confirm", "show"));
+            string screen = run.Play(Then(ToMain, "click btnChange", "click btnSupermarket", "click sideBar/sz", "click btnRefresh", "show", "click centerPanel/confirm", "show"));
             Assert.Contains("是否花费50元宝刷新商店", screen);
             Assert.Contains("supermarket_4_6(Clone)/haveNum: \"150\"", Last(screen));
             Assert.Equal(150, (int)Player(run)["gold"]);

@@ -24,7 +24,7 @@ public class ExpeditionTests
         };
     }
 
-    static readonly string[] ToExpedition = GameRun.Then(GameRun.ToMain, "click btnBattle");
+    static readonly string[] ToExpedition = GameRun.Then(GameRun.ToMain, "click btnChange", "click btnBattle");
 
     // Three speed-ups of a fight run it to its end.
     static readonly string[] ToFightEnd = { "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1" };
@@ -88,23 +88,26 @@ public class ExpeditionTests
         }
     }
 
-    static readonly string[] ToInstanceInfo = GameRun.Then(GameRun.ToMain, "click btnCopy", "click ims/wei", "click diffItems/1");
+    static readonly string[] ToInstanceInfo = GameRun.Then(GameRun.ToMain, "click btnChange", "click btnCopy", "click ims/wei",
+        "click diffItems/1");
 
     [Fact]
     public void J73_BrowsesTheKindsTheirDifficultiesAndAnInstancesDetails()
     {
         using (GameRun run = new GameRun(AtLevel10()))
         {
-            string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnCopy", "click ims/shu", "show", "click ims/wei", "show",
-                "click diffItems/1", "show")).Split("== ");
+            string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnChange", "click btnCopy", "click ims/shu", "show", "click ims/wei",
+                "show", "click diffItems/2", "show", "click diffItems/1", "show")).Split("== ");
             Assert.DoesNotContain("instanceChange_4_8_1", screens[1]);
             Assert.Contains("instanceChange_4_8_1(Clone)/leftTimeLB: \"今日还可挑战3次\"", screens[2]);
             Assert.Contains("diffItems/1/diffName: \"黄巾余营\"", screens[2]);
             Assert.Contains("diffItems/2/diffName: \"黄巾本阵\"", screens[2]);
-            Assert.Contains("instanceInfo_4_8_2(Clone)/storeDescLB: \"张角残部聚于山谷，劫掠乡里。\"", screens[3]);
-            Assert.Contains("fightHeros/2/allHead(Clone)/itemPicture(Clone)/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", screens[3]);
-            Assert.Contains("rewards/1/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", screens[3]);
-            Assert.Contains("instanceInfo_4_8_2(Clone)/uiBTNTwo: [button]", screens[3]);
+            // 黄巾本阵 is locked: its collider is off, so the tap opens nothing.
+            Assert.DoesNotContain("instanceInfo_4_8_2", screens[3]);
+            Assert.Contains("instanceInfo_4_8_2(Clone)/storeDescLB: \"张角残部聚于山谷，劫掠乡里。\"", screens[4]);
+            Assert.Contains("fightHeros/2/allHead(Clone)/itemPicture(Clone)/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", screens[4]);
+            Assert.Contains("rewards/1/heroHead/hero_icon(Clone): sprite=zhang_jiao_head", screens[4]);
+            Assert.Contains("instanceInfo_4_8_2(Clone)/uiBTNTwo: [button]", screens[4]);
         }
     }
 
@@ -157,7 +160,7 @@ public class ExpeditionTests
     }
 
     // The tower's first visit tells of it once.
-    static readonly string[] ToTower = GameRun.Then(GameRun.ToMain, "click btnTower", "click dialogSystem(Clone)");
+    static readonly string[] ToTower = GameRun.Then(GameRun.ToMain, "click btnChange", "click btnTower", "click dialogSystem(Clone)");
 
     static Action<JsonObject> Tower(int level, int levelMax)
     {
@@ -221,7 +224,7 @@ public class ExpeditionTests
     {
         using (GameRun run = new GameRun())
         {
-            string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnTrain", "show", "click btnAddTen", "show",
+            string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnChange", "click btnTrain", "show", "click btnAddTen", "show",
                 "click training_4_2(Clone)/btnTrain", "show", "click dialogRewards(Clone)", "click training_4_2(Clone)/btnTrain", "show")).Split("== ");
             Assert.Contains("training_4_2(Clone)/moneyLB: \"750\"", screens[1]);
             Assert.Contains("training_4_2(Clone)/trainNumLB: \"80\"", screens[2]);

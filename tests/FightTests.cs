@@ -107,10 +107,11 @@ public class FightTests
     {
         using (GameRun run = new GameRun(AtTheFight(diff: 1)))
         {
-            string[] pages = run.Play(GameRun.Then(ToFight, "show", "wait 1", "click dialogLeft(Clone)", "wait 5", "show", "click dialogLeft(Clone)",
-                "show", "click dialogLeft(Clone)", "show", "click skillwidget-liu_bei", "wait 5", "show")).Split("== ");
+            string[] pages = run.Play(GameRun.Then(ToFight, "show", "wait 1", "click dialogLeft(Clone)", "click skillwidget-liu_bei", "wait 5", "show",
+                "click dialogLeft(Clone)", "show", "click dialogLeft(Clone)", "show", "click skillwidget-liu_bei", "wait 5", "show")).Split("== ");
             Assert.Contains("dialogLeft(Clone)/content: \"还记得如何[ff4400]释放大招[-]么？ 让我们再来学一下！\"", pages[1]);
             Assert.Contains("dialogLeft(Clone)/heroName: \"刘备:\"", pages[1]);
+            // A tap short of rage (the skill's collider is off) casts nothing, and the tutorial goes on once rage is full.
             Assert.Contains("dialogLeft(Clone)/content: \"[ff4400]怒气满了[-]，我可以释放大招了！\"", pages[2]);
             Assert.Contains("mlPro/numLabe: \"30\"", pages[2]);
             Assert.Contains("辅助技能", pages[3]);

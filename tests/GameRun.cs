@@ -13,7 +13,8 @@ using System.Text.Json.Nodes;
 public sealed class GameRun : IDisposable
 {
     static readonly string Bin = AppContext.BaseDirectory;
-    // Logs in the seeded account u1 and enters the main scene, with the day's activity page closed.
+    // Logs in the seeded account u1 and enters the main scene, with the day's activity page closed. The main page's second
+    // bar (arena, instances, contests, guild, shop...) takes taps once btnChange has slid it in, and the first bar then none.
     public static readonly string[] ToMain = { "wait 3", "type inputNameObject/etUserName u1", "click btnLogin", "click btnCloseNotice",
         "click btnOpenGame", "wait 3", "click activityList/btnClose" };
 

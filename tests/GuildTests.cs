@@ -21,7 +21,7 @@ public class GuildTests
         };
     }
 
-    public static string[] ToGuild(params string[] more) { return GameRun.Then(GameRun.Then(GameRun.ToMain, "click btnGuild"), more); }
+    public static string[] ToGuild(params string[] more) { return GameRun.Then(GameRun.Then(GameRun.ToMain, "click btnChange", "click btnGuild"), more); }
 
     // The same as another account.
     public static string[] As(string user, params string[] more)
@@ -100,7 +100,7 @@ public class GuildTests
         {
             Assert.Contains("prompt(Clone)/info: \"已提交申请，请耐心等待\"", run.Play(ToGuild("click joinBTN#1", "show")));
             Assert.Equal(0, (int)Player(run, 0)["guildId"]);
-            string[] shows = run.Play(As("u3", "click btnGuild", "click btnAdministration", "click approvalList", "show", "click btnConfirm#2",
+            string[] shows = run.Play(As("u3", "click btnChange", "click btnGuild", "click btnAdministration", "click approvalList", "show", "click btnConfirm#2",
                 "click btnCancel", "show", "click examineMembers_2_6_2(Clone)/btnClose", "show")).Split("== ");
             const string Applicant = "examineMembers_2_6_2(Clone)/scrollView/gridGuild(Clone)/examineGameObject(Clone)/";
             Assert.Equal(new[] { "燕人旧部", "桃园游侠" }, shows[1].Split(Applicant + "nameLB: \"").Skip(1).Select(t => t.Split('"')[0]));
@@ -163,7 +163,7 @@ public class GuildTests
             Assert.Equal(150, (int)Player(run, 0)["gold"]);
             Assert.Equal(50, (int)Player(run, 0)["guildPoint"]);
 
-            string screen = run.Play(As("u3", "click btnGuild", "show", "click worshipBTN", "show"));
+            string screen = run.Play(As("u3", "click btnChange", "click btnGuild", "show", "click worshipBTN", "show"));
             Assert.Contains("worshipBTN: sprite=m6_gh_jiangli [button]", screen.Split("== ")[1]);
             Assert.Contains("[fff954]银币 X[-] [ffc560]1000[-]", GameRun.Last(screen));
             Assert.DoesNotContain("worshipBTN", GameRun.Last(screen));
@@ -343,7 +343,7 @@ public class GuildTests
             Assert.Contains("info: \"你确定要退出公会吗？\"", screen.Split("== ")[1]);
             Assert.Contains(Rows + "nameLB: \"桃园盟\"", GameRun.Last(screen));
             Assert.Equal(0, (int)Player(run, 0)["guildId"]);
-            Assert.Contains("prompt(Clone)/info: \"请先转让会长,或点击解散公会\"", run.Play(As("u3", "click btnGuild", "click btnAdministration", "click exitGuild", "show")));
+            Assert.Contains("prompt(Clone)/info: \"请先转让会长,或点击解散公会\"", run.Play(As("u3", "click btnChange", "click btnGuild", "click btnAdministration", "click exitGuild", "show")));
             Assert.Equal(1, (int)Player(run, 2)["guildId"]);
         }
     }

@@ -134,7 +134,7 @@ public class LaunchTests
     {
         using (GameRun run = new GameRun())
         {
-            string screen = run.Play(Then(ToServerList, "click btnOpenGame", "wait 3", "click btnCheck", "show", "click btnBackLogin", "show"));
+            string screen = run.Play(Then(ToServerList, "click btnOpenGame", "wait 3", "click activityList/btnClose", "click btnCheck", "show", "click btnBackLogin", "show"));
             Assert.Contains("playerName: \"桃园游侠\"", screen);
             Assert.Equal("login", LastScene(screen));
             Assert.Contains("etUserName: input=\"u1\"", screen.Split("== login").Last());

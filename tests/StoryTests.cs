@@ -312,7 +312,7 @@ public class StoryTests
             seed["accounts"][0]["dailyTasks"][0]["rewards"] = new JsonArray(new JsonObject { ["type"] = "exp", ["num"] = 100 });
         }))
         {
-            string screen = run.Play(Main("click btnMelting", "show", "click commonDialog(Clone)/btnPre", "click btnTask", "click btnDaily",
+            string screen = run.Play(Main("click btnChange", "click btnMelting", "show", "click commonDialog(Clone)/btnPre", "click btnChange", "click btnTask", "click btnDaily",
                 "click btnObject#1", "wait 2", "click upgrade/btnClose", "click dialogRewards(Clone)", "click task_3_6(Clone)/btnClose", "show",
                 "click dialogSystem(Clone)", "show"));
             Assert.Contains("labelTip: \"熔炼将在主公等级达到6级时开启\"", screen);

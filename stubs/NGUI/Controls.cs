@@ -10,12 +10,15 @@ public class UICamera : MonoBehaviour
     public static void Tap(GameObject go) { Tap(go, new Vector2(Screen.width / 2f, Screen.height / 2f)); }
 
     // A tap at a screen position: OnPress(true), OnPress(false), then OnClick on every script of go.
-    // A button that is not isEnabled has its collider off in NGUI, so nothing on its object gets the tap.
+    // Nothing on an object whose collider is off gets the tap; a button that is not isEnabled has its collider off in
+    // NGUI.
     public static void Tap(GameObject go, Vector2 at)
     {
         lastTouchPosition = at;
         UIButton b = go.GetComponent<UIButton>();
-        if (b != null && !b.mEnabled) return;
+        Collider2D c = go.GetComponent<Collider2D>();
+        Collider c3 = go.GetComponent<Collider>();
+        if ((b != null && !b.mEnabled) || (c != null && !c.enabled) || (c3 != null && !c3.enabled)) return;
         go.SendMessage("OnPress", true);
         go.SendMessage("OnPress", false);
         go.SendMessage("OnClick");
