@@ -153,8 +153,7 @@ public class OpponentInfo : ManagerFinder
             gameManager.uiState = GameManagerController.UIState.PVP_START;
             OnReadyToFightPostData postData = new OnReadyToFightPostData();
             postData.playerId = gameManager.dataManager.player.playerId + "";
-            // myPvp stays an empty default unless the two-argument ShowAll was used. The cast then
-            // throws if currentRank is null.
+            // myPvp is the player's standing the arena or the arena board handed to ShowAll.
             postData.rank = (int)myPvp.currentRank + "";
             postData.oppoPlayerId = (int)PP.playerId+"";
             postData.oppoRank = (int)PP.currentRank + "";

@@ -18,6 +18,8 @@ public class PvpRecordsObject : ManagerFinder
     public PlayerRecord playerRocord = new PlayerRecord();
    
     public PlayerPvp playerPvp = new PlayerPvp();
+    // The player's own standing, for a challenge from the arena board.
+    public PlayerPvp myPvp = new PlayerPvp();
     
     /// <summary>
     /// Arena rows show the absolute rank change with a red or green arrow by sign; null or zero
@@ -86,7 +88,7 @@ public class PvpRecordsObject : ManagerFinder
         }
         else
         {
-            opponentInfo.GetComponent<OpponentInfo>().ShowAll(playerPvp);
+            opponentInfo.GetComponent<OpponentInfo>().ShowAll(playerPvp, myPvp);
             opponentInfo.GetComponent<OpponentInfo>().isRankList = true;
             Debug.Log("走完了");
         }

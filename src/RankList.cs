@@ -200,6 +200,7 @@ public class RankList : ManagerFinder
             MyUtil.initOneObject(onePlayerEmial, recordsGrid);
             PlayerPvp playerPvp = new PlayerPvp();
             playerPvp.playerFormation = new PlayerFormation();
+            playerPvp.playerId = onePlayerRanking.playerId;
             playerPvp.nickName = onePlayerRanking.nickname;
             playerPvp.head = onePlayerRanking.head;
             playerPvp.currentRank = onePlayerRanking.rank;
@@ -229,6 +230,7 @@ public class RankList : ManagerFinder
             if (currType == (int)RankListTypeEnum.Pvp)
             {
                 onePlayerEmial.transform.FindChild("lookInfo").gameObject.SetActive(true);
+                onePlayerEmial.GetComponent<PvpRecordsObject>().myPvp.currentRank = pvpRankList.playerRank.rank;
             }
             else
             {

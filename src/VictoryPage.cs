@@ -289,8 +289,8 @@ public class VictoryPage : FightEndPage
         PlayerFormation pf = dataManager.getPlayerFormation("pvp");
 
         // Formation codes are '|'-separated, and code i maps to heroPictruePosition[i]. An empty
-        // or unknown code leaves its slot blank.
-        string[] tagHeroFormationPlace = pf.playerHeroCodes.Split('|');
+        // or unknown code leaves its slot blank, as does every slot when no team is stored yet.
+        string[] tagHeroFormationPlace = pf == null ? new string[0] : pf.playerHeroCodes.Split('|');
 
         for (int i = 0; i < tagHeroFormationPlace.Length; i++)
         {

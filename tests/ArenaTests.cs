@@ -88,12 +88,14 @@ public class ArenaTests
     {
         using (GameRun run = new GameRun())
         {
-            string[] shows = run.Play(ToArena(GameRun.Then(Challenge(2, "hero_3"), "click btnClose", "show", "click opponent/1/challenge", "show",
-                "click confirm", "show"))).Split("== ");
+            // The second challenge's team page keeps 张飞 from the first.
+            string[] shows = run.Play(ToArena(GameRun.Then(GameRun.Then(Challenge(2, "hero_3"), "click btnClose", "show", "click opponent/1/challenge", "show",
+                "click confirm", "show"), GameRun.Then(Challenge(1, "hero_1", "hero_2"), "show")))).Split("== ");
             Assert.Matches(@"opponent/1/challenge/Label: ""(10:00|09:5\d)""", shows[1]);
             Assert.Contains("info: \"是否花费 [fff954]50元宝[-] 购买竞技冷却?\"", shows[2]);
             Assert.Contains(Page + "opponent/1/challenge/Label: \"挑战\"", shows[3]);
             Assert.Contains("lbGold: \"150\"", shows[3]);
+            Assert.Contains("victory_2_3_1(Clone)/currRank/Label: \"1\"", shows[4]);
             Assert.Equal(150, (int)run.State["accounts"][0]["player"]["gold"]);
         }
         using (GameRun run = new GameRun(seed => seed["accounts"][0]["player"]["gold"] = 40))
@@ -130,8 +132,9 @@ public class ArenaTests
     {
         using (GameRun run = new GameRun())
         {
-            string[] shows = run.Play(ToArena(GameRun.Then(Challenge(1, "hero_1", "hero_2", "hero_3"), "click btnClose", "click btnRecords", "show",
-                "click btnWatch#2", "show"))).Split("== ");
+            // The challenge from the opponent's page, by a player who never chose a team: the victory page shows no heroes.
+            string[] shows = run.Play(ToArena("click opponent/1/head", "click btnFight", "wait 2", "click btnClose", "click btnRecords", "show",
+                "click btnWatch#2", "show")).Split("== ");
             string row = "pvpRecords_4_1_1(Clone)/scrollView/gridRecords(Clone)/pvpRecordGameObject(Clone)/";
             Assert.Contains(row + "timeLB: \"刚刚\"", shows[1]);
             Assert.Contains(row + "jiantou: sprite=m0_jiantoulv", shows[1]);
@@ -169,7 +172,9 @@ public class ArenaTests
         using (GameRun run = new GameRun())
         {
             string[] shows = run.Play(GameRun.Then(GameRun.ToMain, "click btnRank", "show", "click sideBar/task", "show", "click sideBar/guild", "show",
-                "click sideBar/pvp", "click lookInfo#2", "show")).Split("== ");
+                "click sideBar/pvp", "click lookInfo#2", "show", "click btnFight", "wait 2", "show", "click victory_2_3_1(Clone)/btnClose",
+                "click opponentInfo_4_1_4(Clone)/btnClose", "click arena_4_1(Clone)/btnClose", "click btnRank", "click sideBar/mine", "show",
+                "click sideBar/tower", "show", "click sideBar/chap", "show")).Split("== ");
             string rows = "scrollView/gridRecords(Clone)/pvpRankListGameObject(Clone)/", mine = "myRankPostion/pvpRankListGameObject(Clone)/";
             Assert.Contains("title: \"竞技排行榜\"", shows[1]);
             Assert.Equal(new[] { "云长旧部", "黄天使者", "桃园游侠" }, Names(shows[1], rows));
@@ -180,6 +185,14 @@ public class ArenaTests
             Assert.Contains(rows + "playerName: \"桃园盟\"", shows[3]);
             Assert.Contains("playerNoRank: \"当前自身暂无排名\"", shows[3]);
             Assert.Contains("opponentInfo_4_1_4(Clone)/opponentName: \"黄天使者\"", shows[4]);
+            Assert.Contains("victory_2_3_1(Clone)/currRank/Label: \"2\"", shows[5]);
+            // The raids of state.robs (u3 won both of its own, u1 lost its one), the tower's floor and the story's latest task.
+            Assert.Contains(rows + "mineLB/1: \"2\"", shows[6]);
+            Assert.Contains(mine + "mineLB/0: \"1\"", shows[6]);
+            Assert.Contains(mine + "mineLB/1: \"0\"", shows[6]);
+            Assert.Contains(rows + "towerLB/0: \"5\"", shows[7]);
+            Assert.Equal(new[] { "黄天使者", "云长旧部", "桃园游侠" }, Names(shows[8], rows));
+            Assert.Contains(rows + "chapLB/0: \"讨伐黄巾\"", shows[8]);
         }
     }
 

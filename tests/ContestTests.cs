@@ -294,6 +294,7 @@ public class ContestTests
             Assert.Contains("victory_2_3_1(Clone)/reward/RW/victoryReward(Clone)/allHead(Clone)/itemPicture(Clone)/level: \"2070\"", shows[3]);
             Assert.Equal(14070, (int)run.State["accounts"][0]["player"]["silver"]);
             Assert.Equal(8280, (int)Find(run, "mines", "mineId", 4)["revenue"]);
+            Assert.Equal(1, (int)run.State["robs"].AsArray().Last()["result"]);
             Assert.Contains("labelTip: \"令牌不足,是否购买?\"", shows[4]);
         }
     }

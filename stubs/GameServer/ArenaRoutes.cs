@@ -5,8 +5,8 @@
 // FightRecord (FightRecords.cs); a win over a better-ranked player swaps the two. Records stand in state.records:
 // {playerRecordId, playerId (the challenger), oppoPlayerId, playerHeroIds, oppoHeroIds, result, rankChange (the
 // challenger's), fightTimestamp (ms), fightRecords}; a seeded record without fightRecords is fought from its hero ids
-// when first asked for. The boards rank the players by what their accounts hold; the figures no other route keeps yet
-// stand on the account under the client's names (towerLevel, robMineTimesSum, robMineVictorySum, weekExp), 0 if absent.
+// when first asked for. The boards rank the players by what their modes keep: the arena order, the story's tasks (the
+// latest by difficulty), the heroes, the raids (state.robs, won with result 1), the tower's floor and the guild's weekExp.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +35,7 @@ static partial class Program
         {
             if (!Spend(r.Account, "gold", 50))
                 return Err(1, "元宝不足");
-            Pvp(r.Account)["coolUntil"] = 0;
+            Pvp(r.Account)["coolUntil"] = 0L;
             return PlayerUpdate(r.Account, "gold");
         },
 
@@ -159,10 +159,8 @@ static partial class Program
         {
             ["heroCodes"] = ArenaFormation(a)["playerHeroCodes"].DeepClone(), ["sumPowerValue"] = ArenaFormation(a)["sumPowerValue"].DeepClone()
         }),
-        ["PlayerRankingController/getChapRanking"] = r => Ranking(r, 2, a => (int?)a["player"]["chap"] ?? 0, a => new JsonObject
-        {
-            ["chap"] = a["player"]["chap"]?.DeepClone(), ["taskText"] = a["player"]["taskText"]?.DeepClone() ?? TaskTag(a)
-        }),
+        ["PlayerRankingController/getChapRanking"] = r => Ranking(r, 2, a => (int)a["player"]["diff"] * 10000 + int.Parse(Tasks(a).Select(t => t.Key).Max() ?? "0"),
+            a => new JsonObject { ["taskText"] = TaskTag(a) }),
         ["PlayerRankingController/getTaskRanking"] = r => Ranking(r, 3, a => FinishedTasks(a).Count(), a => new JsonObject
         {
             ["taskSum"] = FinishedTasks(a).Count(), ["main"] = TaskCount(a, "1"), ["sub"] = TaskCount(a, "2"), ["hide"] = TaskCount(a, "3")
@@ -171,13 +169,15 @@ static partial class Program
         {
             ["heroSum"] = a["heros"].AsArray().Count, ["sumPowerValue"] = a["heros"].AsArray().Sum(h => (int)h["powerValue"])
         }),
-        ["PlayerRankingController/getMiningRanking"] = r => Ranking(r, 5, a => (int?)a["robMineVictorySum"] ?? 0, a => new JsonObject
+        ["PlayerRankingController/getMiningRanking"] = r => Ranking(r, 5,
+            a => Robs(rob => (int)rob["attPlayerId"] == PlayerId(a)).Count(rob => (int)rob["result"] == 1), a => new JsonObject
         {
-            ["robMineTimesSum"] = (int?)a["robMineTimesSum"] ?? 0, ["robMineVictorySum"] = (int?)a["robMineVictorySum"] ?? 0
+            ["robMineTimesSum"] = Robs(rob => (int)rob["attPlayerId"] == PlayerId(a)).Count(),
+            ["robMineVictorySum"] = Robs(rob => (int)rob["attPlayerId"] == PlayerId(a)).Count(rob => (int)rob["result"] == 1)
         }),
-        ["PlayerRankingController/getTowerRanking"] = r => Ranking(r, 7, a => (int?)a["towerLevel"] ?? 0, a => new JsonObject
+        ["PlayerRankingController/getTowerRanking"] = r => Ranking(r, 7, a => (int?)a["tower"]?["level"] ?? 0, a => new JsonObject
         {
-            ["towerLevel"] = (int?)a["towerLevel"] ?? 0
+            ["towerLevel"] = (int?)a["tower"]?["level"] ?? 0
         }),
 
         // The guilds of the players, by the week's contributions (weekExp) of their members; the emblem from state.guilds.

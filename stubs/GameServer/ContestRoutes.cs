@@ -122,7 +122,7 @@ static partial class Program
             {
                 ["id"] = id, ["attPlayerId"] = PlayerId(r.Account), ["defPlayerId"] = mine["playerId"].DeepClone(), ["mineCode"] = mine["mineCode"].DeepClone(),
                 ["attHeroIds"] = string.Join("|", heros.Select(h => h["playerHeroId"].ToString())), ["defHeroIds"] = mine["heroIds"].DeepClone(),
-                ["robbedNum"] = taken, ["robDate"] = DateTime.Now.ToString("MM-dd HH:mm")
+                ["robbedNum"] = taken, ["robDate"] = DateTime.Now.ToString("MM-dd HH:mm"), ["result"] = fight["result"].DeepClone()
             });
             JsonObject reply = Give(r.Account, taken == 0 ? new JsonArray() : new JsonArray(new JsonObject { ["type"] = kind, ["num"] = taken }));
             reply["data"]["player"]["taskPoint"] = r.Account["player"]["taskPoint"].DeepClone();
