@@ -196,7 +196,8 @@ public class ContestTests
             Assert.Contains(Race + "noLeftTime/currTaskPointLB: \"X0\"", shows[4]);
             Assert.Contains("prompt(Clone)/info: \"令牌不足，请获取更多令牌后方可战斗\"", shows[5]);
             JsonObject record = run.State["pointRaceRecords"].AsArray().Last().AsObject();
-            Assert.Equal("11|12|13|14|15", (string)record["playerHeroIds"]);
+            // Rule.POINTRACE: the first two of the eight, and three drawn from the other six by the stand-in's seeded draw.
+            Assert.Equal("11|12|14|13|18", (string)record["playerHeroIds"]);
             Assert.Equal(1, (int)record["result"]);
         }
     }

@@ -15,6 +15,9 @@ static partial class Program
     // Task points a raid takes once the day's free raids are used, as OntherMineralInfoWidget.onClick_Fight checks.
     const int robTaskPoint = 1;
 
+    // The point race's draw of a team's three others.
+    static readonly Random raceRandom = new Random(1);
+
     static readonly Dictionary<string, Func<Req, object>> contestRoutes = new Dictionary<string, Func<Req, object>>
     {
         // MineralsPageData: this player's mines, the yield modulus, and the notices of the raids on them.
@@ -317,9 +320,11 @@ static partial class Program
             else if (!Spend(r.Account, "taskPoint", 1))
                 return Err(1, "令牌不足，请获取更多令牌后方可战斗");
             JsonObject oppoAccount = PlayerOf((int)oppo["playerId"]);
-            // The first five of each team fight, as the fight has five places a side.
-            Func<JsonNode, string> five = ids => string.Join("|", ((string)ids).Split('|').Take(5));
-            JsonArray left = Heros(r.Account, five(racer["heroIds"])), right = Heros(oppoAccount, five(oppo["heroIds"]));
+            // Five of each team fight, as the race's rules (Rule.POINTRACE) give it: the first two, and three drawn from the rest.
+            Func<JsonNode, string> five = ids => string.Join("|", ((string)ids).Split('|').Take(2)
+                .Concat(((string)ids).Split('|').Skip(2).OrderBy(id => raceRandom.Next()).Take(3)));
+            string mine = five(racer["heroIds"]), theirs = five(oppo["heroIds"]);
+            JsonArray left = Heros(r.Account, mine), right = Heros(oppoAccount, theirs);
             JsonObject fight = FightRecord(left, right);
             // As the race's rules (Rule.POINTRACE) give it: 5 for a win and 1 for each hero standing; the winner loses none.
             int point = (int)fight["result"] == 1 ? 5 + left.Count : 0;
@@ -328,7 +333,7 @@ static partial class Program
             state["pointRaceRecords"].AsArray().Add(new JsonObject
             {
                 ["playerRecordId"] = NewId(), ["playerId"] = PlayerId(r.Account), ["oppoPlayerId"] = oppo["playerId"].DeepClone(),
-                ["playerHeroIds"] = five(racer["heroIds"]), ["oppoHeroIds"] = five(oppo["heroIds"]), ["result"] = fight["result"].DeepClone(),
+                ["playerHeroIds"] = mine, ["oppoHeroIds"] = theirs, ["result"] = fight["result"].DeepClone(),
                 ["point"] = point, ["fightTimestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
             });
             Func<JsonArray, string> codes = heros => string.Join("|", heros.Select(h => (string)h["heroCode"]));
