@@ -197,7 +197,8 @@ public class ContestTests
             Assert.Contains(Race + "noLeftTime/currTaskPointLB: \"X0\"", shows[4]);
             Assert.Contains("prompt(Clone)/info: \"令牌不足，请获取更多令牌后方可战斗\"", shows[5]);
             JsonObject record = run.State["pointRaceRecords"].AsArray().Last().AsObject();
-            Assert.Equal("11|12|13|14|15", (string)record["playerHeroIds"]);
+            // Rule.POINTRACE: the first two of the eight, and three drawn from the other six by the stand-in's seeded draw.
+            Assert.Equal("11|12|14|13|18", (string)record["playerHeroIds"]);
             Assert.Equal(1, (int)record["result"]);
         }
     }
@@ -295,6 +296,7 @@ public class ContestTests
             Assert.Contains("victory_2_3_1(Clone)/reward/RW/victoryReward(Clone)/allHead(Clone)/itemPicture(Clone)/level: \"2070\"", shows[3]);
             Assert.Equal(14070, (int)run.State["accounts"][0]["player"]["silver"]);
             Assert.Equal(8280, (int)Find(run, "mines", "mineId", 4)["revenue"]);
+            Assert.Equal(1, (int)run.State["robs"].AsArray().Last()["result"]);
             Assert.Contains("labelTip: \"令牌不足,是否购买?\"", shows[4]);
         }
     }
