@@ -216,22 +216,26 @@ public class ExpeditionTests
         }
     }
 
+    // At level 10, 50 vitality make 45 pills as the page counts them: 9 dj_yxd and no dj_txd.
     [Fact]
     public void J79_TrainingSpendsTheChosenVitalityForExpSilverAndPillsThenRefusesBelowTen()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10(seed => seed["accounts"][0]["player"]["vitality"] = 50)))
         {
             string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnTrain", "show", "click btnAddTen", "show",
                 "click training_4_2(Clone)/btnTrain", "show", "click dialogRewards(Clone)", "click training_4_2(Clone)/btnTrain", "show")).Split("== ");
-            Assert.Contains("training_4_2(Clone)/moneyLB: \"750\"", screens[1]);
-            Assert.Contains("training_4_2(Clone)/trainNumLB: \"80\"", screens[2]);
-            Assert.Contains("银心丹 X[-] [ffc560]12[-]", screens[3]);
+            Assert.Contains("training_4_2(Clone)/moneyLB: \"900\"", screens[1]);
+            Assert.Contains("training_4_2(Clone)/trainNumLB: \"50\"", screens[2]);
+            Assert.Contains("training_4_2(Clone)/txdLB: \"0\"", screens[2]);
+            Assert.Contains("training_4_2(Clone)/yxdLB: \"9\"", screens[2]);
+            Assert.Contains("银心丹 X[-] [ffc560]9[-]", screens[3]);
+            Assert.DoesNotContain("铜心丹", screens[3]);
             Assert.Contains("lbVitality: \"0\"", screens[3]);
             Assert.Contains("prompt(Clone)/info: \"您的体力不足10点，无法练兵\"", screens[4]);
             Assert.Equal(0, (int)Player(run)["vitality"]);
-            Assert.Equal(80, (int)Player(run)["exp"]);
-            Assert.Equal(18000, (int)Player(run)["silver"]);
-            Assert.Equal(2 + 12, Count(run, "dj_yxd"));
+            Assert.Equal(50, (int)Player(run)["exp"]);
+            Assert.Equal(12000 + 4500, (int)Player(run)["silver"]);
+            Assert.Equal(2 + 9, Count(run, "dj_yxd"));
         }
     }
 }

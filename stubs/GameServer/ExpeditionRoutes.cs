@@ -10,13 +10,14 @@ static partial class Program
     static readonly Dictionary<string, Func<Req, object>> expeditionRoutes = new Dictionary<string, Func<Req, object>>
     {
         // Training: useVitality vitality for as much exp, (1 + level / 20) * 600 silver a step of 10, and the client's
-        // count of training pills (dj_txd), five of which make one dj_yxd.
+        // count of training pills (dj_txd, in Training's order of steps and tens, which rounds as the page does), five of
+        // which make one dj_yxd.
         ["PlayerController/training"] = r =>
         {
             int use = int.Parse((string)r.Json["useVitality"] ?? "0"), level = (int)r.Account["player"]["level"];
             if (use < 10 || !Spend(r.Account, "vitality", use))
                 return Err(1, "体力不足");
-            int pills = (int)((1 + level / 20f) * 0.6 * use);
+            int pills = (int)((1 + level / 20f) * 0.6 * (use / 10) * 10);
             JsonArray rewards = new JsonArray(
                 new JsonObject { ["type"] = "exp", ["code"] = "", ["num"] = use },
                 new JsonObject { ["type"] = "silver", ["code"] = "", ["num"] = (int)((1 + level / 20f) * use / 10 * 600) },
