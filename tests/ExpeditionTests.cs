@@ -118,7 +118,8 @@ public class ExpeditionTests
                 "click instanceInfo_4_8_2(Clone)/btnClose", "click heroParent/yudang", "wait 2", "click dialogLeft(Clone)")
                 .Concat(ToFightEnd).Concat(new[] { "click victory_2_3_1(Clone)/btnClose", "wait 2", "click heroParent/qushuai", "wait 3",
                 "click dialogRight(Clone)", "wait 10", "wait 10", "wait 10", "show", "click victory_2_3_1(Clone)/btnClose", "wait 2", "show",
-                "click dialogSystem(Clone)", "click btnExitInstance", "wait 2", "show" }).ToArray()).Split("== ");
+                "click dialogSystem(Clone)", "click btnExitInstance", "wait 2", "show", "click btnCopy", "click ims/wei", "click diffItems/2",
+                "click uiBTNOne", "click startToFight", "wait 2", "show" }).ToArray()).Split("== ");
             Assert.Contains("prompt(Clone)/info: \"刘备必须上阵\"", screens[1]);
             Assert.Contains("heroParent/qushuai/zhang_jiao: sprite=zhang_jiao_down", screens[2]);
             Assert.Contains("mainPage/opt3/btnExitInstance: [button]", screens[2]);
@@ -129,6 +130,8 @@ public class ExpeditionTests
             Assert.DoesNotContain("heroParent/yudang", screens[5]);
             Assert.Contains("heroParent/lizhang", screens[6]);
             Assert.DoesNotContain("opt3", screens[6]);
+            // Clearing 黄巾余营 opens the next difficulty, 黄巾本阵.
+            Assert.Contains("mainPage/opt3/btnExitInstance: [button]", screens[7]);
             JsonNode instances = run.State["accounts"][0]["instances"];
             Assert.Equal(2, (int)instances["leftTimes"]["1"]);
             Assert.Equal("3101", (string)instances["cleared"][0]);

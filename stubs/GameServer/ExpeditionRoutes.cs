@@ -155,12 +155,17 @@ static partial class Program
         ["PlayerInstanceController/instanceList"] = r => Ok(new JsonObject
         {
             ["isOpens"] = new JsonArray(Enumerable.Range(1, 4).Select(type => (JsonNode)state["instances"].AsArray()
-                .Count(i => (int)i["type"] == type && (int)i["instance"]["isOpen"] == 1)).ToArray())
+                .Count(i => (int)i["type"] == type && IsOpen(r.Account, i) == 1)).ToArray())
         }),
-        // The difficulties of one kind, and the tries left today for that kind.
+        // The difficulties of one kind, each open or not for this player, and the tries left today for that kind.
         ["PlayerInstanceController/diffList"] = r => Ok(new JsonObject
         {
-            ["diffList"] = new JsonArray(state["instances"].AsArray().Where(i => i["type"].ToString() == (string)r.Json["type"]).Select(i => i["instance"].DeepClone()).ToArray()),
+            ["diffList"] = new JsonArray(state["instances"].AsArray().Where(i => i["type"].ToString() == (string)r.Json["type"]).Select(i =>
+            {
+                JsonNode diff = i["instance"].DeepClone();
+                diff["isOpen"] = IsOpen(r.Account, i);
+                return diff;
+            }).ToArray()),
             ["leftTimes"] = LeftTimes(r.Account, (string)r.Json["type"])
         }),
         // One instance: its data, rewards, tries left and whether it may be swept (0 not cleared, 1 yes, 2 VIP too low).
@@ -179,7 +184,7 @@ static partial class Program
         ["PlayerInstanceController/entryInstance"] = r =>
         {
             JsonNode found = state["instances"].AsArray().FirstOrDefault(i => (string)i["instance"]["instanceCode"] == (string)r.Json["instanceCode"]);
-            if (found == null || (int)found["instance"]["isOpen"] != 1)
+            if (found == null || IsOpen(r.Account, found) != 1)
                 return Err(1, "副本未开放");
             Instances(r.Account)["run"] = new JsonObject { ["instanceCode"] = r.Json["instanceCode"].DeepClone(), ["worldPosition"] = r.Json["worldPosition"].DeepClone() };
             return Ok(new JsonObject { ["instancePosition"] = found["instance"]["instancePosition"].DeepClone() });
@@ -262,9 +267,21 @@ static partial class Program
         return state["instances"].AsArray().FirstOrDefault(i => i["type"].ToString() == type && i["diff"].ToString() == diff);
     }
 
+    static bool Cleared(JsonObject account, JsonNode instance)
+    {
+        return Instances(account)["cleared"].AsArray().Any(c => (string)c == (string)instance["instance"]["instanceCode"]);
+    }
+
+    // The first difficulty of a kind is open as the seed has it; each other one opens when the one before it is cleared.
+    static int IsOpen(JsonObject account, JsonNode instance)
+    {
+        JsonNode before = FindInstance(instance["type"].ToString(), ((int)instance["diff"] - 1).ToString());
+        return before == null ? (int)instance["instance"]["isOpen"] : Cleared(account, before) ? 1 : 0;
+    }
+
     static int IsQuick(JsonObject account, JsonNode instance)
     {
-        if (!Instances(account)["cleared"].AsArray().Any(c => (string)c == (string)instance["instance"]["instanceCode"]))
+        if (!Cleared(account, instance))
             return 0;
         JsonNode permit = state["vipPermits"].AsArray().FirstOrDefault(p => (int)p["level"] == (int)account["player"]["vipLevel"]);
         return (int?)permit?["instanceQuick"] == 1 ? 1 : 2;
