@@ -169,7 +169,19 @@ public class StoryTests
             Assert.Contains("nameLabel: \"黄巾贼\"", screen.Split("== ")[1]);
             Assert.Contains("nameLabel: \"黄巾术士\"", screen.Split("== ")[1]);
             Assert.Contains("reward/RW/victoryReward(Clone)/allHead(Clone)/itemPicture(Clone)/heroHead/wp(Clone): sprite=xt_yinbi", GameRun.Last(screen));
+            Assert.Contains("victory_2_3_1(Clone)/playerExp: \" + 20\"", GameRun.Last(screen));
             Assert.Equal(12200, (int)Account(run)["player"]["silver"]);
+        }
+        // The map's other encounter: another player challenges first.
+        using (GameRun run = new GameRun(seed =>
+        {
+            seed["accounts"][0]["player"]["recordPosition"] = "010000:5,5";
+            seed["encounters"]["010000"].AsArray().RemoveAt(0);
+        }))
+        {
+            string screen = run.Play(Main(GameRun.Then(walk, "click dialogSystem(Clone)", "show")));
+            Assert.Contains("dialogSystem(Clone)/content: \"你遇到了[ff4400]黄天使者Lv8[-]的挑战，战胜可获得更多奖励！\"", screen.Split("== ")[1]);
+            Assert.Contains("hero_6/attWidget/nameLabel: \"张角\"", GameRun.Last(screen));
         }
         using (GameRun run = new GameRun(seed =>
         {

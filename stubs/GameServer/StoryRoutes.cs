@@ -7,6 +7,9 @@ using System.Text.Json.Nodes;
 
 static partial class Program
 {
+    // A map's random encounter is drawn; seeded, so every run repeats.
+    static readonly Random encounterRandom = new Random(1);
+
     static readonly Dictionary<string, Func<Req, object>> storyRoutes = new Dictionary<string, Func<Req, object>>
     {
         // FinishTaskReturnData: the task reaches the order sent, the new tasks start at order 1, and the seed's rewards for
@@ -75,22 +78,36 @@ static partial class Program
         ["PlayerTaskController/getDailyAchieve"] = r => Claim(r, "dailyTasks"),
         ["PlayerTaskController/getAchieve"] = r => Claim(r, "achieveTasks"),
 
-        // ReturnHeroListData: a random encounter on a map, the seed's encounter of that map tag (no enemy player).
+        // ReturnHeroListData: a random encounter on a map, one drawn from the seed's encounters of that map tag (each
+        // {enemyHeros, and enemyPlayerId when another player challenges}).
         ["PlayerRpgController/mineFight"] = r =>
         {
             string mapTag = (string)r.Json["mapTag"];
-            JsonNode enemies = state["encounters"]?[mapTag ?? ""];
-            if (enemies == null)
+            JsonArray encounters = state["encounters"]?[mapTag ?? ""]?.AsArray();
+            if (encounters == null)
                 return Err(1, "这里没有敌人");
+            JsonNode encounter = encounters[encounterRandom.Next(encounters.Count)], enemy = encounter["enemyPlayerId"];
             r.Account["mineFight"] = mapTag;
-            return Ok(new JsonObject { ["encounterCode"] = mapTag, ["enemyPlayer"] = null, ["enemyHeros"] = enemies.DeepClone() });
+            return Ok(new JsonObject
+            {
+                ["encounterCode"] = mapTag, ["enemyPlayer"] = enemy == null ? null : PlayerOf((int)enemy)["player"].DeepClone(),
+                ["enemyHeros"] = encounter["enemyHeros"].DeepClone()
+            });
         },
 
-        // FightEndReturnData: a won encounter gives the seed's rewards for its map ("encounterRewards").
+        // FightEndReturnData: a won encounter gives the seed's rewards for its map ("encounterRewards"); the victory page
+        // shows their exp as changeInfo.playerExp, the rest as rewards.
         ["PlayerRpgController/mineFightEnd"] = r =>
         {
             int result = int.Parse((string)r.Json["result"] ?? "0");
             JsonObject reply = Give(r.Account, result == 1 ? state["encounterRewards"]?[(string)r.Account["mineFight"] ?? ""]?.AsArray() : null);
+            JsonArray rewards = reply["data"]["changeInfo"]["rewards"].AsArray();
+            JsonNode exp = rewards.FirstOrDefault(w => (string)w["type"] == "exp");
+            if (exp != null)
+            {
+                rewards.Remove(exp);
+                reply["data"]["changeInfo"]["playerExp"] = exp["num"].DeepClone();
+            }
             reply["data"]["fightEnd"] = new JsonObject { ["result"] = result, ["encounterCode"] = r.Account["mineFight"]?.DeepClone() };
             return reply;
         },
