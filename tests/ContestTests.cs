@@ -90,6 +90,10 @@ public class ContestTests
             Assert.Contains(Boss + "resultPage/selfRewardListWidget/labelYL: \"x500\"", screen);
             Assert.Contains(Boss + "resultPage/selfRewardListWidget/labelXZ: \"x50\"", screen);
             Assert.Contains(Boss + "resultPage/objectMaxHurt/labelMaxHurt: \"云长旧部\"", screen);
+            // The rewards shown are credited once, however often the page is opened.
+            run.Play(Then("click btnfightBoss"));
+            Assert.Equal(12000 + 500, (int)Player(run.State)["silver"]);
+            Assert.Equal(50, (int)Player(run.State)["honor"]);
         }
     }
 

@@ -224,7 +224,8 @@ static partial class Program
             return Ok(actions);
         },
 
-        // LastFightData: who dealt the last blow, the best, the ranking, and this player's row with its rewards.
+        // LastFightData: who dealt the last blow, the best, the ranking, and this player's row with its rewards, credited
+        // once the boss has ended.
         ["PlayerFightBossController/fightBossResult"] = r =>
         {
             JsonArray ranking = BossRanking();
@@ -234,6 +235,11 @@ static partial class Program
             if (selfRank != null)
                 selfRank["rewards"] = new JsonArray(new JsonObject { ["type"] = "silver", ["num"] = (int)self["damage"] / 10 },
                     new JsonObject { ["type"] = "honor", ["num"] = 100 / (int)selfRank["rank"] });
+            if (selfRank != null && !BossOpen() && self["rewarded"] == null)
+            {
+                self["rewarded"] = true;
+                Give(r.Account, selfRank["rewards"].AsArray());
+            }
             return Ok(new JsonObject
             {
                 ["lastFight"] = last == null ? null : BossRank(last), ["maxDamage"] = ranking.FirstOrDefault()?.DeepClone(),
