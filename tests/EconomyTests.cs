@@ -14,13 +14,14 @@ public class EconomyTests
         return (int?)run.State["accounts"][0][list].AsArray().FirstOrDefault(i => (string)i[key] == code)?["num"] ?? 0;
     }
 
+    // A VIP2 player buys silver eight times a day, as the VIP page promises.
     [Fact]
     public void J123_BuysSilverForGoldAndCountsThePurchase()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["player"]["vipLevel"] = 2))
         {
             string screen = Last(run.Play(Then(ToMain, "click buySilver", "click buySilver_5_8(Clone)/buySilver", "show")));
-            Assert.Contains("buySilver_5_8(Clone)/number: \"1/5\"", screen);
+            Assert.Contains("buySilver_5_8(Clone)/number: \"1/8\"", screen);
             Assert.Contains("lbGold: \"190\"", screen);
             Assert.Equal(12000 + (5 + 50) * 40, (int)Player(run)["silver"]);
         }

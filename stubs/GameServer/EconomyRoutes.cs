@@ -171,14 +171,25 @@ static partial class Program
         return account[key] ??= state[key]?.DeepClone() ?? new JsonArray();
     }
 
+    // The account's purchases today, with the day's limits of its VIP level as the VIP page shows them (below VIP1, the
+    // seed's).
+    static JsonNode Permit(JsonObject account)
+    {
+        JsonNode permit = Own(account, "permit");
+        JsonNode vip = state["vipPermits"].AsArray().FirstOrDefault(p => (int)p["level"] == (int)account["player"]["vipLevel"]);
+        foreach (string kind in new[] { "silver", "vitality", "taskPoint" })
+            permit[kind + "BuyMax"] = (vip ?? state["permit"])[kind + "BuyMax"].DeepClone();
+        return permit;
+    }
+
     static JsonObject PermitBefore(Req r, string kind)
     {
-        return Ok(new JsonObject { ["playerPermit"] = Own(r.Account, "permit").DeepClone(), ["gold"] = state["permitGold"][kind].DeepClone() });
+        return Ok(new JsonObject { ["playerPermit"] = Permit(r.Account).DeepClone(), ["gold"] = state["permitGold"][kind].DeepClone() });
     }
 
     static JsonObject PermitBuy(Req r, string kind, int amount)
     {
-        JsonNode permit = Own(r.Account, "permit");
+        JsonNode permit = Permit(r.Account);
         if ((int)permit[kind + "Buy"] >= (int)permit[kind + "BuyMax"])
             return Err(1, "今日购买次数已用完");
         if (!Spend(r.Account, "gold", (int)state["permitGold"][kind]))
