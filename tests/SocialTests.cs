@@ -138,20 +138,24 @@ public class SocialTests
     }
 
     [Fact]
-    public void J122_ScrollsTheNewNoticesAndShowsTheMailAndChatDots()
+    public void J122_ScrollsTheNoticesAndShowsTheMailAndChatDotsWhichThePollKeepsUpToDate()
     {
-        using (GameRun run = new GameRun())
+        // u1's first two mails are read; the last is read in another session while this one idles on the main screen.
+        using (GameRun run = new GameRun(seed => { seed["mails"][0]["isRead"] = 1; seed["mails"][1]["isRead"] = 1; }))
+        using (GameRun.Screen screen = run.Open())
         {
-            // The day's activity page hides the bar while the first notices arrive; a login after it (and the
-            // server's restart) shows them.
-            run.Play(GameRun.ToMain);
-            run.StopServer();
-            run.StartServer();
-            string screen = GameRun.Last(run.Play(GameRun.Then(GameRun.ToMain, "show")));
-            Assert.Contains("noticeInBG/Label: \"黄巾贼张宝现身，各位主公速去讨伐！\"", screen);
-            Assert.Contains("btnEmail/mail: sprite=hongdian", screen);
-            Assert.Contains("btnMessage/msg: sprite=hongdian", screen);
-            Assert.Equal(2, (int)run.State["accounts"][0]["noticeRead"]);
+            // The day's activity page hides the bar while the notices arrive at login; the poll after it closes shows them.
+            screen.Do(GameRun.Then(GameRun.ToMain, "wait 6"));
+            string shown = screen.Show();
+            Assert.Contains("noticeInBG/Label: \"黄巾贼张宝现身，各位主公速去讨伐！\"", shown);
+            Assert.Contains("btnEmail/mail: sprite=hongdian", shown);
+            Assert.Contains("btnMessage/msg: sprite=hongdian", shown);
+            run.Play(GameRun.Then(GameRun.ToMain, "click btnEmail", "click mailGameObject(Clone)#1"));
+            // Half a minute on, the reminder poll clears the mail dot, while the notices keep scrolling.
+            screen.Do("wait 10", "wait 10", "wait 10", "wait 5");
+            shown = screen.Show();
+            Assert.DoesNotContain("btnEmail/mail", shown);
+            Assert.Contains("noticeInBG/Label: ", shown);
         }
     }
 

@@ -67,14 +67,9 @@ static partial class Program
             return Ok(data);
         },
 
-        // NoticeAndRemindRData.notice: the broadcasts this account has not been sent yet (each one once).
-        ["PlayerRemindController/playerNotice"] = r =>
-        {
-            JsonArray all = state["notices"].AsArray();
-            int read = (int?)r.Account["noticeRead"] ?? 0;
-            r.Account["noticeRead"] = all.Count;
-            return Ok(new JsonObject { ["notice"] = new JsonArray(all.Skip(read).Select(n => n.DeepClone()).ToArray()) });
-        },
+        // NoticeAndRemindRData.notice: the current broadcasts, on every poll (the client asks again when its list has
+        // scrolled).
+        ["PlayerRemindController/playerNotice"] = r => Ok(new JsonObject { ["notice"] = state["notices"].DeepClone() }),
 
         // NoticeAndRemindRData: the badge counts (Remind; every count present), no world boss, 1 while a red packet waits.
         ["PlayerRemindController/playerRemind"] = r =>

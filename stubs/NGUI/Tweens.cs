@@ -13,8 +13,10 @@ public abstract class UITweener : MonoBehaviour
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     float mFactor;
     float mDir = 1f;
+    bool replayed;
 
-    // Tweens and typewriters seen enabled; the start keeps running frames while one of them plays to an end.
+    // Tweens and typewriters seen enabled; the start keeps running frames while one of them plays to an end. A tween
+    // played forward again while it plays (a ticker's next line) runs on as a loop does, until it rests.
     internal static readonly List<MonoBehaviour> playing = new List<MonoBehaviour>();
 
     static UITweener()
@@ -22,13 +24,18 @@ public abstract class UITweener : MonoBehaviour
         EngineHost.Engine.BusyChecks.Add(() =>
         {
             playing.RemoveAll(b => b == null);
-            return playing.Exists(b => b.enabled && b.gameObject.activeInHierarchy && (!(b is UITweener) || ((UITweener)b).style == Style.Once));
+            return playing.Exists(b => b.enabled && b.gameObject.activeInHierarchy
+                && (!(b is UITweener) || ((UITweener)b).style == Style.Once && !((UITweener)b).replayed));
         });
     }
 
     protected abstract void OnUpdate(float factor);
 
-    protected void OnEnable() { if (!playing.Contains(this)) playing.Add(this); }
+    protected void OnEnable()
+    {
+        replayed = false;
+        if (!playing.Contains(this)) playing.Add(this);
+    }
 
     protected void Update()
     {
@@ -52,6 +59,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void Play(bool forward = true)
     {
+        replayed = forward && enabled;
         mDir = forward ? 1f : -1f;
         enabled = true;
         Update();
