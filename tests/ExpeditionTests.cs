@@ -121,7 +121,8 @@ public class ExpeditionTests
                 "click instanceInfo_4_8_2(Clone)/btnClose", "click heroParent/yudang", "wait 2", "click dialogLeft(Clone)")
                 .Concat(ToFightEnd).Concat(new[] { "click victory_2_3_1(Clone)/btnClose", "wait 2", "click heroParent/qushuai", "wait 3",
                 "click dialogRight(Clone)", "wait 10", "wait 10", "wait 10", "show", "click victory_2_3_1(Clone)/btnClose", "wait 2", "show",
-                "click dialogSystem(Clone)", "click btnExitInstance", "wait 2", "show" }).ToArray()).Split("== ");
+                "click dialogSystem(Clone)", "click btnExitInstance", "wait 2", "show", "click btnCopy", "click ims/wei", "click diffItems/2",
+                "click uiBTNOne", "click startToFight", "wait 2", "show" }).ToArray()).Split("== ");
             Assert.Contains("prompt(Clone)/info: \"刘备必须上阵\"", screens[1]);
             Assert.Contains("heroParent/qushuai/zhang_jiao: sprite=zhang_jiao_down", screens[2]);
             Assert.Contains("mainPage/opt3/btnExitInstance: [button]", screens[2]);
@@ -132,6 +133,8 @@ public class ExpeditionTests
             Assert.DoesNotContain("heroParent/yudang", screens[5]);
             Assert.Contains("heroParent/lizhang", screens[6]);
             Assert.DoesNotContain("opt3", screens[6]);
+            // Clearing 黄巾余营 opens the next difficulty, 黄巾本阵.
+            Assert.Contains("mainPage/opt3/btnExitInstance: [button]", screens[7]);
             JsonNode instances = run.State["accounts"][0]["instances"];
             Assert.Equal(2, (int)instances["leftTimes"]["1"]);
             Assert.Equal("3101", (string)instances["cleared"][0]);
@@ -219,22 +222,26 @@ public class ExpeditionTests
         }
     }
 
+    // At level 10, 50 vitality make 45 pills as the page counts them: 9 dj_yxd and no dj_txd.
     [Fact]
     public void J79_TrainingSpendsTheChosenVitalityForExpSilverAndPillsThenRefusesBelowTen()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(AtLevel10(seed => seed["accounts"][0]["player"]["vitality"] = 50)))
         {
             string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnChange", "click btnTrain", "show", "click btnAddTen", "show",
                 "click training_4_2(Clone)/btnTrain", "show", "click dialogRewards(Clone)", "click training_4_2(Clone)/btnTrain", "show")).Split("== ");
-            Assert.Contains("training_4_2(Clone)/moneyLB: \"750\"", screens[1]);
-            Assert.Contains("training_4_2(Clone)/trainNumLB: \"80\"", screens[2]);
-            Assert.Contains("银心丹 X[-] [ffc560]12[-]", screens[3]);
+            Assert.Contains("training_4_2(Clone)/moneyLB: \"900\"", screens[1]);
+            Assert.Contains("training_4_2(Clone)/trainNumLB: \"50\"", screens[2]);
+            Assert.Contains("training_4_2(Clone)/txdLB: \"0\"", screens[2]);
+            Assert.Contains("training_4_2(Clone)/yxdLB: \"9\"", screens[2]);
+            Assert.Contains("银心丹 X[-] [ffc560]9[-]", screens[3]);
+            Assert.DoesNotContain("铜心丹", screens[3]);
             Assert.Contains("lbVitality: \"0\"", screens[3]);
             Assert.Contains("prompt(Clone)/info: \"您的体力不足10点，无法练兵\"", screens[4]);
             Assert.Equal(0, (int)Player(run)["vitality"]);
-            Assert.Equal(80, (int)Player(run)["exp"]);
-            Assert.Equal(18000, (int)Player(run)["silver"]);
-            Assert.Equal(2 + 12, Count(run, "dj_yxd"));
+            Assert.Equal(50, (int)Player(run)["exp"]);
+            Assert.Equal(12000 + 4500, (int)Player(run)["silver"]);
+            Assert.Equal(2 + 9, Count(run, "dj_yxd"));
         }
     }
 }
