@@ -226,7 +226,7 @@ public class ExpeditionTests
     [Fact]
     public void J79_TrainingSpendsTheChosenVitalityForExpSilverAndPillsThenRefusesBelowTen()
     {
-        using (GameRun run = new GameRun(AtLevel10(seed => seed["accounts"][0]["player"]["vitality"] = 50)))
+        using (GameRun run = new GameRun(seed => { seed["accounts"][0]["player"]["level"] = 10; seed["accounts"][0]["player"]["vitality"] = 50; }))
         {
             string[] screens = run.Play(GameRun.Then(GameRun.ToMain, "click btnChange", "click btnTrain", "show", "click btnAddTen", "show",
                 "click training_4_2(Clone)/btnTrain", "show", "click dialogRewards(Clone)", "click training_4_2(Clone)/btnTrain", "show")).Split("== ");
