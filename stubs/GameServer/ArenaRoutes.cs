@@ -169,15 +169,13 @@ static partial class Program
         {
             ["heroSum"] = a["heros"].AsArray().Count, ["sumPowerValue"] = a["heros"].AsArray().Sum(h => (int)h["powerValue"])
         }),
-        ["PlayerRankingController/getMiningRanking"] = r => Ranking(r, 5,
-            a => Robs(rob => (int)rob["attPlayerId"] == PlayerId(a)).Count(rob => (int)rob["result"] == 1), a => new JsonObject
+        ["PlayerRankingController/getMiningRanking"] = r => Ranking(r, 5, a => RaidsWon(a), a => new JsonObject
         {
-            ["robMineTimesSum"] = Robs(rob => (int)rob["attPlayerId"] == PlayerId(a)).Count(),
-            ["robMineVictorySum"] = Robs(rob => (int)rob["attPlayerId"] == PlayerId(a)).Count(rob => (int)rob["result"] == 1)
+            ["robMineTimesSum"] = Raids(a).Count(), ["robMineVictorySum"] = RaidsWon(a)
         }),
-        ["PlayerRankingController/getTowerRanking"] = r => Ranking(r, 7, a => (int?)a["tower"]?["level"] ?? 0, a => new JsonObject
+        ["PlayerRankingController/getTowerRanking"] = r => Ranking(r, 7, a => (int)Tower(a)["level"], a => new JsonObject
         {
-            ["towerLevel"] = (int?)a["tower"]?["level"] ?? 0
+            ["towerLevel"] = Tower(a)["level"].DeepClone()
         }),
 
         // The guilds of the players, by the week's contributions (weekExp) of their members; the emblem from state.guilds.
@@ -204,6 +202,17 @@ static partial class Program
     static IEnumerable<JsonObject> Players()
     {
         return state["accounts"].AsArray().Select(a => a.AsObject()).Where(a => a["player"] != null);
+    }
+
+    // The raids this player made (state.robs), and those it won.
+    static IEnumerable<JsonObject> Raids(JsonObject account)
+    {
+        return Robs(rob => (int)rob["attPlayerId"] == PlayerId(account));
+    }
+
+    static int RaidsWon(JsonObject account)
+    {
+        return Raids(account).Count(rob => (int)rob["result"] == 1);
     }
 
     static int PvpRank(JsonObject account)

@@ -327,8 +327,11 @@ static partial class Program
                 return Err(1, "令牌不足，请获取更多令牌后方可战斗");
             JsonObject oppoAccount = PlayerOf((int)oppo["playerId"]);
             // Five of each team fight, as the race's rules (Rule.POINTRACE) give it: the first two, and three drawn from the rest.
-            Func<JsonNode, string> five = ids => string.Join("|", ((string)ids).Split('|').Take(2)
-                .Concat(((string)ids).Split('|').Skip(2).OrderBy(id => raceRandom.Next()).Take(3)));
+            Func<JsonNode, string> five = ids =>
+            {
+                string[] all = ((string)ids).Split('|');
+                return string.Join("|", all.Take(2).Concat(all.Skip(2).OrderBy(id => raceRandom.Next()).Take(3)));
+            };
             string mine = five(racer["heroIds"]), theirs = five(oppo["heroIds"]);
             JsonArray left = Heros(r.Account, mine), right = Heros(oppoAccount, theirs);
             JsonObject fight = FightRecord(left, right);

@@ -176,10 +176,16 @@ static partial class Program
     static JsonNode Permit(JsonObject account)
     {
         JsonNode permit = Own(account, "permit");
-        JsonNode vip = state["vipPermits"].AsArray().FirstOrDefault(p => (int)p["level"] == (int)account["player"]["vipLevel"]);
+        JsonNode vip = VipPermit(account);
         foreach (string kind in new[] { "silver", "vitality", "taskPoint" })
             permit[kind + "BuyMax"] = (vip ?? state["permit"])[kind + "BuyMax"].DeepClone();
         return permit;
+    }
+
+    // The VIP permit of the player's VIP level; none below VIP1.
+    static JsonNode VipPermit(JsonObject account)
+    {
+        return state["vipPermits"].AsArray().FirstOrDefault(p => (int)p["level"] == (int)account["player"]["vipLevel"]);
     }
 
     static JsonObject PermitBefore(Req r, string kind)

@@ -283,7 +283,6 @@ static partial class Program
     {
         if (!Cleared(account, instance))
             return 0;
-        JsonNode permit = state["vipPermits"].AsArray().FirstOrDefault(p => (int)p["level"] == (int)account["player"]["vipLevel"]);
-        return (int?)permit?["instanceQuick"] == 1 ? 1 : 2;
+        return (int?)VipPermit(account)?["instanceQuick"] == 1 ? 1 : 2;
     }
 }

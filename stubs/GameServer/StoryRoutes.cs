@@ -50,7 +50,7 @@ static partial class Program
                 ["diff"] = player["diff"].ToString(), ["totalTime"] = (int)(DateTime.Now - started).TotalMinutes + "分钟",
                 ["level"] = player["level"].DeepClone(), ["heroNum"] = r.Account["heros"].AsArray().Count,
                 ["main"] = done.Count(t => t.Key.StartsWith("0")), ["sub"] = done.Count(t => !t.Key.StartsWith("0")), ["hide"] = 0,
-                ["pvpRank"] = PvpRank(r.Account), ["towerLevel"] = (int?)r.Account["tower"]?["level"] ?? 0
+                ["pvpRank"] = PvpRank(r.Account), ["towerLevel"] = Tower(r.Account)["level"].DeepClone()
             });
         },
 
