@@ -175,10 +175,11 @@ public class ArenaTests
     {
         using (GameRun run = new GameRun())
         {
-            string[] shows = run.Play(GameRun.Then(GameRun.ToMain, "click btnRank", "show", "click sideBar/task", "show", "click sideBar/guild", "show",
+            string[] shows = run.Play(GameRun.Then(GameRun.Then(GameRun.Then(GameRun.ToMain, "click btnRank", "show", "click sideBar/task", "show", "click sideBar/guild", "show",
                 "click sideBar/pvp", "click lookInfo#2", "show", "click btnFight", "wait 2", "show", "click victory_2_3_1(Clone)/btnClose",
                 "click opponentInfo_4_1_4(Clone)/btnClose", "click arena_4_1(Clone)/btnClose", "click btnRank", "click sideBar/mine", "show",
-                "click sideBar/tower", "show", "click sideBar/chap", "show")).Split("== ");
+                "click sideBar/tower", "show", "click sideBar/chap", "show", "click rankingList_4_1_2(Clone)/btnClose"), StoryTests.GuanYu),
+                "click btnTask", "click task_3_6(Clone)/btnClose", "click btnRank", "click sideBar/chap", "show")).Split("== ");
             string rows = "scrollView/gridRecords(Clone)/pvpRankListGameObject(Clone)/", mine = "myRankPostion/pvpRankListGameObject(Clone)/";
             Assert.Contains("title: \"竞技排行榜\"", shows[1]);
             Assert.Equal(new[] { "云长旧部", "黄天使者", "桃园游侠" }, Names(shows[1], rows));
@@ -197,6 +198,9 @@ public class ArenaTests
             Assert.Contains(rows + "towerLB/0: \"5\"", shows[7]);
             Assert.Equal(new[] { "黄天使者", "云长旧部", "桃园游侠" }, Names(shows[8], rows));
             Assert.Contains(rows + "chapLB/0: \"讨伐黄巾\"", shows[8]);
+            // After 关羽's script u1's story stands at 0102 step 1 (with the side quest 1002 taken): behind 黄天使者's step 2.
+            Assert.Equal(new[] { "黄天使者", "桃园游侠", "云长旧部" }, Names(shows.Last(), rows));
+            Assert.Contains(mine + "chapLB/0: \"讨伐黄巾\"", shows.Last());
         }
     }
 

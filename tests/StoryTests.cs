@@ -10,7 +10,7 @@ public class StoryTests
 
     // Guan Yu's script (task 0101 at order 2): talks, Zhang Fei walks up, Guan Yu joins, task 0101 ends with rewards and
     // the new tasks 0102 and 1002, then the pointer shows the quest log.
-    static readonly string[] GuanYu = { "click heroParent/guanyu", "wait 3", "click dialogLeft(Clone)", "click dialogRight(Clone)", "wait 2",
+    internal static readonly string[] GuanYu = { "click heroParent/guanyu", "wait 3", "click dialogLeft(Clone)", "click dialogRight(Clone)", "wait 2",
         "click dialogLeft(Clone)", "wait 1", "click dialogRight(Clone)", "click dialogSystem(Clone)", "wait 1", "show", "click dialogRewards(Clone)",
         "wait 2", "show", "click dialogNewTask(Clone)", "wait 2", "show", "click dialogNewTask(Clone)", "wait 2" };
 

@@ -159,8 +159,8 @@ static partial class Program
         {
             ["heroCodes"] = ArenaFormation(a)["playerHeroCodes"].DeepClone(), ["sumPowerValue"] = ArenaFormation(a)["sumPowerValue"].DeepClone()
         }),
-        ["PlayerRankingController/getChapRanking"] = r => Ranking(r, 2, a => (int)a["player"]["diff"] * 10000 + int.Parse(Tasks(a).Select(t => t.Key).Max() ?? "0"),
-            a => new JsonObject { ["taskText"] = TaskTag(a) }),
+        ["PlayerRankingController/getChapRanking"] = r => Ranking(r, 2, a => (int)a["player"]["diff"] * 1000000
+            + (MainTask(a) == null ? 0 : int.Parse(MainTask(a)) * 100 + (int)Tasks(a)[MainTask(a)]), a => new JsonObject { ["taskText"] = TaskTag(a) }),
         ["PlayerRankingController/getTaskRanking"] = r => Ranking(r, 3, a => FinishedTasks(a).Count(), a => new JsonObject
         {
             ["taskSum"] = FinishedTasks(a).Count(), ["main"] = TaskCount(a, "1"), ["sub"] = TaskCount(a, "2"), ["hide"] = TaskCount(a, "3")
@@ -318,10 +318,15 @@ static partial class Program
         return FinishedTasks(account).Count(code => TextData("task")[group]?[code] != null);
     }
 
-    // The name of the latest task the player has reached.
+    // The latest main-story task the player has reached (task.txt's first group), and its name.
+    static string MainTask(JsonObject account)
+    {
+        return Tasks(account).Select(t => t.Key).Where(code => TextData("task")["1"][code] != null).Max();
+    }
+
     static string TaskTag(JsonObject account)
     {
-        string code = Tasks(account).Select(t => t.Key).Max();
-        return code == null ? null : (string)TextData("task").Select(g => g.Value[code]).FirstOrDefault(t => t != null)?["tagDesc"];
+        string code = MainTask(account);
+        return code == null ? null : (string)TextData("task")["1"][code]["tagDesc"];
     }
 }
