@@ -159,8 +159,11 @@ static partial class Program
         {
             ["heroCodes"] = ArenaFormation(a)["playerHeroCodes"].DeepClone(), ["sumPowerValue"] = ArenaFormation(a)["sumPowerValue"].DeepClone()
         }),
-        ["PlayerRankingController/getChapRanking"] = r => Ranking(r, 2, a => (int)a["player"]["diff"] * 1000000
-            + (MainTask(a) == null ? 0 : int.Parse(MainTask(a)) * 100 + (int)Tasks(a)[MainTask(a)]), a => new JsonObject { ["taskText"] = TaskTag(a) }),
+        ["PlayerRankingController/getChapRanking"] = r => Ranking(r, 2, a =>
+        {
+            string code = MainTask(a);
+            return (int)a["player"]["diff"] * 1000000 + (code == null ? 0 : int.Parse(code) * 100 + (int)Tasks(a)[code]);
+        }, a => new JsonObject { ["taskText"] = TaskTag(a) }),
         ["PlayerRankingController/getTaskRanking"] = r => Ranking(r, 3, a => FinishedTasks(a).Count(), a => new JsonObject
         {
             ["taskSum"] = FinishedTasks(a).Count(), ["main"] = TaskCount(a, "1"), ["sub"] = TaskCount(a, "2"), ["hide"] = TaskCount(a, "3")
