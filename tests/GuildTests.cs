@@ -409,6 +409,19 @@ public class GuildInstanceTests
     }
 
     [Fact]
+    public void J114_AnEnemyThatFellInAnEarlierAttemptStaysOutAndTheLastOneFallingWins()
+    {
+        using (GameRun run = new GameRun(InGuild(2, 0, seed => seed["guilds"][0]["instances"]["1"] = new JsonObject { ["currentLevel"] = 1, ["troopsNums"] = "0|10000" })))
+        {
+            string screen = run.Play(ToGuild("click btnInstance", "click dekaronBTN#1", "click fightBTN", "click hero_1", "click startToFight",
+                "click btnSpeed", "wait 10", "wait 10", "show"));
+            Assert.Contains("victory_2_3_1(Clone)/btnClose", GameRun.Last(screen));
+            Assert.Equal(1000, (int)run.State["accounts"][0]["guildDamage"]["1"]);
+            Assert.Equal(2, (int)run.State["guilds"][0]["instances"]["1"]["currentLevel"]);
+        }
+    }
+
+    [Fact]
     public void J115_ShowsTheGuildsAndTheWorldsDamageRankingsAndTheRewardsByRank()
     {
         using (GameRun run = new GameRun(InGuild(0, 2, seed => seed["accounts"][0]["guildDamage"] = new JsonObject { ["1"] = 6000 })))

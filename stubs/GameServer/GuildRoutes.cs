@@ -268,14 +268,19 @@ static partial class Program
             return InstanceInfo(r);
         },
 
-        // enemyHeros: the current level's encounter with the troops it has left (troopsNums, out of 10000); one attempt.
+        // enemyHeros: the current level's encounter with the troops it has left (troopsNums, out of 10000), those with none
+        // left out, as the client leaves them out of a pass; one attempt.
         ["GuildInstanceController/fight"] = r =>
         {
             JsonNode view = InstanceView(MyGuildOf(r.Account), InstanceTable(r));
-            JsonArray enemies = state["encounters"][(string)view["encounter"]].DeepClone().AsArray();
+            JsonArray encounter = state["encounters"][(string)view["encounter"]].AsArray(), enemies = new JsonArray();
             string[] troops = ((string)view["troopsNums"]).Split('|');
-            for (int i = 0; i < enemies.Count; i++)
-                enemies[i]["troopsNumber"] = (int)enemies[i]["maxTroopsNumber"] * int.Parse(troops[i]) / 10000;
+            foreach (int i in Standing(encounter, troops))
+            {
+                JsonNode enemy = encounter[i].DeepClone();
+                enemy["troopsNumber"] = (int)enemy["maxTroopsNumber"] * int.Parse(troops[i]) / 10000;
+                enemies.Add(enemy);
+            }
             r.Account["guildInstanceLeft"] = ((int?)r.Account["guildInstanceLeft"] ?? 3) - 1;
             return Ok(new JsonObject { ["encounterCode"] = view["encounter"].DeepClone(), ["enemyHeros"] = enemies });
         },
@@ -293,7 +298,14 @@ static partial class Program
             JsonNode sums = r.Account["guildDamage"] ??= new JsonObject(), best = r.Account["historyDamage"] ??= new JsonObject();
             sums[diff] = ((int?)sums[diff] ?? 0) + damage;
             best[diff] = Math.Max((int?)best[diff] ?? 0, damage);
-            opened["troopsNums"] = string.Join("|", r.Json["oppoTroopsNumbers"].AsArray().Select(t => (string)t));
+            // The client reports the enemies it fought, in their order: those that stood.
+            JsonNode view = InstanceView(guild, table);
+            string[] troops = ((string)view["troopsNums"]).Split('|');
+            JsonArray reported = r.Json["oppoTroopsNumbers"].AsArray();
+            int fought = 0;
+            foreach (int i in Standing(state["encounters"][(string)view["encounter"]].AsArray(), troops).ToList())
+                troops[i] = (string)reported[fought++];
+            opened["troopsNums"] = string.Join("|", troops);
             if ((string)r.Json["result"] != "1")
                 return Ok(new JsonObject());
             if (level < table["levels"].AsArray().Count)
@@ -386,6 +398,12 @@ static partial class Program
     static JsonNode InstanceTable(Req r)
     {
         return state["guildInstances"].AsArray().First(t => t["instanceId"].ToString() == (string)r.Json["instanceId"]);
+    }
+
+    // The places in the encounter of the enemies with troops left.
+    static IEnumerable<int> Standing(JsonArray encounter, string[] troops)
+    {
+        return Enumerable.Range(0, encounter.Count).Where(i => (int)encounter[i]["maxTroopsNumber"] * int.Parse(troops[i]) / 10000 > 0);
     }
 
     // GuildInstanceData as this guild has it: opened (isOpen 1) at its current level or as the seed has it, with the
