@@ -167,11 +167,10 @@ public class AttributeDetails : ManagerFinder
      */
     public void ShowSkill( string strSkills )
     {
-        // With no skills only child 0 of the first four slots is cleared, and through
-        // GetComponent<UISprite>, whereas filled slots write to a UILabel on child 0.
+        // With no skills only the UILabel on child 0 of the first four slots is cleared.
         if(strSkills==null||strSkills.Equals (string.Empty)){
             for (int i=0;i<4;i++){
-                skills[i].transform.GetChild(0).GetComponent<UISprite> ().spriteName = string.Empty; 
+                skills[i].transform.GetChild(0).GetComponent<UILabel> ().text = string.Empty; 
             }
             return;
         }

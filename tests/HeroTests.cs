@@ -84,6 +84,9 @@ public class HeroTests
             Assert.Contains("strategyInfo3_2_3(Clone)/bigKill: \"30怒气\"", shows[5]);
             Assert.Contains("heroCard(Clone)/heroName: \"张飞\"", shows[6]);
         }
+        // A hero with no skills: its details page still goes on to the fates.
+        using (GameRun run = new GameRun(seed => seed["accounts"][0]["heros"][0]["skills"] = ""))
+            Assert.Contains("heroInfoDetails_3_2_7(Clone)/fates/1/name: \"桃园结义\"", run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click btnDetails", "show")));
     }
 
     [Fact]
