@@ -241,7 +241,7 @@ public class BagPage : HintBase
         }
 
         //价格
-        if (equip.sellSilverPrice != null || equip.sellSilverPrice >= 0)
+        if (equip.sellSilverPrice != null && equip.sellSilverPrice >= 0)
         {
             priceContainer.SetActive(true);
             priceContainer.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "m0_qianbi";
@@ -329,7 +329,7 @@ public class BagPage : HintBase
         }
 
         //价格
-        if (prop.sellSilverPrice != null || prop.sellSilverPrice >= 0)
+        if (prop.sellSilverPrice != null && prop.sellSilverPrice >= 0)
         {
             priceContainer.SetActive(true);
             priceContainer.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "m0_qianbi";
