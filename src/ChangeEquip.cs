@@ -164,12 +164,13 @@ public class ChangeEquip : HintBase
             }
 
             // When the bonus stat repeats one of the first three, the pair is summed, e.g. attack
-            // 50 plus bonus attack 20 gives 70, so the bonus row compares the total. This stays 0
-            // when no repeat is found.
+            // 50 plus bonus attack 20 gives 70, so the bonus row compares the total. Without a
+            // repeat, each side holds its bonus value alone.
             int Right = 0;
             int Left = 0;
             if (addList.Count == 4)
             {
+                Right = addValueList[3];
                 for (int i = 0; i < 3; i++)
                 {
                     if (addList[3] == addList[i])
@@ -180,6 +181,7 @@ public class ChangeEquip : HintBase
             }
             if (deleteList.Count == 4)
             {
+                Left = deleteValueList[3];
                 for (int i = 0; i < 3; i++)
                 {
                     if (deleteList[3] == deleteList[i])
