@@ -262,6 +262,7 @@ public class Chat : ManagerFinder
                 MyUtil.initOneObject(obj, chatGrid);
                 chatObjects2.Add(list[i], obj);
                 setChatData(obj, list[i]);
+                obj.SetActive(tabindex == 1);
             }
         }
 
@@ -322,6 +323,7 @@ public class Chat : ManagerFinder
                 MyUtil.initOneObject(obj, chatGrid);
                 chatObjects1.Add(list[i], obj);
                 setChatData(obj, list[i]);
+                obj.SetActive(tabindex == 0);
             }
         }
 
@@ -385,6 +387,7 @@ public class Chat : ManagerFinder
                 MyUtil.initOneObject(obj, chatGrid);
                 chatObjects3.Add(list[i], obj);
                 setChatData(obj, list[i]);
+                obj.SetActive(tabindex == 2);
             }
         }
 
@@ -491,7 +494,7 @@ public class Chat : ManagerFinder
             postData.playerId = gameManager.dataManager.player.playerId + string.Empty;
             postData.msg = string.Empty;
             postData.lt = myLastTime1;
-            StartCoroutine(HttpHelper.worldGetChat(this, postData, new HttpRequest<ChatReturnData>.HttpResponse(sendChatFromWWW_world)));
+            StartCoroutine(HttpHelper.worldGetChat(this, postData, new HttpRequest<ChatReturnData>.HttpResponse(d => { if (postData.lt == myLastTime1) sendChatFromWWW_world(d); })));
         }
         else if (tabindex == 1)
         {
@@ -500,7 +503,7 @@ public class Chat : ManagerFinder
             guildPostData.guildId = gameManager.dataManager.player.guildId.ToString();
             guildPostData.msg = string.Empty;
             guildPostData.lt = string.Empty + myLastTime2;
-            StartCoroutine(HttpHelper.guildGetChat(this, guildPostData, new HttpRequest<ChatReturnData>.HttpResponse(sendChatFromWWW_guild)));
+            StartCoroutine(HttpHelper.guildGetChat(this, guildPostData, new HttpRequest<ChatReturnData>.HttpResponse(d => { if (guildPostData.lt == myLastTime2) sendChatFromWWW_guild(d); })));
 
         }
         else if (tabindex == 2)
@@ -511,13 +514,13 @@ public class Chat : ManagerFinder
             privatePostData.oopPlayerId = string.Empty;
             privatePostData.msg = string.Empty;
             privatePostData.lt = string.Empty + myLastTime3;
-            StartCoroutine(HttpHelper.privateChat(this, privatePostData, new HttpRequest<ChatReturnData>.HttpResponse(sendChatFromWWW_private)));
+            StartCoroutine(HttpHelper.privateChat(this, privatePostData, new HttpRequest<ChatReturnData>.HttpResponse(d => { if (privatePostData.lt == myLastTime3) sendChatFromWWW_private(d); })));
       }
       else if (tabindex == 3)
         {
             BlackListPostData blackPostData = new BlackListPostData();
             blackPostData.playerId = gameManager.dataManager.player.playerId + string.Empty;
-            StartCoroutine(HttpHelper.showBlacklist(this, blackPostData, new HttpRequest<ChatReturnData>.HttpResponse(showBlackListFromWWW)));
+            StartCoroutine(HttpHelper.showBlacklist(this, blackPostData, new HttpRequest<ChatReturnData>.HttpResponse(d => { if (tabindex == 3) showBlackListFromWWW(d); })));
         }
     }
 
@@ -587,7 +590,8 @@ public class Chat : ManagerFinder
 
 
         // Timestamp and poll timer are set only after all checks pass. The reply goes to the same
-        // handler as polling, so the player's own message shows up through the normal append path.
+        // handler as polling, so the player's own message shows up through the normal append path,
+        // or with the next poll when another reply has moved the cursor first.
         lastSendTime = Time.time;
         updata = 0;
         if (tabindex == 0)
@@ -596,7 +600,7 @@ public class Chat : ManagerFinder
             postData.playerId = gameManager.dataManager.player.playerId + string.Empty;
             postData.msg = inputText.text;
             postData.lt = myLastTime1;
-            StartCoroutine(HttpHelper.worldSendChat(this, postData, new HttpRequest<ChatReturnData>.HttpResponse(sendChatFromWWW_world)));
+            StartCoroutine(HttpHelper.worldSendChat(this, postData, new HttpRequest<ChatReturnData>.HttpResponse(d => { if (postData.lt == myLastTime1) sendChatFromWWW_world(d); })));
         }
         else if(tabindex == 1)
         {
@@ -605,7 +609,7 @@ public class Chat : ManagerFinder
             guildPostData.msg = inputText.text;
             guildPostData.lt = myLastTime2;
             guildPostData.guildId = gameManager.dataManager.player.guildId.ToString();
-            StartCoroutine(HttpHelper.guildSendChat(this, guildPostData, new HttpRequest<ChatReturnData>.HttpResponse(sendChatFromWWW_guild)));
+            StartCoroutine(HttpHelper.guildSendChat(this, guildPostData, new HttpRequest<ChatReturnData>.HttpResponse(d => { if (guildPostData.lt == myLastTime2) sendChatFromWWW_guild(d); })));
         }
         else if (tabindex == 2)
         {
@@ -618,7 +622,7 @@ public class Chat : ManagerFinder
             // The target's id is taken from the selected message's playerId, which was checked
             // above to be 1 or more.
             privatePostData.oopPlayerId = currPrivateMsg.playerId + string.Empty;
-            StartCoroutine(HttpHelper.privateChat(this, privatePostData, new HttpRequest<ChatReturnData>.HttpResponse(sendChatFromWWW_private)));
+            StartCoroutine(HttpHelper.privateChat(this, privatePostData, new HttpRequest<ChatReturnData>.HttpResponse(d => { if (privatePostData.lt == myLastTime3) sendChatFromWWW_private(d); })));
         }
         inputText.text = string.Empty;
         inputText.GetComponent<UIInput>().value = string.Empty;
