@@ -76,6 +76,7 @@ namespace Com.Belveza.Sgyy.Fight
         {
             // While sync is set, registration and removal are queued so the dictionary is not
             // changed mid loop, which would throw.
+            var outerSync = sync;
             sync = true;
             foreach (var dealer in EventDealers.Values)
                 if (dealer.isLive && dealer.eventList.ContainsKey(e.name))
@@ -92,7 +93,17 @@ namespace Com.Belveza.Sgyy.Fight
                     }
                 }
 
-            sync = false;
+            sync = outerSync;
+            if (outerSync) return;
+
+            if (syncDelList != null)
+            {
+                // sync is false now, so each removal runs at once.
+                foreach (var code in syncDelList)
+                    unregisterEventDealer(code);
+                syncDelList.Clear();
+                syncDelList = null;
+            }
 
             // Queued adds are applied after the loop, so new dealers miss the event that added
             // them.
@@ -102,15 +113,6 @@ namespace Com.Belveza.Sgyy.Fight
                     EventDealers.Add(dealer.hashcode, dealer);
                 syncAddList.Clear();
                 syncAddList = null;
-            }
-
-            if (syncDelList != null)
-            {
-                // sync is false now, so each removal runs at once.
-                foreach (var code in syncDelList)
-                    unregisterEventDealer(code);
-                syncDelList.Clear();
-                syncDelList = null;
             }
         }
 
