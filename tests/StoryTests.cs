@@ -148,6 +148,8 @@ public class StoryTests
             seed["accounts"][0]["player"]["tasks"] = "{\"0101\":3,\"0102\":3}";
             seed["accounts"][0]["player"]["recordPosition"] = "010000:7,4";
             seed["accounts"][0]["player"]["diff"] = 0;
+            // The team as the app stores it, with a trailing separator.
+            seed["accounts"][0]["formations"][0]["playerHeroCodes"] = "liu_bei|guan_yu|zhang_fei|";
         }))
         {
             string screen = run.Play(Main("click btnInvestigate", "click dialogLeft(Clone)", "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1", "show",

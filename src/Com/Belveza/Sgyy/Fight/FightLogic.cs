@@ -208,6 +208,7 @@ namespace Com.Belveza.Sgyy.Fight
 		/// <param name="dataManager">Data manager.</param>
 		public void startPassFight(GameManagerController gameManager,DataManagerController dataManager){
 
+			fightFinishBack=null;
 			result=Constant.FIGHT_RESULT_ON_FIGHT;
 			isGameOver=false;
 
@@ -399,7 +400,7 @@ namespace Com.Belveza.Sgyy.Fight
 			// loop below, which indexes playerHeros and heroInfoDict directly and throws on an
 			// unknown code.
 			for(int i = 0; i < hs.Length; i++){
-				if(!gameManager.dataManager.playerHeros.ContainsKey(hs[i])){
+				if(!string.IsNullOrEmpty(hs[i]) && !gameManager.dataManager.playerHeros.ContainsKey(hs[i])){
 					hs[i]=hs[i].Substring(0,hs[i].Length-1);
 				}
 			}
