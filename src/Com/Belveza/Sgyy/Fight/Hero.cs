@@ -140,7 +140,7 @@ namespace Com.Belveza.Sgyy.Fight {
 			string spineName = gameManager.heroInfoDict[data.heroCode].actionImage +"_action";
 			// displayRate comes from hero info as text and scales the model evenly on all three
 			// axes.
-			displayRate = float.Parse (gameManager.heroInfoDict [data.heroCode].displayRate);
+			displayRate = float.Parse (gameManager.heroInfoDict [data.heroCode].displayRate, System.Globalization.CultureInfo.InvariantCulture);
 			
 			string finalSpineName = null;
 			if (this.heroSprite != null) {
