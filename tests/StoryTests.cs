@@ -150,6 +150,9 @@ public class StoryTests
             seed["accounts"][0]["player"]["diff"] = 0;
             // The team as the app stores it, with a trailing separator.
             seed["accounts"][0]["formations"][0]["playerHeroCodes"] = "liu_bei|guan_yu|zhang_fei|";
+            // A level band that allows more skills than 刘备 holds.
+            seed["accounts"][0]["heros"][0]["heroLevel"] = 12;
+            seed["accounts"][0]["heros"][0]["skills"] = "dz_rende_1";
         }))
         {
             string screen = run.Play(Main("click btnInvestigate", "click dialogLeft(Clone)", "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1", "show",

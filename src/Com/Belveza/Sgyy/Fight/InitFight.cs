@@ -99,6 +99,14 @@ namespace Com.Belveza.Sgyy.Fight
             newMap = null;
         }
 
+        private static string[] takeSkills(string[] skills, int count)
+        {
+            int n = Math.Min(count, skills.Length);
+            string[] result = new string[n];
+            Array.Copy(skills, result, n);
+            return result;
+        }
+
         //根据武将等级加载主动技
         private void loadActiveSkills()
         {
@@ -111,31 +119,23 @@ namespace Com.Belveza.Sgyy.Fight
                 }
                 string[] newSkills = null;
                 // Skills are unlocked by level: 1 below 10, 2 below 20, 3 below 40, and 4 from 40
-                // up. Whenever a level band asks for more skills than the hero has, the array
-                // indexing throws.
+                // up. Whenever a level band asks for more skills than the hero has, the hero
+                // keeps all the skills it has.
                 if (hero.heroLevel < 10)
                 {
-                    newSkills = new string[1] {
-                        hero.skills[0]
-                    };
+                    newSkills = takeSkills(hero.skills, 1);
                 }
                 else if (hero.heroLevel < 20)
                 {
-                    newSkills = new string[2] {
-                        hero.skills[0], hero.skills[1]
-                    };
+                    newSkills = takeSkills(hero.skills, 2);
                 }
                 else if (hero.heroLevel < 40)
                 {
-                    newSkills = new string[3] {
-                        hero.skills[0], hero.skills[1], hero.skills[2]
-                    };
+                    newSkills = takeSkills(hero.skills, 3);
                 }
                 else
                 {
-                    newSkills = new string[4] {
-                        hero.skills[0], hero.skills[1], hero.skills[2], hero.skills[3]
-                    };
+                    newSkills = takeSkills(hero.skills, 4);
                 }
                 hero.skills = newSkills;
             }
