@@ -27,9 +27,6 @@ namespace Com.Belveza.Sgyy.Fight
                                 skeletonAnimation.state.Complete += onLoopEnd;
                                 skeletonAnimation.state.Event += onAnimationEvent;
                         }
-					
-						skeletonAnimation.state.AddAnimation(0, "daiji", true, 0);
-						skeletonAnimation.state.AddAnimation(0, "gongji", true, 0);
 				}
 
 				public override void pause ()
