@@ -147,8 +147,9 @@ public class HeroAttribute : HintBase
 		}
 		else
 		{
-			FightBossPage  bossPage = gameManager.uiController.secondLayerObject.GetComponent<FightBossPage>();
-			if(bossPage==null)
+			// Opened from a team page on the main screen, no second layer is open.
+			FightBossPage  bossPage = gameManager.uiController.secondLayerObject != null ? gameManager.uiController.secondLayerObject.GetComponent<FightBossPage>() : null;
+			if(bossPage==null && gameManager.uiController.secondLayerObject != null)
 			{
 				gameManager.uiController.secondLayerObject.gameObject.SetActive(true);
 			}

@@ -112,9 +112,8 @@ namespace Com.Belveza.Sgyy.Init{
                 uiController.SetEnableCollider(uiController.secondLayerObject);
             }
             GameObject go = uiController.showForthLayerPage("heroInfo_3_2_1");
-            // secondLayerObject is used here without the null check above, so a second layer must
-            // be open.
-            HeroList heroList = uiController.secondLayerObject.GetComponent<HeroList>();
+            // secondLayerObject may be null here when no second layer is open.
+            HeroList heroList = uiController.secondLayerObject != null ? uiController.secondLayerObject.GetComponent<HeroList>() : null;
             if (heroList != null)
             {
                 // Coming from a HeroList, paging uses that list's heroes; otherwise the default
@@ -124,7 +123,10 @@ namespace Com.Belveza.Sgyy.Init{
             else
             {
                 go.GetComponent<HeroAttribute>().setHeroCodeList();
-                uiController.secondLayerObject.gameObject.SetActive(false);
+                if (uiController.secondLayerObject != null)
+                {
+                    uiController.secondLayerObject.gameObject.SetActive(false);
+                }
                 uiController.thirdLayerObject.gameObject.SetActive(false);
             }
             go.GetComponent<HeroAttribute>().ShowAll(heroCode);
