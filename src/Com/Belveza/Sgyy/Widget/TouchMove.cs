@@ -51,9 +51,9 @@ namespace Com.Belveza.Sgyy.Widget
                     pressedSprite[m_dir - 1].SetActive(true);
 
 
-                // Only a reset to 0 is pushed here. Non-zero directions are sent every frame by
-                // Update.
-                if (m_dir == 0)
+                // Only a reset to 0 is pushed here. Update sends non-zero directions every frame
+                // while no system popup is showing.
+                if (m_dir == 0 && onTouchEvent != null)
                     onTouchEvent(0);
             }
         }
