@@ -47,8 +47,8 @@ public class ConfirmEquipDecomposition : ConfirmFather
     {
         UpdatePlayer upPlayer = new UpdatePlayer();
         upPlayer.UpdateData(returnData.data);
-        // Assumes changeInfo is present; unlike the honor popup it has no null check.
-        if (returnData.data.changeInfo.rewards != null && returnData.data.changeInfo.rewards.Count > 0)
+        // changeInfo may be absent, as in the honor popup, so it is checked first.
+        if (returnData.data.changeInfo != null && returnData.data.changeInfo.rewards != null && returnData.data.changeInfo.rewards.Count > 0)
         {
             Com.Belveza.Sgyy.Init.RewardsShowInBG.ShowAllRewardS(returnData.data.changeInfo, gameManager);
         }
