@@ -27,7 +27,7 @@ public class ConfirmQuitGuildPage : ManagerFinder
         EventDelegate onConfirm = new EventDelegate(this, "OnClickConfirm");
         Confirm.onClick.Add(onConfirm);
 
-        EventDelegate onCancel = new EventDelegate(this, "OnClose");
+        EventDelegate onCancel = new EventDelegate(() => gameManager.uiController.closePopupObject());
         Cancel.onClick.Add(onCancel);
     }
 

@@ -339,8 +339,10 @@ public class GuildTests
     {
         using (GameRun run = new GameRun(InGuild(0, 2)))
         {
-            string screen = run.Play(ToGuild("click btnAdministration", "click exitGuild", "show", "click centerPanel/confirm", "click btnGuild", "show"));
-            Assert.Contains("info: \"你确定要退出公会吗？\"", screen.Split("== ")[1]);
+            string screen = run.Play(ToGuild("click btnAdministration", "click exitGuild", "click centerPanel/cancel", "show", "click exitGuild", "show",
+                "click centerPanel/confirm", "click btnGuild", "show"));
+            Assert.Contains("exitGuild: [button]", screen.Split("== ")[1]);
+            Assert.Contains("info: \"你确定要退出公会吗？\"", screen.Split("== ")[2]);
             Assert.Contains(Rows + "nameLB: \"桃园盟\"", GameRun.Last(screen));
             Assert.Equal(0, (int)Player(run, 0)["guildId"]);
             Assert.Contains("prompt(Clone)/info: \"请先转让会长,或点击解散公会\"", run.Play(As("u3", "click btnChange", "click btnGuild", "click btnAdministration", "click exitGuild", "show")));
