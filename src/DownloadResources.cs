@@ -185,6 +185,10 @@ public class DownloadResources : ManagerFinder {
 				index += 1;
 				StartCoroutine(DownloadFile());
             }
+            else
+            {
+                onError("文件下载失败，请退出游戏，检查网络和磁盘空间，再重试!");
+            }
         }
 		else if(path.Substring(0,1).Equals("1")){//校验错误
 			string srcPath=path.Substring(1);
