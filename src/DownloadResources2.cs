@@ -47,6 +47,11 @@ public class DownloadResources2 : ManagerFinder {
                     yield return null; 
                 
             }
+            else
+            {
+                NGUIDebug.Log(new object[1]{"ERROR : " + www.error});
+                yield break;
+            }
             byte[] data = www.bytes;
 
             FileStream fs2 = File.Create(string.Format("{0}/{1}.zip", Application.persistentDataPath, name));
