@@ -70,7 +70,7 @@ public class DownloadResources3 : ManagerFinder {
     }
     private void CallBack(string path)
     {
-        if(!path.Substring(0,1).Equals(2)){
+        if(!path.Substring(0,1).Equals("2")){
             string srcPath=path.Substring(1);
             string copyFileName=string.Format("{0}/{1}.assetbundle", Application.persistentDataPath, dataManager.assetResList[index].fileName.Substring(0,dataManager.assetResList[index].fileName.IndexOf('.')));
             Test.DecompressFile(srcPath, copyFileName);
@@ -120,7 +120,7 @@ public class DownloadResources3 : ManagerFinder {
 
     private void CallBack2(string path)
 	{
-		if(!path.Substring(0,1).Equals(2)){
+		if(!path.Substring(0,1).Equals("2")){
             string srcPath=path.Substring(1);
             string copyPath=string.Format("{0}/TextData/", Application.persistentDataPath);
             //解压文件          
