@@ -32,21 +32,19 @@ public class EnemyListPage : HintBase
 	private List<MineralWidget> mineralList = new List<MineralWidget>();
 
 	/// <summary>
-	/// The first call builds one widget per mine from mineralPre; later calls only rebind or hide
-	/// the widgets already built.
+	/// The first call builds one widget per mine from mineralPre; later calls rebind or hide
+	/// the widgets already built and add more when needed.
 	/// </summary>
 	private void showEnemyMines(EnemyMineralsData data, string name)
 	{
 		this.mineralsObject.SetActive(true);
 		this.labelRobeCost.text = string.Empty + data.taskPoint;
 		this.labelMTitle.text = name + "的矿";
-		// Widgets already exist, so the count is assumed not to grow; more mines than widgets
-		// would index past mineralList.
+		// Widgets already exist; more mines than widgets add new clones of mineralPre.
 		if (this.mineralList.Count > 0)
 		{
-			// Hidden widgets here are never shown again on this path, since the rebind branch does
-			// not reactivate them.
-			if (data.mining.Length == 0)
+			// Widgets hidden here are shown again by the rebind branch.
+			if (data.mining == null || data.mining.Length == 0)
 			{
 				for (int i = 0; i < this.mineralList.Count; i++)
 				{
@@ -57,7 +55,27 @@ public class EnemyListPage : HintBase
 			{
 				for (int i = 0; i < data.mining.Length; i++)
 				{
+					if (i >= this.mineralList.Count)
+					{
+						GameObject go = (GameObject)UnityEngine.Object.Instantiate(this.mineralPre.gameObject);
+						MyUtil.initOneObject(go, this.mineralPre.gameObject.transform.parent.gameObject);
+						if (i == 1)
+						{
+							go.transform.localPosition = new Vector3(-125f, -139f, 0f);
+						}
+						else if (i == 2)
+						{
+							go.transform.localPosition = new Vector3(125f, -139f, 0f);
+						}
+						go.name = "mineral_" + (i + 1);
+						this.mineralList.Add(go.GetComponent<MineralWidget>());
+					}
+					this.mineralList[i].gameObject.SetActive(true);
 					this.mineralList[i].mineralData = data.mining[i];
+				}
+				for (int j = data.mining.Length; j < this.mineralList.Count; j++)
+				{
+					this.mineralList[j].gameObject.SetActive(false);
 				}
 			}
 		}
@@ -72,6 +90,7 @@ public class EnemyListPage : HintBase
 				// The template itself becomes the first widget, so no copy is made for index 0.
 				if (i == 0)
 				{
+					this.mineralPre.gameObject.SetActive(true);
 					this.mineralPre.mineralData = data.mining[i];
 					this.mineralPre.gameObject.name = "mineral_" + (i + 1);
 					this.mineralList.Add(this.mineralPre);

@@ -322,6 +322,27 @@ public class ContestTests
             Assert.Contains("mineralsObject/labelMTitle: \"云长旧部的矿\"", shows[4]);
             Assert.Contains("mineralsObject/mines/mineral_2/mineralInfo/labelGetNum: \"X5\"", shows[4]);
         }
+        // 黄天使者 raided u1 once too and holds three mines: opened after 云长旧部's two, all three show.
+        using (GameRun run = new GameRun(Seed(12, seed =>
+        {
+            JsonObject rob = seed["robs"][2].DeepClone().AsObject();
+            rob["id"] = 4;
+            rob["attPlayerId"] = 4;
+            seed["robs"].AsArray().Add(rob);
+            for (int id = 6; id <= 8; id++)
+            {
+                JsonObject mine = seed["mines"][3].DeepClone().AsObject();
+                mine["mineId"] = id;
+                mine["playerId"] = 4;
+                mine["revenue"] = 100;
+                seed["mines"].AsArray().Add(mine);
+            }
+        })))
+        {
+            string screen = GameRun.Last(run.Play(ToMines("click btnEnemy", "click w_1/BTN", "click w_2/BTN", "show")));
+            Assert.Contains("mineralsObject/labelMTitle: \"黄天使者的矿\"", screen);
+            Assert.Contains("mineralsObject/mines/mineral_3/mineralInfo/labelGetNum: \"X100\"", screen);
+        }
     }
 
     [Fact]
