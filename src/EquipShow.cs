@@ -199,6 +199,7 @@ public class EquipShow : HintBase
                 star.transform.GetChild(i).gameObject.SetActive(false);
             }
             equipBG.spriteName = "m0_zbdi" + currentType;
+            bodyEquipCode = null;
         }
         else
         {

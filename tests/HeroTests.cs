@@ -226,7 +226,11 @@ public class EquipTeamTests
             Assert.Contains("equipChange_3_2_2(Clone)/body/equipName: \"铁盔\"", GameRun.Last(screen));
             Assert.Equal("zb_tk_1", (string)HeroRun.Hero(run.State, "liu_bei")["initEquipCodeHelmet"]);
             Assert.Equal(2, HeroRun.Num(run.State, "equips", "zb_tk_1"));
-            run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click cells/helmet", "click putOffBT"));
+            // The amulet slot beside it is empty: its picture opens nothing for the helmet.
+            screen = run.Play(GameRun.Then(HeroRun.ToHeroList, "click liu_bei", "click cells/helmet", "click btnNextType", "click body/equipSprite", "show",
+                "click btnPrevType", "click putOffBT"));
+            Assert.DoesNotContain("prompt(Clone)", screen);
+            Assert.DoesNotContain("equipUpgradeStar", screen);
             Assert.Null((string)HeroRun.Hero(run.State, "liu_bei")["initEquipCodeHelmet"]);
             Assert.Equal(3, HeroRun.Num(run.State, "equips", "zb_tk_1"));
         }
