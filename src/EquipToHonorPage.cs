@@ -21,10 +21,11 @@ public class EquipToHonorPage : ManagerFinder
 
     public void ShowAll(string equipCode)
     {
-        // OnClose does not return, so the lookups below still run and throw for a missing code.
+        // A missing code closes the page before the lookups below run.
         if (!gameManager.equipDic.ContainsKey(equipCode))
         {
             OnClose();
+            return;
         }
         this.equip = gameManager.equipDic[equipCode];
         this.playerEquip = gameManager.dataManager.playerEquips[equipCode];
@@ -85,7 +86,7 @@ public class EquipToHonorPage : ManagerFinder
                 page.initAll();
             }
             page.scrollBar.value = value;
-            if (gameManager.dataManager.playerEquips[playerEquip.equipCode].num > 0)
+            if (playerEquip != null && gameManager.dataManager.playerEquips[playerEquip.equipCode].num > 0)
             {
                 page.showInfoEquip(gameManager.dataManager.playerEquips[playerEquip.equipCode]);
             }
