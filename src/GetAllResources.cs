@@ -21,6 +21,9 @@ public class GetAllResources : ManagerFinder {
 	private int fileIndex;
 	private int index;
     private bool checkOver;
+	private FinishEvent pendingFinish;
+	private string pendingFile;
+	private volatile bool decompressOver;
 	private void Start () {
 		ZipConstants.DefaultCodePage=Encoding.UTF8.CodePage;
 		musicManager.Play("game_begin");
@@ -148,7 +151,9 @@ public class GetAllResources : ManagerFinder {
             {
 				bool result=DecompressFile(copyFileName, dir);
 				
-				finishevent(filename);
+				pendingFinish=finishevent;
+				pendingFile=filename;
+				decompressOver=true;
 				
             })).Start();
 
@@ -200,6 +205,11 @@ public class GetAllResources : ManagerFinder {
 
     void Update()
     {
+        if (decompressOver)
+        {
+            decompressOver = false;
+            pendingFinish(pendingFile);
+        }
         if (checkOver)
         {
             if (dataManager.assetResList.Count > 0)
