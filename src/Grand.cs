@@ -244,8 +244,7 @@ public class Grand : ManagerFinder {
         GameObject grandRoot = (GameObject)Resources.Load("Prefabs/grandRoot");
 
         // Indexed [row, column]. A cell stays null when its bg1 entry is blank; the bg2 and fg1
-        // passes then throw on such a cell, and so do the view-window code and
-        // updateMapObjectState.
+        // passes then throw on such a cell.
         grandObjects = new List<GameObject>[mapHeight, mapWidth];
         //bg1 bg2都是背景图，不需要depth进行排序
         for (int i = 0; i < mapHeight; i++)
@@ -495,7 +494,10 @@ public class Grand : ManagerFinder {
                 {
                     continue;
                 }
-                grandObjects[i, j][0].SetActive(true);
+                if (grandObjects[i, j] != null)
+                {
+                    grandObjects[i, j][0].SetActive(true);
+                }
             }
         }
         updateMapObjectState(x, y);
@@ -518,7 +520,7 @@ public class Grand : ManagerFinder {
         int x2 = 0, y2 = 0;
 		for(int j = 0; j < map_width; ++ j){
 			for(int i = 0; i < map_height; ++ i){
-				for(int o = 1; o < grandObjects[i,j].Count; ++ o){
+				for(int o = 1; grandObjects[i,j] != null && o < grandObjects[i,j].Count; ++ o){
 					GameObject go = grandObjects[i, j][o];
 					if(x2 > ex || y2 < y){
 						go.SetActive(false);
@@ -576,8 +578,14 @@ public class Grand : ManagerFinder {
                 {
                     continue;
                 }
-                grandObjects[i, cleanRow][0].SetActive(false);
-                grandObjects[i, showRow][0].SetActive(true);
+                if (grandObjects[i, cleanRow] != null)
+                {
+                    grandObjects[i, cleanRow][0].SetActive(false);
+                }
+                if (grandObjects[i, showRow] != null)
+                {
+                    grandObjects[i, showRow][0].SetActive(true);
+                }
             }
             updateMapObjectState(0, 0);
         }else if (vertical != 0)
@@ -608,8 +616,14 @@ public class Grand : ManagerFinder {
                 {
                     continue;
                 }
-                grandObjects[cleanRow, i][0].SetActive(false);
-                grandObjects[showRow, i][0].SetActive(true);
+                if (grandObjects[cleanRow, i] != null)
+                {
+                    grandObjects[cleanRow, i][0].SetActive(false);
+                }
+                if (grandObjects[showRow, i] != null)
+                {
+                    grandObjects[showRow, i][0].SetActive(true);
+                }
             }
             updateMapObjectState(0, 0);
         }
