@@ -72,7 +72,7 @@ public class GuildAdministrationPage : ManagerFinder {
 			GameObject o = gameManager.uiController.showThirdLayerPage("makeGuildNotice_2_6_3");
 			// An empty notice leaves the editor's input as it was instead of overwriting it with
 			// an empty string.
-			if(!string.IsNullOrEmpty(myGuild.guildNotice)){
+			if(myGuild != null && !string.IsNullOrEmpty(myGuild.guildNotice)){
 				o.GetComponent<MakeGuildNoticePage>().ShowAll(myGuild.guildNotice);
 			}
 		}
