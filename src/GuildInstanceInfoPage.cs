@@ -80,12 +80,13 @@ public class GuildInstanceInfoPage : ManagerFinder
                 ShowFightHeros(my_guildInstanceData.heroCodes, my_guildInstanceData.troopsNums);
             }
 
-            // lastTimeNum is only written when attempts are above zero, so with zero it keeps its
-            // earlier value; the fight button is disabled instead.
+            // lastTimeNum follows the attempts left and is zero when none remain, so OnClick_fight
+            // refuses; isOpen 1 below enables the button again.
             if (returnData.data.playerPermitLeft != null)
             {
                 if (returnData.data.playerPermitLeft.Value <= 0)
                 {
+                    lastTimeNum = 0;
                     fightBTN.isEnabled = false;
                 }
                 else
