@@ -31,6 +31,7 @@ public class GuildSkillsPage: ManagerFinder
         if (returnData.data.guildSkill != null)
         {
             deleteAllSkills();
+            allLevel = 0;
             skillGrid = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/page/guild/gridGuild")) as UnityEngine.GameObject;
             MyUtil.initOneObject(skillGrid, scrollView);
             foreach (var skill in returnData.data.guildSkill)
@@ -52,8 +53,8 @@ public class GuildSkillsPage: ManagerFinder
 
                 if (oneSkill.level.HasValue)
                 {
-                    // allLevel is never reset, so each reload adds onto the earlier total; with no
-                    // reset, loading twice doubles it.
+                    // allLevel is reset before each load, so a reload does not add onto the
+                    // earlier total.
                     allLevel += oneSkill.level.Value;
                 }
 
