@@ -27,8 +27,13 @@ public class HeroController : EpigoneController
 	/// Steps left before the first random fight, from 15 to 24, since the int overload of
 	/// Random.Range excludes its upper bound.
 	/// </summary>
-	int nextFightPosCount = Random.Range(15, 25);
+	int nextFightPosCount;
 	public int posCountForRandomFight = 1;
+
+	void Awake()
+	{
+		nextFightPosCount = Random.Range(15, 25);
+	}
 
 	// Use this for initialization
 	protected override void Start()
@@ -39,11 +44,10 @@ public class HeroController : EpigoneController
 	public void setBirthPlace(Point heroBirthPoint, RoleDir direction, bool checkevent = true)
 	{
 		EpigoneController heroObj = gameManager.hero;
-		if (heroObj != null)
+		while (heroObj != null)
 		{
 			setOneSprite(heroBirthPoint, heroObj, direction);
-			// This assignment is never read afterwards, so only the hero itself gets placed and
-			// followers are not.
+			// Move along the chain so the followers are placed too.
 			heroObj = heroObj.follow;
 		}
 		if (checkevent)
@@ -168,10 +172,14 @@ public class HeroController : EpigoneController
 
 				// Once the task finishes, the callback lets the NPC walk again and makes it
 				// available for another talk.
-				checkNpcTask(npc, delegate () {
+				if (!checkNpcTask(npc, delegate () {
 					npc.resumeWalk();
 					npc.inAction = false;
-				});
+				})) {
+					npc.resumeWalk();
+					npc.inAction = false;
+					return false;
+				}
 				return true;
 			}
 		}
