@@ -455,7 +455,7 @@ public class HeroTeamInfo : HintBase
             }
             string[] heroCodeArray = heroCodeString.Split('|');
             // A formation without an id is created on the server; one with an id is updated.
-            if (PlayerFM.playerFormationId==null)
+            if (PlayerFM == null || PlayerFM.playerFormationId==null)
             {
                 Debug.Log("进来了ADD");
                 HeroTeamInfoAddPostData postData = new HeroTeamInfoAddPostData();
