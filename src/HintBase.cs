@@ -45,10 +45,11 @@ public class HintBase : ManagerFinder
 			showHintByName (hintName);
 		} else {
 			//第二次进来，上次state阶段没有引导节点完成，标记一下第一个列表要清空
-			if (!m_removeFirst && hintQueue != null && gameManager.hintQueue != null) {
+			if (!m_removeFirst && hintQueue != null && gameManager.hintQueue != null && gameManager.hintQueue.Count > 0) {
 				// startShowHint left the list in the shared queue, so it is removed once the list
 				// is used up.
 				gameManager.hintQueue.RemoveFirst ();
+				m_removeFirst = true;
 			}
 			//点击指引完成
 			if (gameManager.hintQueue == null || gameManager.hintQueue.Count == 0) {
@@ -185,9 +186,10 @@ public class HintBase : ManagerFinder
 				MyUtil.initOneObject(hintObject, box2D.gameObject);
 				hintObject.transform.localPosition = new Vector3(0, 0, 0);
 				EventDelegate ep = new EventDelegate(OnHintClick);
+				ep.oneShot = true;
 				// OnHintClick is inserted first in the button's onClick list, so the other
-				// colliders are back on before the button's own handlers run. The delegate is
-				// never removed.
+				// colliders are back on before the button's own handlers run. The delegate runs
+				// once and is then removed.
 				box2D.gameObject.GetComponent<UIButton>().onClick.Insert(0, ep);
 				box2D.gameObject.GetComponent<Collider2D>().enabled = true;
 				hintObject.GetComponent<HintWidget>().reset(gameManager, box2D.gameObject);

@@ -16,6 +16,8 @@ public class EventDelegate
     [SerializeField] string mMethodName;
     // The widget whose list runs: a method called by name that takes one argument gets it (or its GameObject).
     static Component mSender;
+    // Removed from its list once it has run.
+    public bool oneShot;
 
     EventDelegate() { }
 
@@ -65,7 +67,11 @@ public class EventDelegate
     // Runs a copy of the list: a handler may change it.
     public static void Execute(List<EventDelegate> list)
     {
-        foreach (EventDelegate d in list.ToArray()) d.Execute();
+        foreach (EventDelegate d in list.ToArray())
+        {
+            d.Execute();
+            if (d.oneShot) list.Remove(d);
+        }
     }
 
     internal static void Execute(List<EventDelegate> list, Component sender)
