@@ -114,10 +114,9 @@ public class HintController : HintBase {
         hintObject = Instantiate(Resources.Load("Prefabs/hint")) as GameObject;
         MyUtil.initOneObject(hintObject, btnChange.gameObject);
 
-        // The handler is added to the button's onClick; nothing shown here removes it, so each
-        // call adds another listener.
+        // The handler is added to the button's onClick for one click, and then removed.
         EventDelegate eventDelegate = new EventDelegate(this, "OnChangeHintClick");
-        EventDelegate.Add(btnChange.gameObject.GetComponent<UIButton>().onClick, eventDelegate);
+        EventDelegate.Add(btnChange.gameObject.GetComponent<UIButton>().onClick, eventDelegate, true);
 
         btnChange.gameObject.GetComponent<BoxCollider2D>().enabled = true;
         hintObject.GetComponent<HintWidget>().reset(gameManager,btnChange.gameObject);
@@ -192,7 +191,7 @@ public class HintController : HintBase {
         MyUtil.initOneObject(hintObject, btn.gameObject);
 
         EventDelegate eventDelegate = new EventDelegate(this, "OnHintClick");
-        EventDelegate.Add(btn.gameObject.GetComponent<UIButton>().onClick, eventDelegate);
+        EventDelegate.Add(btn.gameObject.GetComponent<UIButton>().onClick, eventDelegate, true);
 
         btn.gameObject.GetComponent<BoxCollider2D>().enabled = true;
         hintObject.GetComponent<HintWidget>().reset(gameManager, btn.gameObject);

@@ -64,6 +64,12 @@ public class EventDelegate
         return ev;
     }
 
+    public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+    {
+        ev.oneShot = oneShot;
+        return Add(list, ev);
+    }
+
     // Runs a copy of the list: a handler may change it.
     public static void Execute(List<EventDelegate> list)
     {
