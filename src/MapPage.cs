@@ -275,8 +275,8 @@ public class MapPage : HintBase
 		Vector3 localPos= new Vector2(UICamera.lastTouchPosition.x*720f/Screen.width, UICamera.lastTouchPosition.y*1280f/Screen.height);
 		Debug.Log("pos "+localPos.x +" , "+localPos.y +" , "+ localPos.z);
 		// Origin of the map on that reference screen; the 135 offset is applied to y only.
-		float originx =(720f - mapClickBox.size.y)/2f;
-		float originy =(1280f - mapClickBox.size.x)/2f + 135f;
+		float originx =(720f - mapClickBox.size.x)/2f;
+		float originy =(1280f - mapClickBox.size.y)/2f + 135f;
 		
 		Debug.Log("o pos "+originx +" , "+originy );
 		//把点击屏幕部分转化为scale=1地图上的绝对坐标

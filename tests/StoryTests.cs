@@ -252,12 +252,14 @@ public class StoryTests
     [Fact]
     public void J26_TappingTheMapSetsAWalkTarget()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = new GameRun(Player("recordPosition", "010100:5,7")))
         {
-            string screen = run.Play(Main("click btnMap", "show", "click mapClickBox", "wait 5", "click btnRight", "click btnInvestigate", "show"));
+            // The tap on the map's middle lands on (5,6), one step above the hero.
+            string screen = run.Play(Main("click btnMap", "show", "click mapClickBox", "wait 5", "show"));
             Assert.Contains("lbName: \"涿县地图\"", screen);
             Assert.Contains("mapTypeLabel: \"城市地图\"", screen);
-            Assert.Contains("content: \"一口古井，井水清澈见底。\"", GameRun.Last(screen));
+            Assert.Contains("heroParent/liu_bei/liu_bei: sprite=liu_bei_up_01", GameRun.Last(screen));
+            Assert.DoesNotContain("点击区域不可抵达", screen);
         }
     }
 
