@@ -435,7 +435,7 @@ public class MeltingPage : MonoBehaviour
             }
 
             // The first reward is taken as the new item; no reward means a failed smelt.
-            if (data.data.changeInfo != null && data.data.changeInfo.rewards != null)
+            if (data.data != null && data.data.changeInfo != null && data.data.changeInfo.rewards != null)
             {
                 Reward reward = data.data.changeInfo.rewards[0];
 
@@ -467,7 +467,7 @@ public class MeltingPage : MonoBehaviour
             }
             else
             {
-                this.showResult(false, null, data.data.getBack);
+                this.showResult(false, null, data.data != null ? data.data.getBack : null);
             }
         });
     }
