@@ -398,6 +398,7 @@ namespace Nortadex.Util {
         private Path _getSrcPath() {
             Path path = new Path();
             path.push(startPos.row, startPos.col);
+            Array.Clear(data.triedData, 0, data.triedData.Length);
             // Marking the start as on-path stops it from being re-entered.
             data.triedData[startPos.row, startPos.col] = 2;
             PushResult rs = PushResult.fail;
@@ -641,6 +642,7 @@ namespace Nortadex.Util {
             int count = 1;
             Path helper = new Path();
             helper.push(startPos.row, startPos.col);
+            Array.Clear(data.triedData, 0, data.triedData.Length);
             data.triedData[startPos.row, startPos.col] = count;
             bool isFind = false;
             while (!helper.isNull()) {
