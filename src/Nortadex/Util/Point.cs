@@ -39,9 +39,8 @@ namespace Nortadex.Util {
         /// HashCode.
         /// </summary>
         public override int GetHashCode () {
-			// Uses reference identity while Equals compares coordinates, so two equal points can
-			// hash differently and miss each other in hash-based collections.
-			return base.GetHashCode();
+			// Derived from the coordinates, matching Equals.
+			return unchecked((x * 397) ^ y);
 		}
 
         /// <summary>
