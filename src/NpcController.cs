@@ -50,7 +50,7 @@ public class NpcController : SpriteController {
             if (npc.moveRadius > 0)
             {
                 enableMove = true;
-                StartCoroutine(startWalkLoop());
+                StartCoroutine("startWalkLoop");
             }
             else
             {//静态移动的走动
@@ -76,8 +76,8 @@ public class NpcController : SpriteController {
         {
             state = RoleState.Idle;
         }
-        // Only coroutines started by that name stop this way; the loop is started by its
-        // IEnumerator, so enableMove is what actually halts it.
+        // Only coroutines started by that name stop this way; the loop is always started by
+        // name so that it stops here.
         StopCoroutine("startWalkLoop");
     }
     #endregion
@@ -108,7 +108,7 @@ public class NpcController : SpriteController {
                     stopWalk();
                     // stopWalk clears enableMove, so it is set again to keep wandering.
                     enableMove = true;
-                    StartCoroutine(startWalkLoop());
+                    StartCoroutine("startWalkLoop");
                 }
             });
         }
@@ -119,7 +119,7 @@ public class NpcController : SpriteController {
         {//跳开障碍 继续随机移动
             stopWalk();
             enableMove = true;
-            StartCoroutine(startWalkLoop());
+            StartCoroutine("startWalkLoop");
         }
         // Returning true tells SpriteController the barrier was handled, so no finish callback or
         // stopWalk follows.
