@@ -18,8 +18,9 @@ public class OnDialogRewardsClick : ManagerFinder
 	{
 		time += Time.deltaTime;
 	
-		// The callback fires every frame after both conditions hold, since neither is reset here.
+		// The callback fires once both conditions hold; the click flag is cleared when it fires.
 		if (time > 1 && isBeClick) {
+			isBeClick = false;
 			
 			if(clickBack != null){
 				
