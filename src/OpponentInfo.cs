@@ -68,6 +68,7 @@ public class OpponentInfo : ManagerFinder
         string[] playerHeroCodes = playerPvp.playerFormation.playerHeroCodes.Split('|');
         for (int i = 0; i < playerHeroCodes.Length; i++)
         {
+            if (string.IsNullOrEmpty(playerHeroCodes[i])) continue;
             ShowHeros(heroSprite[i], playerHeroCodes[i]);
         }
         
@@ -98,6 +99,7 @@ public class OpponentInfo : ManagerFinder
         string[] passOppoHeroCodes = passOppo.oppoHeros.Split('|');
         for (int i = 0; i < passOppoHeroCodes.Length; i++)
         {
+            if (string.IsNullOrEmpty(passOppoHeroCodes[i])) continue;
             ShowHeros(heroSprite[i], passOppoHeroCodes[i]);
         }
     }
