@@ -116,6 +116,12 @@ public class PointRaceRankPage : ManagerFinder
 		// 4.
 		currType=(int)returnData.data.type;
 		SetBarBig(currType/10-2-1);
+		if(returnData.data.rankings==null||returnData.data.rankings.Count==0)
+		{
+			haveNot.gameObject.SetActive(true);
+			deleteAllrecords();
+			return;
+		}
         ShowAllRank(returnData.data.rankings);
 
     }
