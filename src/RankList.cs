@@ -218,9 +218,12 @@ public class RankList : ManagerFinder
             }
             else
             {
-                // Looks up heroInfoDict with the row's head as key without checking that the key
-                // is present.
-                HeroPictrueShow.ShowHeroPictrue(gameManager.heroInfoDict[onePlayerRanking.head].headPrefix, onePlayerEmial.transform.FindChild("playerPictrue").gameObject, true);
+                // Looks up heroInfoDict with the row's head as key only when the key is present;
+                // otherwise the prefab's picture stays.
+                if (onePlayerRanking.head != null && gameManager.heroInfoDict.ContainsKey(onePlayerRanking.head))
+                {
+                    HeroPictrueShow.ShowHeroPictrue(gameManager.heroInfoDict[onePlayerRanking.head].headPrefix, onePlayerEmial.transform.FindChild("playerPictrue").gameObject, true);
+                }
 
                 onePlayerEmial.transform.FindChild("playerName").GetComponent<UILabel>().text = onePlayerRanking.nickname;
             }
