@@ -8,6 +8,7 @@ public class RefreshNoticeAndRemind : ManagerFinder
 {
 	//定时刷新用
 	private float time = 0.0f;
+	private float remindTime = 0.0f;
 
 
 	//龙珠事件指示中的3个PAMS粉色心形按钮
@@ -75,28 +76,27 @@ public class RefreshNoticeAndRemind : ManagerFinder
 	}
 	
 	/// <summary>
-	/// Runs every frame. While paused or while a second layer or popup is open, the timer is held
+	/// Runs every frame. While paused or while a second layer or popup is open, the timers are held
 	/// at zero and the announcement bar is hidden, so neither poll fires.
 	/// </summary>
 	void Update () {
 		if (puaseNotice || gameManager.uiController.secondLayerObject != null || gameManager.uiController.popupObject != null) {
 			time = 0;
+			remindTime = 0;
 			noticeInBG.gameObject.SetActive(false);
 			return;
 		}
-		// time is increased here and again below, so it grows about twice per frame. The notice
-		// poll therefore fires after roughly 5 seconds of real time, and only while the bar is
+		// The notice poll fires after roughly 5 seconds of real time, and only while the bar is
 		// hidden.
-		if ((time += UnityEngine.Time.deltaTime) > 10.0f && gameManager.uiController.secondLayerObject==null && gameManager.uiController.popupObject==null && !noticeInBG.gameObject.activeSelf)
+		if ((time += UnityEngine.Time.deltaTime) > 5.0f && gameManager.uiController.secondLayerObject==null && gameManager.uiController.popupObject==null && !noticeInBG.gameObject.activeSelf)
 		{
 			time = 0;
 			OnClickShowNotice();
 		}
-		// Any notice poll resets time to zero, so this 60-second remind poll is reached only in
-		// stretches where no notice poll fired.
-		if ((time += UnityEngine.Time.deltaTime) > 60.0f)
+		// The 30-second remind poll keeps its own timer, so notice polls do not delay it.
+		if ((remindTime += UnityEngine.Time.deltaTime) > 30.0f)
 		{
-			time = 0;
+			remindTime = 0;
 			OnClickShowRemind();
 		}
 	}

@@ -157,6 +157,16 @@ public class SocialTests
             Assert.DoesNotContain("btnEmail/mail", shown);
             Assert.Contains("noticeInBG/Label: ", shown);
         }
+        // With no notices the bar stays hidden and its poll runs every few seconds; the reminder poll still runs.
+        using (GameRun run = new GameRun(seed => { seed["notices"] = new JsonArray(); seed["mails"][0]["isRead"] = 1; seed["mails"][1]["isRead"] = 1; }))
+        using (GameRun.Screen screen = run.Open())
+        {
+            screen.Do(GameRun.Then(GameRun.ToMain, "wait 6"));
+            Assert.Contains("btnEmail/mail: sprite=hongdian", screen.Show());
+            run.Play(GameRun.Then(GameRun.ToMain, "click btnEmail", "click mailGameObject(Clone)#1"));
+            screen.Do("wait 10", "wait 10", "wait 10", "wait 5");
+            Assert.DoesNotContain("btnEmail/mail", screen.Show());
+        }
     }
 
     [Fact]
