@@ -62,7 +62,7 @@ public class TeamModular : ManagerFinder
             }
         }
 
-        string[] str = playerFormation.playerHeroCodes.Split('|');
+        string[] str = playerFormation.playerHeroCodes.Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
         for (int j = 0; j < str.Length; j++)
         {
             // A code not found among the player's heroes has its last character dropped and is
