@@ -201,8 +201,8 @@ public class Training : HintBase {
 			Com.Belveza.Sgyy.Init.RewardsShowInBG.ShowAllRewardS(returnData.data.changeInfo,gameManager,null);
 		}
 		
-		// Accessed without a null check on changeInfo, unlike the reward check above.
-		if(returnData.data.changeInfo.playerLevel!=null){
+		// Checked for a null changeInfo, like the reward check above.
+		if(returnData.data.changeInfo!=null && returnData.data.changeInfo.playerLevel!=null){
 			int nowLevel=returnData.data.changeInfo.playerLevel.Value;
 			gameManager.uiController.showUpgrade(nowLevel,oldLevel);
 		}
