@@ -228,16 +228,16 @@ public class VictoryPage : FightEndPage
 
         // Experience and level are filled whatever the result, and any level reported here opens
         // the upgrade screen.
-        if (prizeData.changeInfo.playerExp.HasValue)
+        if (prizeData.changeInfo != null && prizeData.changeInfo.playerExp.HasValue)
         {
             playerExp.text =" + "+ prizeData.changeInfo.playerExp.Value;
         }
 
-        if(prizeData.changeInfo.heroExp.HasValue)
+        if(prizeData.changeInfo != null && prizeData.changeInfo.heroExp.HasValue)
         {
             heroExp.text =" + "+ prizeData.changeInfo.heroExp.Value;
         }
-        if (prizeData.changeInfo.playerLevel.HasValue)
+        if (prizeData.changeInfo != null && prizeData.changeInfo.playerLevel.HasValue)
         {
             int playerLevel = prizeData.changeInfo.playerLevel.Value;
 
