@@ -258,9 +258,9 @@ public class YJSdk : Sdk {
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity"))
 			{
-				// The amount is sent in hundredths, and the cast truncates: 6.0 becomes 600, 6.009
-				// also becomes 600.
-				int realAmount = (int)(amount * 100);
+				// The amount is sent in hundredths, rounded to the nearest: 6.0 becomes 600, 6.009
+				// becomes 601.
+				int realAmount = Mathf.RoundToInt(amount * 100);
 				// The count is always 1, and itemName is passed as the unit name. The reply goes
 				// to PayResult on this object.
 				pay(jo.GetRawObject(),this.gameObject.name,realAmount, itemName, 1, customInfo, notifyUrl,"PayResult");

@@ -77,6 +77,9 @@ public class SdkTests
             Assert.Contains("VIP_5_3(Clone)/currGold: \"200\"", GameRun.Last(screen));
             Assert.Equal(0, (int)run.State["accounts"][0]["player"]["vipLevel"]);
         }
+        // 1.05 yuan is no exact float: the fen are rounded, not cut to 104.
+        using (GameRun run = new GameRun(seed => { seed["accounts"][0]["channelUId"] = "yj10001"; seed["waresList"][1]["money"] = 105; }) { Options = "--sdk YiJie" })
+            Assert.Contains("sdk: pay 新手礼包 x1, 105 fen", run.Play(GameRun.Then(ToMain, "click VIP", "click vipGameObject(Clone)#2", "click centerPanel/confirm")));
     }
 
     [Fact]

@@ -64,6 +64,7 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Math.Max(0, Math.Min(1, value)); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
 
 	public static class Random
