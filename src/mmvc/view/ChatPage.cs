@@ -161,6 +161,7 @@ namespace mmvc.view
             // The untrimmed text is sent. The trim above only decides whether to send.
             sendData.msg = inputText.text;
             sendData.lt = "" + myLastTime;
+            StartCoroutine(HttpHelper.worldSendChat(this, sendData, sendChatFromWWW));
             inputText.text = "";
             inputText.GetComponent<UIInput>().value = "";
         }
