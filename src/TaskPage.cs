@@ -442,7 +442,7 @@ public class TaskPage : HintBase {
 				
 				EventDelegate ed = new EventDelegate(this, "OnHintClick");
 				
-				EventDelegate.Add(c.gameObject.GetComponent<UIButton>().onClick, ed);
+				EventDelegate.Add(c.gameObject.GetComponent<UIButton>().onClick, ed, true);
 				
 				c.gameObject.GetComponent<Collider2D>().enabled = true;
 				
