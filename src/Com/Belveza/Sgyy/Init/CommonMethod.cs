@@ -23,6 +23,11 @@ namespace Com.Belveza.Sgyy.Init{
                 }
                 int starlv = 1;
                 string tempcode = temp[i];
+                // An empty code, as a trailing '|' leaves, draws nothing in its slot.
+                if (string.IsNullOrEmpty(tempcode))
+                {
+                    continue;
+                }
                 // "?" marks an unrevealed slot and gets the secret head with no star badge.
                 if (tempcode == "?" || tempcode.Equals("?"))
                 {
