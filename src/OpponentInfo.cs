@@ -64,7 +64,11 @@ public class OpponentInfo : ManagerFinder
             opponentLevel.text = playerPvp.level + "";
         }
 
-        HeroPictrueShow.ShowHeroPictrue(gameManager.heroInfoDict[playerPvp.head].headPrefix , playerSprite, true);
+        // A ranked row's head may be missing or unknown; the prefab's picture then stays.
+        if (playerPvp.head != null && gameManager.heroInfoDict.ContainsKey(playerPvp.head))
+        {
+            HeroPictrueShow.ShowHeroPictrue(gameManager.heroInfoDict[playerPvp.head].headPrefix , playerSprite, true);
+        }
         string[] playerHeroCodes = playerPvp.playerFormation.playerHeroCodes.Split('|');
         for (int i = 0; i < playerHeroCodes.Length; i++)
         {

@@ -202,6 +202,13 @@ public class ArenaTests
             Assert.Equal(new[] { "黄天使者", "桃园游侠", "云长旧部" }, Names(shows.Last(), rows));
             Assert.Contains(mine + "chapLB/0: \"讨伐黄巾\"", shows.Last());
         }
+        // 黄天使者 has no head: its row and the rows below it are still drawn, and its info opens.
+        using (GameRun run = new GameRun(seed => seed["accounts"][3]["player"]["head"] = null))
+        {
+            string[] shows = run.Play(GameRun.Then(GameRun.ToMain, "click btnRank", "show", "click lookInfo#2", "show")).Split("== ");
+            Assert.Equal(new[] { "云长旧部", "黄天使者", "桃园游侠" }, Names(shows[1], "scrollView/gridRecords(Clone)/pvpRankListGameObject(Clone)/"));
+            Assert.Contains("opponentInfo_4_1_4(Clone)/heroSprite/1/head/hero_icon(Clone): sprite=zhang_jiao_head", shows[2]);
+        }
     }
 
     static string[] Names(string screen, string rows)
