@@ -9,6 +9,7 @@ namespace Com.Belveza.Sgyy.Fight
     {
         public TalkAndTurnData(string content,int heroid=-1):base(content,heroid)
         {
+            pauseFight=true;
         }
 
         public ActionData nextActionData;
@@ -16,9 +17,7 @@ namespace Com.Belveza.Sgyy.Fight
         public override void play(FightView fightView, object value, Util.delegate_void back)
         {
             fightView.logic.puaseTurn=true;
-            bool finished=false;
             base.play(fightView,value,()=>{
-                finished=true;
                 // Only clears the flag; turns are not restarted here.
                 fightView.logic.puaseTurn=false;
                 if(nextActionData!=null) {
@@ -27,7 +26,6 @@ namespace Com.Belveza.Sgyy.Fight
                     back();
                 }
             });
-            if(!finished) fightView.logic.puaseTurn=true;
         }
     }
 }
