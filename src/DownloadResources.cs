@@ -230,7 +230,7 @@ public class DownloadResources : ManagerFinder {
   			Byte[] temp = md5.ComputeHash(bytes);  
   			string returnStr=string.Empty;  
   			foreach(byte element in temp){  
-  				returnStr+=Convert.ToString(element,16);  
+  				returnStr+=element.ToString("x2");  
   			}  
   			return returnStr;
  		}catch(FileNotFoundException){

@@ -95,7 +95,7 @@ public class DownloadResources2 : ManagerFinder {
             string returnStr = string.Empty;
             foreach (byte element in temp)
             {
-                returnStr += Convert.ToString(element, 0x10);
+                returnStr += element.ToString("x2");
             }
             return returnStr;
         }

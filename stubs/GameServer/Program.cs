@@ -163,10 +163,10 @@ static partial class Program
         return account;
     }
 
-    // MD5 hex as the client writes it (DownloadResources.getFileHash): each byte in base 16, no zero padding.
+    // MD5 hex as the client writes it (DownloadResources.getFileHash): two lowercase digits a byte.
     static string Md5(byte[] bytes)
     {
-        return string.Concat(MD5.HashData(bytes).Select(b => Convert.ToString(b, 16)));
+        return Convert.ToHexStringLower(MD5.HashData(bytes));
     }
 
     // packages/<name>/ -> <name>.zip: its files plus the manifest <name>.txt, a JSON list of {file, md5}.
