@@ -192,6 +192,12 @@ public class Task : ManagerFinder
 			dialogClick = dialog.GetComponent<OnDialogClick> ();
 		} else {
 			// 人物对话
+			// 左右切换
+			if (! opt.tag.Equals(dialogSpeakerTag)) {
+				leftDialogShownFlag = ! leftDialogShownFlag;
+				dialogSpeakerTag = opt.tag;
+			}
+			
 			if (leftDialogShownFlag) {
 				dialog = Instantiate (Resources.Load ("Prefabs/dialogLeft")) as GameObject;
 			} else {
@@ -199,12 +205,6 @@ public class Task : ManagerFinder
 			}
 
 
-			// 左右切换
-			if (! opt.tag.Equals(dialogSpeakerTag)) {
-				leftDialogShownFlag = ! leftDialogShownFlag;
-				dialogSpeakerTag = opt.tag;
-			}
-			
 
 
 			MyUtil.initOneObject (dialog, this.gameManager.dialogParent);

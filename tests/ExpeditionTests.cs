@@ -118,9 +118,9 @@ public class ExpeditionTests
         {
             string[] screens = run.Play(GameRun.Then(ToInstanceInfo, "click uiBTNOne", "click hero_1", "click startToFight", "show",
                 "click prompt(Clone)/btnClose", "click hero_2", "click startToFight", "wait 2", "show", "click btnInstanceInfo", "show",
-                "click instanceInfo_4_8_2(Clone)/btnClose", "click heroParent/yudang", "wait 2", "click dialogLeft(Clone)")
+                "click instanceInfo_4_8_2(Clone)/btnClose", "click heroParent/yudang", "wait 2", "click dialogRight(Clone)")
                 .Concat(ToFightEnd).Concat(new[] { "click victory_2_3_1(Clone)/btnClose", "wait 2", "click heroParent/qushuai", "wait 3",
-                "click dialogRight(Clone)", "wait 10", "wait 10", "wait 10", "show", "click victory_2_3_1(Clone)/btnClose", "wait 2", "show",
+                "click dialogLeft(Clone)", "wait 10", "wait 10", "wait 10", "show", "click victory_2_3_1(Clone)/btnClose", "wait 2", "show",
                 "click dialogSystem(Clone)", "click btnExitInstance", "wait 2", "show", "click btnCopy", "click ims/wei", "click diffItems/2",
                 "click uiBTNOne", "click startToFight", "wait 2", "show" }).ToArray()).Split("== ");
             Assert.Contains("prompt(Clone)/info: \"刘备必须上阵\"", screens[1]);

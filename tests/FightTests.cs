@@ -25,7 +25,7 @@ public class FightTests
     }
 
     // Investigate 张宝, who speaks once, then the fight starts.
-    static readonly string[] ToFight = GameRun.Then(GameRun.ToMain, "click btnInvestigate", "click dialogLeft(Clone)");
+    static readonly string[] ToFight = GameRun.Then(GameRun.ToMain, "click btnInvestigate", "click dialogRight(Clone)");
 
     // At triple speed the fight runs to its end; the result page takes taps after a second.
     static readonly string[] ToEnd = GameRun.Then(ToFight, "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1");

@@ -10,8 +10,8 @@ public class StoryTests
 
     // Guan Yu's script (task 0101 at order 2): talks, Zhang Fei walks up, Guan Yu joins, task 0101 ends with rewards and
     // the new tasks 0102 and 1002, then the pointer shows the quest log.
-    internal static readonly string[] GuanYu = { "click heroParent/guanyu", "wait 3", "click dialogLeft(Clone)", "click dialogRight(Clone)", "wait 2",
-        "click dialogLeft(Clone)", "wait 1", "click dialogRight(Clone)", "click dialogSystem(Clone)", "wait 1", "show", "click dialogRewards(Clone)",
+    internal static readonly string[] GuanYu = { "click heroParent/guanyu", "wait 3", "click dialogRight(Clone)", "click dialogLeft(Clone)", "wait 2",
+        "click dialogRight(Clone)", "wait 1", "click dialogLeft(Clone)", "click dialogSystem(Clone)", "wait 1", "show", "click dialogRewards(Clone)",
         "wait 2", "show", "click dialogNewTask(Clone)", "wait 2", "show", "click dialogNewTask(Clone)", "wait 2" };
 
     static string[] Main(params string[] more) { return GameRun.Then(GameRun.ToMain, more); }
@@ -87,7 +87,7 @@ public class StoryTests
     {
         using (GameRun run = new GameRun())
         {
-            string screen = run.Play(Main(GameRun.Then(GuanYu, "click btnTask", "click task_3_6(Clone)/btnClose", "click heroParent/zhangfei", "wait 3", "click dialogLeft(Clone)", "click dialogRight(Clone)",
+            string screen = run.Play(Main(GameRun.Then(GuanYu, "click btnTask", "click task_3_6(Clone)/btnClose", "click heroParent/zhangfei", "wait 3", "click dialogRight(Clone)", "click dialogLeft(Clone)",
                 "wait 3", "show", "click dialogLeft(Clone)", "wait 3", "show", "click dialogRewards(Clone)", "wait 2", "click btnLeft", "show")));
             string led = screen.Split("== ")[4];
             Assert.Contains("heroParent/zhang_fei/zhang_fei", led);
@@ -110,14 +110,14 @@ public class StoryTests
             seed["accounts"][0]["props"].AsArray().RemoveAt(2);
         }))
         {
-            string screen = run.Play(Main("click heroParent/zhangfei", "wait 3", "click dialogLeft(Clone)", "show"));
+            string screen = run.Play(Main("click heroParent/zhangfei", "wait 3", "click dialogRight(Clone)", "show"));
             Assert.Contains("content: \"没有？那俺只好自己慢慢找了。\"", GameRun.Last(screen));
         }
         using (GameRun run = new GameRun(Player("tasks", "{\"0101\":1}")))
         {
             string[] toMain = { "wait 3", "type inputNameObject/etUserName u1", "click btnLogin", "click btnCloseNotice", "click btnOpenGame", "wait 3",
                 "wait 3", "wait 2", "click activityList/btnClose" };
-            string screen = run.Play(GameRun.Then(toMain, "click heroParent/lizhang", "wait 3", "click dialogLeft(Clone)", "show", "click btnCancel", "show"));
+            string screen = run.Play(GameRun.Then(toMain, "click heroParent/lizhang", "wait 3", "click dialogRight(Clone)", "show", "click btnCancel", "show"));
             Assert.Contains("lbContent: \"是否愿意应募乡勇？\"", screen);
             Assert.Contains("content: \"那你再考虑考虑吧。\"", GameRun.Last(screen));
             Assert.Equal("{\"0101\":1}", (string)Account(run)["player"]["tasks"]);
@@ -155,7 +155,7 @@ public class StoryTests
             seed["accounts"][0]["heros"][0]["skills"] = "dz_rende_1";
         }))
         {
-            string screen = run.Play(Main("click btnInvestigate", "click dialogLeft(Clone)", "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1", "show",
+            string screen = run.Play(Main("click btnInvestigate", "click dialogRight(Clone)", "show", "click btnSpeed", "wait 10", "wait 10", "wait 2", "wait 1", "show",
                 "click btnClose", "wait 3", "show"));
             Assert.Contains("nameLabel: \"张宝\"", screen.Split("== ")[1]);
             Assert.Contains("victory_2_3_1(Clone)/btnClose", screen.Split("== ")[2]);
@@ -201,7 +201,7 @@ public class StoryTests
     {
         using (GameRun run = new GameRun())
         {
-            string screen = run.Play(Main("click heroParent/xiaowei", "wait 3", "click dialogLeft(Clone)", "show", "click table/1", "wait 2", "show"));
+            string screen = run.Play(Main("click heroParent/xiaowei", "wait 3", "click dialogRight(Clone)", "show", "click table/1", "wait 2", "show"));
             Assert.Contains("table/0/label: \"兵器铺\"", screen);
             Assert.Contains("table/3/label: \"擂台\"", screen);
             Assert.Contains("supermarket_4_6(Clone)/haveWhat: \"现有功勋\"", GameRun.Last(screen));
@@ -211,7 +211,7 @@ public class StoryTests
     [Fact]
     public void J24_ThePostStationTakesTheHeroToTheOpenStationForSilver()
     {
-        string[] toStation = { "click heroParent/shangren", "wait 3", "click dialogLeft(Clone)", "wait 2", "click dialogNewTask(Clone)", "wait 2",
+        string[] toStation = { "click heroParent/shangren", "wait 3", "click dialogRight(Clone)", "wait 2", "click dialogNewTask(Clone)", "wait 2",
             "click heroParent/shangren", "wait 3", "click dialogRight(Clone)", "show", "click table/1", "click station-2", "show", "click btnPre", "wait 3", "show" };
         using (GameRun run = new GameRun())
         {
@@ -235,7 +235,7 @@ public class StoryTests
     {
         using (GameRun run = new GameRun(Player("tasks", "{\"0101\":3,\"0102\":4}")))
         {
-            string screen = run.Play(Main("click heroParent/lizhang", "wait 3", "click dialogLeft(Clone)", "show", "click dialogSystem(Clone)", "wait 1",
+            string screen = run.Play(Main("click heroParent/lizhang", "wait 3", "click dialogRight(Clone)", "show", "click dialogSystem(Clone)", "wait 1",
                 "click dialogRewards(Clone)", "wait 2", "click dialogRight(Clone)", "wait 2", "show", "click btnOpen", "show", "click btnPre", "wait 1", "show"));
             Assert.Contains("content: \"里长赠予你回城符一张。\"", screen);
             string summary = screen.Split("== ")[2];
