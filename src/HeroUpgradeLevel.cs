@@ -174,14 +174,10 @@ public class HeroUpgradeLevel : HintBase {
 		}
 	}
 
-	/// <summary>
-	/// Resetting useNumber here lets the next post carry only items eaten after this reply arrived.
-	/// </summary>
 	private void upHeroLevelFromWWW(HeroUpgradeLevelReturnData returnData){
 		Debug.Log ("UpHeroLevelFromWWW+++++++++");
 		UpdatePlayer up = new UpdatePlayer ();
 		up.UpdateData (returnData.data);
-		useNumber = 0;
 	}
 
 	/// <summary>
@@ -199,6 +195,8 @@ public class HeroUpgradeLevel : HintBase {
 		data.playerPropId = gameManager.dataManager.playerProps [code].playerPropId.Value + "";
 		data.playerHeroId = gameManager.dataManager.playerHeros [heroCode].playerHeroId.Value + "";
 		data.num = useNumber + "";
+		// The next post carries only items eaten after this one.
+		useNumber = 0;
 		StartCoroutine (HttpHelper.addHeroExp (this, data, upHeroLevelFromWWW));
 	}
 

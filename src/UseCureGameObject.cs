@@ -178,9 +178,9 @@ public class UseCureGameObject : ManagerFinder {
 		postData.playerId=gameManager.dataManager.player.playerId+"";
 		postData.playerPropId=gameManager.dataManager.playerProps[propCode].playerPropId+"";
 		postData.playerHeroId=playerHero.playerHeroId.Value+"";
-		// Count of items eaten since the last request; it resets to 0 only when the reply comes
-		// back.
+		// Count of items eaten since the last request.
 		postData.num=useNumber+"";
+		useNumber=0;
 		StartCoroutine(HttpHelper.addHeroExp(this,postData,upHeroLevelFromWWW));
 	}
 	
@@ -192,7 +192,6 @@ public class UseCureGameObject : ManagerFinder {
 		Debug.Log("UpHeroLevelFromWWW+++++++++");
 		UpdatePlayer updateData=new UpdatePlayer();
 		updateData.UpdateData(returnData.data);
-		useNumber=0;
 	}
 	
 	
