@@ -49,6 +49,7 @@ public class InstanceChangePage : ManagerFinder{
 		if (type > 0) {
 			InstancePostData data = new InstancePostData ();
 			data.playerId = gameManager.dataManager.player.playerId + "";
+			data.type = type + "";
 			StartCoroutine (HttpHelper.instanceDiffList (this, data, InstanceChangeFromWWW));
 		} 
 	}

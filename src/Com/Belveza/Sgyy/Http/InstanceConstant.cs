@@ -15,7 +15,7 @@ namespace Com.Belveza.Sgyy.Http
 	public class InstancePostData : PostBaseData
 	{
 		/// <summary>
-		/// Only playerId is set for the difficulty list, while type and diff go with
+		/// playerId and type are set for the difficulty list, while diff also goes with
 		/// instanceDetail.
 		/// </summary>
 		public string playerId { get; set; }
